@@ -1,0 +1,49 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 40: the visual effect components change what they animate as frames run.</summary>
+public class EffectsTests : GameTest
+{
+	[Fact]
+	public void BlinkingLightTogglesAndFloaterBobsWhileFixedRotationHolds()
+	{
+		GameObject lamp = null, buoy = null, parent = null;
+		Engine.Build(() =>
+		{
+			lamp = new GameObject("Lamp");
+			lamp.AddComponent<Light>();
+			lamp.AddComponent<BlinkingLight>().blinkTime = 0.5f;
+
+			parent = new GameObject("Boat");
+			buoy = new GameObject("Buoy");
+			buoy.transform.SetParent(parent.transform);
+			buoy.transform.position = new Vector3(0, 2, 0);
+			Floater floater = buoy.AddComponent<Floater>();
+			floater.amplitude = 1; floater.frequency = 1;
+			buoy.AddComponent<FixedRotation>();
+		});
+		Light light = lamp.GetComponent<Light>();
+
+		Engine.Run(0.4f);
+		Assert.True(light.enabled);
+		Engine.Run(0.2f);
+		Assert.False(light.enabled);
+		Engine.Run(0.5f);
+		Assert.True(light.enabled);
+
+		// Over a full cycle the buoy bobs amplitude above and below its start height, and its world
+		// rotation stays put while the boat under it turns.
+		parent.transform.Rotate(0, 90, 0);
+		float low = float.MaxValue, high = float.MinValue;
+		for (int i = 0; i < 70; i++)
+		{
+			Engine.Step(Engine.FrameTime);
+			low = Mathf.Min(low, buoy.transform.position.y);
+			high = Mathf.Max(high, buoy.transform.position.y);
+		}
+		Assert.InRange(high, 2.9f, 3.001f);
+		Assert.InRange(low, 0.999f, 1.1f);
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, buoy.transform.rotation), 2);
+		NoExceptions();
+	}
+}
