@@ -24,7 +24,7 @@ public class EnemyCommandoScript : EnemyScript {
 		baseGunScale = gunObject.transform.localScale;
 		if (animScript != null) {
 			Debug.Log ("lets fire");
-			animScript.playAnim(ANIMSTATES.Infantry.FIRE);		
+			animScript.playAnim(ANIMATIONSTATES.Infantry.FIRE);		
 		}
         StartCoroutine("moveHead");
 
@@ -44,7 +44,7 @@ public class EnemyCommandoScript : EnemyScript {
         Constants.killBonus += Methods.getRandomNumber(8,12);
         Constants.kill_count_rocket++;
         if (animScript != null) {
-			animScript.playAnim(ANIMSTATES.Infantry.DEATH);			
+			animScript.playAnim(ANIMATIONSTATES.Infantry.DEATH);			
 		}
 		base.playDeathAnimation ();	
 	}

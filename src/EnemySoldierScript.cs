@@ -50,7 +50,7 @@ public class EnemySoldierScript : EnemyScript {
         stepsSound.Stop();
         baseGunScale = gunObject.transform.localScale;
 		if (animScript != null) {
-			animScript.playAnim(ANIMSTATES.Infantry.FIRE);			
+			animScript.playAnim(ANIMATIONSTATES.Infantry.FIRE);			
 		}
 	}
 
@@ -115,7 +115,7 @@ public class EnemySoldierScript : EnemyScript {
         if (animScript != null)
         {
             animScript.getAnimator.applyRootMotion = true;
-            animScript.playAnim(ANIMSTATES.Infantry.DEATH);
+            animScript.playAnim(ANIMATIONSTATES.Infantry.DEATH);
         }
         // IsDead and IsAlive change one second after the death animation starts.
         Invoke("DeclareDead", 1);

@@ -1,0 +1,2 @@
+// Placeholder for the GameAnalytics stand-in while stubs/GameAnalytics is being written; removed when it lands.
+namespace GameAnalyticsSDK { public enum GAProgressionStatus { Undefined, Start, Complete, Fail } public static class GameAnalytics { public static void NewDesignEvent(string e) {} public static void NewProgressionEvent(GAProgressionStatus s, string a, string b, string c, int d) {} public static void NewBusinessEvent(string c, int a, string t, string i, string ct) {} } }
