@@ -236,14 +236,14 @@ namespace UnityEngine
 			bool now = go.activeInHierarchy;
 			if (now == wasActive || go.isAsset) return;
 			if (now && buildDepth > 0) { Mark(go); return; }
-			Walk(go, now);
+			Walk(go, now, true);
 		}
 
 		static void Mark(GameObject go) { built.Add(go); foreach (Transform c in go.transform.children) Mark(c.gameObject); }
 
-		static void Walk(GameObject go, bool now)
+		static void Walk(GameObject go, bool now, bool root = false)
 		{
-			if (go.destroyed || !go.activeSelfFlag) return;
+			if (go.destroyed || !root && !go.activeSelfFlag) return;
 			if (now != go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 			{
