@@ -46,4 +46,25 @@ public class EffectsTests : GameTest
 		Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, buoy.transform.rotation), 2);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void RotationAnimTurnsOnceEveryTwoSecondsAndStartsOver()
+	{
+		GameObject coin = null;
+		Engine.Build(() =>
+		{
+			coin = new GameObject("Coin");
+			coin.AddComponent<RotationAnimScript>();
+		});
+
+		// A quarter of the way through each 2 s loop it faces 90 degrees round; each loop starts over.
+		Engine.Run(0.5f);
+		Assert.Equal(90f, coin.transform.eulerAngles.y, 0);
+		Engine.Run(0.5f);
+		Assert.Equal(180f, coin.transform.eulerAngles.y, 0);
+		Engine.Run(1.5f);
+		Assert.Equal(90f, coin.transform.eulerAngles.y, 0);
+		Assert.Equal(0f, coin.transform.eulerAngles.x, 2);
+		NoExceptions();
+	}
 }
