@@ -124,7 +124,8 @@ namespace UnityEngine
 			return System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		public static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed);
+		/// <summary>The objects of the loaded scenes (prefabs left out).</summary>
+		public static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed && !o.isAsset);
 
 		// ---- logging -------------------------------------------------------------------------
 
@@ -236,14 +237,14 @@ namespace UnityEngine
 			bool now = go.activeInHierarchy;
 			if (now == wasActive || go.isAsset) return;
 			if (now && buildDepth > 0) { Mark(go); return; }
-			Walk(go, now);
+			Walk(go, now, true);
 		}
 
 		static void Mark(GameObject go) { built.Add(go); foreach (Transform c in go.transform.children) Mark(c.gameObject); }
 
-		static void Walk(GameObject go, bool now)
+		static void Walk(GameObject go, bool now, bool root = false)
 		{
-			if (go.destroyed || !go.activeSelfFlag) return;
+			if (go.destroyed || !root && !go.activeSelfFlag) return;
 			if (now != go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 			{
