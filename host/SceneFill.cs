@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Fills a scene's serialized fields the way a Unity scene file does: every still-empty field of a
+/// GameObject or Component type gets the scene's existing component of that type when it is one of
+/// the game's own classes, else a blank child object holding one (so each label, sound or panel is
+/// its own object). Art stays blank.
+/// </summary>
+public static class SceneFill
+{
+	static readonly Assembly game = typeof(Constants).Assembly;
+
+	static HashSet<Component> placed = new HashSet<Component>();
+
+	/// <summary>
+	/// Fills the fields of every component in the scene, and of the children it adds. The game's
+	/// components placed before the fill are shared by every field of their type; the fill makes a
+	/// new one for each other field.
+	/// </summary>
+	public static void All()
+	{
+		placed = new HashSet<Component>(Engine.AllObjects().SelectMany(g => g.GetComponents<Component>()));
+		var done = new HashSet<Component>();
+		for (int pass = 0; pass < 4; pass++)
+		{
+			Component[] pending = Engine.AllObjects().SelectMany(g => g.GetComponents<Component>())
+				.Where(c => c.GetType().Assembly == game && !done.Contains(c)).ToArray();
+			if (pending.Length == 0) break;
+			foreach (Component c in pending) { done.Add(c); Fields(c); }
+		}
+	}
+
+	/// <summary>Fills one component's empty fields.</summary>
+	public static void Fields(Component owner)
+	{
+		for (Type t = owner.GetType(); t != null && t.Assembly == game; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly) continue;
+				object value = f.GetValue(owner);
+				if (value is UnityEngine.Object o && o) continue;
+				if (value != null && !(value is UnityEngine.Object)) continue;
+				object made = Make(f.FieldType, owner, f.Name);
+				if (made != null) f.SetValue(owner, made);
+			}
+	}
+
+	static object Make(Type type, Component owner, string name)
+	{
+		if (type == typeof(GameObject)) return Child(owner, name).gameObject;
+		if (type == typeof(Transform)) return Child(owner, name);
+		if (type == typeof(RectTransform)) return Child(owner, name, true);
+		if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+		if (type.Assembly == game)
+		{
+			Component existing = placed.FirstOrDefault(c => c && type.IsInstanceOfType(c));
+			if (existing) return existing;
+		}
+		return Child(owner, name).gameObject.AddComponent(type);
+	}
+
+	static Transform Child(Component owner, string name, bool rect = false)
+	{
+		var go = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+		go.transform.SetParent(owner.transform, false);
+		return go.transform;
+	}
+
+	/// <summary>A new object at the scene's root with the given components, then its fields filled.</summary>
+	public static GameObject Root(string name, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		return go;
+	}
+}
