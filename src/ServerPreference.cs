@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class ServerPreference
 {
+	/// <summary>Whether this device has a wallet yet (the first server reply gives it one).</summary>
+	public static bool HasWallet() { return PlayerPrefs.HasKey("ServerGold"); }
 	public static int GetGold() { return PlayerPrefs.GetInt("ServerGold"); }
 	public static int GetCash() { return PlayerPrefs.GetInt("ServerCash"); }
 	/// <summary>Adds to the gold; a negative amount spends it.</summary>
