@@ -130,7 +130,7 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     /// customDuration is not used. Needs an AnimateTweenPositionObject on this object, and PosID
     /// must be a valid index.
     /// </summary>
-    public void MoveToPostion(int PosID, bool doReverse, float customDuration, Action callback = null)
+    public void MoveToPostion(int PosID, bool doReverse = false, float customDuration = 0, Action callback = null)
     {
         // The second test never widens the check: it only matters when the list is empty, and then
         // PosID 0 equals Count and indexes an empty list.
@@ -170,6 +170,10 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
             MakeItInteractableAsNeeded(PosID);
         }
     }
+
+    /// <summary>Position 0 is the on-screen place and 1 the off-screen one.</summary>
+    public void InAnimation() { MoveToPostion(0); }
+    public void OutAnimation() { MoveToPostion(1); }
 
     public void SetToPosID(int PosID, bool doReverse, Action callback)
     {
