@@ -373,6 +373,8 @@ public class LevelInfoManager : SingeltonBase<LevelInfoManager> {
 			if(UnlockedSniperLevel == SelectedSniperLevel && UnlockedSniperLevel+1<=20)
 			{
 				UnlockedSniperLevel+=1;
+				// The XP level follows the unlocked level; LevelUpScript shows the rise on the menu.
+				Constants.ShouldShowLevelUp = UnlockedSniperLevel > PreferenceManager.getXP_LEVEL();
 			}
 			// Runs after the unlock check, which compares the old selected level. Swapping the two
 			// blocks would stop the unlock. At level 20 the selection stays at 20.

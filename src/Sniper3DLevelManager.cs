@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets up the mission about to be played: its spawning data becomes the running level's
+/// (LMC.currentLevelData) and its briefing and reward go into Constants for the gameplay screens.
+/// The mission texts of the three modes are read from Resources/LevelInfo.
+/// </summary>
+public class Sniper3DLevelManager : MonoBehaviour
+{
+	Sniper3DLevelInfo missions, bosses, assaults;
+
+	void Awake()
+	{
+		missions = Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions");
+		bosses = Resources.Load<Sniper3DLevelInfo>("LevelInfo/Bosses");
+		assaults = Resources.Load<Sniper3DLevelInfo>("LevelInfo/Assaults");
+	}
+
+	/// <summary>level counts from 0: 0 is the first mission, the tutorial level.</summary>
+	public void LevelSelected(int level)
+	{
+		LMC.currentLevelData = LevelDataLoader.Instance.getLevelData(1, level);
+	}
+
+	/// <summary>
+	/// Uses the mode flags and one-based selected levels that LevelPlayScript has just set. A
+	/// mission also gets its spawning data; endless has no briefing and keeps what was there.
+	/// </summary>
+	public void setLevelInfoInConstants()
+	{
+		Sniper3DLevelData data;
+		if (Constants.IsBossLevelSelected)
+			data = bosses._LevelData[Constants.Boss_Selected_Level - 1];
+		else if (Constants.IsAssaultSelected)
+			data = assaults._LevelData[Constants.Assault_Selected_Level - 1];
+		else if (Constants.IsEndlessSelected)
+			return;
+		else
+		{
+			data = missions._LevelData[Constants.Selected_Level - 1];
+			LevelSelected(Constants.Selected_Level - 1);
+		}
+		Constants.MissionTitle = data.Title;
+		Constants.Objective = data.Objective;
+		Constants.Target = data.Target;
+		Constants.Intel = data.Intel;
+		Constants.WinMessage = data.WinCaseMessage;
+		Constants.FailMessage = data.FailCaseMessage;
+		Constants.Level_Message = data.Message1;
+		Constants.CashReward = data.CashCost;
+		Constants.Level_XP = data.MinimumXP;
+		Constants.TargetImageType = (int)data.imageType;
+		Constants.CurrentLevelRequiresSniper = true;
+	}
+}
