@@ -92,10 +92,10 @@ public class SmartDiscountManager : SingeltonBase<SmartDiscountManager>
 	public int NormalMissionCompleteTimes { get { return PlayerPrefs.GetInt("NormalMissionCompleteTimes"); } set { PlayerPrefs.SetInt("NormalMissionCompleteTimes", value); } }
 	public int EndlessMissionCompleteTimes { get { return PlayerPrefs.GetInt("EndlessMissionCompleteTimes"); } set { PlayerPrefs.SetInt("EndlessMissionCompleteTimes", value); } }
 
-	/// <summary>The boss try-gun screen: 0 not yet due, 1 due after a boss failure, 2 shown.</summary>
+	/// <summary>The boss try-gun screen: 0 until the first boss mission, 1 during it (shown if it is failed), 2 after the next win.</summary>
 	public int ShouldShowTryGunScreen { get { return PlayerPrefs.GetInt("ShouldShowTryGunScreen"); } set { PlayerPrefs.SetInt("ShouldShowTryGunScreen", value); } }
 	/// <summary>The try-gun offer: 0 none, 1 accepted (the mission restarts), 2 done.</summary>
 	public int TryGunOfferActive { get { return PlayerPrefs.GetInt("TryGunOfferActive"); } set { PlayerPrefs.SetInt("TryGunOfferActive", value); } }
-	/// <summary>The gun last lent by the try-gun offer.</summary>
+	/// <summary>The gun of the last try-gun offer taken.</summary>
 	public int GunShownInTryOffer { get { return PlayerPrefs.GetInt("GunShownInTryOffer"); } set { PlayerPrefs.SetInt("GunShownInTryOffer", value); } }
 }
