@@ -7,17 +7,17 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
-/// the splash scene, then runs frames and reads commands, one a line, from stdin:
+/// the splash scene (or the scene named as the first argument), then runs frames and reads commands, one a line, from stdin:
 /// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | show | prefs | quit
 /// </summary>
 public static class Program
 {
 	public static int Main(string[] args)
 	{
-		using (Scenes.StartServer())
+		GameServer.Server server = Scenes.StartServer();
 		{
 			Scenes.Register();
-			Engine.LoadScene(Scenes.First);
+			Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
 			Engine.Step(Engine.FrameTime);
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -31,6 +31,7 @@ public static class Program
 			}
 			Engine.ApplicationQuit();
 		}
+		server.Stop();
 		return 0;
 	}
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The Menu scene.</summary>
+public static class MenuScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The scene table: a builder for each scene name the game loads. Each builder adds the scene's
+/// root objects with the game's components and what the code indexes, then SceneFill fills the
+/// remaining serialized fields, as a Unity scene file would.
+/// </summary>
+public static class Scenes
+{
+	public const string First = "Splash";
+
+	/// <summary>Starts the game-server stand-in at the address the game reads (GAME_SERVER_URL).</summary>
+	public static GameServer.Server StartServer()
+	{
+		var server = new GameServer.Server(new Uri(ServerConstants.ServerURL).Port, FakeServer.GangInfo, FakeServer.WeaponResponse);
+		server.Start();
+		return server;
+	}
+
+	public static void Register()
+	{
+		Add("EnvironmentLoader1", EnvironmentLoader);
+		Add("Dragon_simulator_New_Day", Environment);
+		Add("LoadingScene", () => new GameObject("Loading").AddComponent<SwitchScreenScript>());
+		Add("Menu", MenuScene.Build);
+	}
+
+	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });
+
+	/// <summary>Adds the environment scene, then opens SwitchScreenScript.Target.</summary>
+	static void EnvironmentLoader()
+	{
+		new GameObject("EnvironmentLoader").AddComponent<GamePlayEnvirontmentLoader>();
+		new GameObject("Loading").AddComponent<SwitchScreenScript>();
+	}
+
+	/// <summary>The additive environment: the persistent EnvironmentManager with its two environments.</summary>
+	static void Environment()
+	{
+		if (UnityEngine.Object.FindObjectOfType<EnvironmentManager>() != null) return;
+		new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
+	}
+}
