@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's view: FPSmain turns to aim, FPSCamera (under it) looks along the crosshair and
+/// GunView shows the gun in hand. Once the mission has begun, a one-finger drag turns the view;
+/// each pixel turns it by the camera's field of view over the screen height, so the aim keeps
+/// pace with the finger when zoomed.
+/// </summary>
+public class FPSController : MonoBehaviour
+{
+	public Camera FPSCamera;
+	public GameObject FPSmain;
+	public GameObject GunView;
+	public float minimumY = -60f, maximumY = 60f;
+
+	float yaw, pitch;
+
+	/// <summary>Takes up the view's present angles, which others may have set while this was off.</summary>
+	void OnEnable()
+	{
+		Vector3 angles = FPSmain.transform.localEulerAngles;
+		yaw = angles.y;
+		pitch = Mathf.DeltaAngle(0, angles.x);
+	}
+
+	void Update()
+	{
+		if (!Constants.BeginPressed || Input.touchCount != 1 || Input.GetTouch(0).phase != TouchPhase.Moved)
+			return;
+		Vector2 drag = Input.GetTouch(0).deltaPosition;
+		float degreesPerPixel = FPSCamera.fieldOfView / Screen.height;
+		yaw += drag.x * degreesPerPixel;
+		pitch = Mathf.Clamp(pitch - drag.y * degreesPerPixel, minimumY, maximumY);
+		FPSmain.transform.localRotation = Quaternion.Euler(pitch, yaw, 0);
+	}
+
+	/// <summary>Shows the gun (the argument is true when not zoomed) or hides it behind the scope.</summary>
+	public void HideGun(bool show)
+	{
+		GunView.SetActive(show);
+	}
+}
