@@ -178,6 +178,12 @@ public static class Constants
 		return Mathf.Abs(Mathf.DeltaAngle(a, b));
 	}
 
+	/// <summary>The gameplay HUD of the loaded scene.</summary>
+	public static HudScript getHud()
+	{
+		return Object.FindObjectOfType<HudScript>();
+	}
+
 	/// <summary>The sound named name under the scene's AudioContainer object.</summary>
 	public static AudioSource getAudioFromContainer(string name)
 	{
