@@ -20,6 +20,7 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Add("Splash", Splash);
 		Add("EnvironmentLoader1", EnvironmentLoader);
 		Add("Dragon_simulator_New_Day", Environment);
 		Add("LoadingScene", () => new GameObject("Loading").AddComponent<SwitchScreenScript>());
@@ -27,6 +28,20 @@ public static class Scenes
 	}
 
 	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });
+
+	/// <summary>The first scene: GameState and the managers the game keeps across scenes.</summary>
+	static void Splash()
+	{
+		new GameObject("GameState").AddComponent<GameState>();
+		new GameObject("SoundManager").AddComponent<SoundManager>();
+		new GameObject("InAppHandler").AddComponent<InAppHandler>();
+		new GameObject("LocalPushNotificationManager").AddComponent<LocalPushNotificationManager>();
+		new GameObject("HealthManager").AddComponent<HealthManager>();
+		new GameObject("SquadMembersStats").AddComponent<SquadMembersStats>();
+		foreach (Type manager in new[] { typeof(EnergyManagerNew), typeof(LevelInfoManager), typeof(GAManager), typeof(LoadGunData),
+			typeof(SmartDiscountManager), typeof(NORRELIATapdaqHandler), typeof(TapdaqManager), typeof(LeaderBoardManager) })
+			new GameObject(manager.Name).AddComponent(manager);
+	}
 
 	/// <summary>Adds the environment scene, then opens SwitchScreenScript.Target.</summary>
 	static void EnvironmentLoader()

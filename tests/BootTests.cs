@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 1 and 2: the splash fetches the weapon catalogue and opens the menu through the loading scenes.</summary>
+public class BootTests : SceneTest
+{
+	[Fact]
+	public void SplashGetsTheCatalogueAndOpensTheMenu()
+	{
+		Load("Splash", 5);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		var guns = SingeltonBase<LoadGunData>.Instance.GunDataList;
+		Assert.Equal(29, guns.Count);
+		Assert.Equal(("AK 47", 1000, 1), (guns[4].name, guns[4].price, guns[4].currency));
+		Assert.Equal(990, Constants.getPlayerCoins());
+		Assert.Contains("weapons", Server.Calls);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void LoadingSceneOpensTheTarget()
+	{
+		SwitchScreenScript.Target = "Menu";
+		Load("LoadingScene", 2);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		NoExceptions();
+	}
+}
+
+/// <summary>Job 1's failure branch: with no server answering, the game stays on the splash.</summary>
+public class BootWithoutServerTests : SceneTest
+{
+	public BootWithoutServerTests() : base(serverUp: false) { }
+
+	[Fact]
+	public void SplashStaysWhenTheServerDoesNotAnswer()
+	{
+		Load("Splash", 5);
+		Assert.Equal("Splash", Application.loadedLevelName);
+		Assert.Empty(SingeltonBase<LoadGunData>.Instance.GunDataList);
+		NoExceptions();
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+
+/// <summary>
+/// A test that plays the game as the host does: the host's scene table, and the game-server
+/// stand-in on a free loopback port that GAME_SERVER_URL points the game at.
+/// </summary>
+public abstract class SceneTest : GameTest
+{
+	protected readonly GameServer.Server Server;
+
+	protected SceneTest(bool serverUp = true)
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", $"http://127.0.0.1:{port}/");
+		Server = new GameServer.Server(port, FakeServer.GangInfo, FakeServer.WeaponResponse);
+		if (serverUp) Server.Start();
+		Constants.discountedWeaponInfo = null;
+		Constants.CachedServerData_GangBO = new Sniper3DConstants.GangBO();
+		Scenes.Register();
+	}
+
+	/// <summary>Loads the scene as the game does and runs the frames that bring it up.</summary>
+	protected static void Load(string scene, float seconds = 0.1f)
+	{
+		Engine.LoadScene(scene);
+		Engine.Run(seconds);
+	}
+
+	public override void Dispose()
+	{
+		Server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		base.Dispose();
+	}
+}
