@@ -1,9 +1,191 @@
+using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
-/// <summary>The Menu scene.</summary>
+/// <summary>
+/// The Menu scene: the main menu and its bars, the mission window, the gun shop, the in-app store,
+/// the popups and tutorials, each screen a panel that slides in (place 0) and out (place 1), and
+/// the persistent services the splash would have made, when absent. Here are the arrays and the
+/// objects the code looks up by component or name; SceneFill gives the rest.
+/// </summary>
 public static class MenuScene
 {
+	/// <summary>Guns in the store: the server's catalogue.</summary>
+	const int Guns = 29;
+
 	public static void Build()
 	{
+		Persistent<InAppHandler>();
+		Persistent<NORRELIATapdaqHandler>(ads => { ads.waitForAdToLoadAnimation = Off("Wait", ads.transform); ads.ThankForInappPanel = Off("ThankYou", ads.transform); });
+		Persistent<SmartDiscountManager>();
+		Persistent<LocalPushNotificationManager>();
+		Root<Sniper3DLevelManager>("LevelManager");
+
+		var menu = Root<MainMenuManager>("Menu");
+		Transform ui = menu.transform;
+		menu.TopBar = Panel("TopBar", ui, typeof(TopBarScript));
+		TopBarScript top = menu.TopBar.GetComponent<TopBarScript>();
+		top._PlayerCoins = Label("_PlayerCoins", top.transform, "0");
+		top._PlayerCash = Label("_PlayerCash", top.transform, "0");
+		menu.MainMenuBottomBar = Panel("BottomBar", ui, typeof(BottomBarScript));
+		Child("Play", menu.MainMenuBottomBar.transform, typeof(Button));
+		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript));
+		menu.LevelScreenBottomBar = Panel("LevelScreenBottomBar", ui, typeof(LevelScreenBottomBarScript));
+		menu.Energy = Panel("Energy", ui, typeof(GetMoreEnergyScript));
+		top.EnergyTimer2 = Label("EnergyTimer2", menu.Energy.transform);
+		menu.RateUs = Panel("RateUs", ui, typeof(RateUsScript), typeof(AudioSource));
+		menu.LevelUp = Panel("LevelUp", ui, typeof(LevelUpScript));
+		menu.IAPScreen = Panel("IAPScreen", ui, typeof(IAPScreenManager));
+		menu.CongratsPanel = Panel("Congrats", ui, typeof(CongratsPanel));
+		menu.SnierNameOnCongratsPanel = Label("SniperName", menu.CongratsPanel.transform);
+		menu.RewardedVideoAcceptancePanel = Panel("TryGun", ui);
+		menu.SniperNameOnRewardedVideoPanel = Label("SniperName", menu.RewardedVideoAcceptancePanel.transform);
+		menu.LevelModes = Panel("LevelModes", ui, typeof(LevelWindowManager));
+
+		LevelWindowManager window = menu.LevelModes.GetComponent<LevelWindowManager>();
+		Transform w = window.transform;
+		window.NormalLevelsInfo = Episode("Missions", w);
+		window.BossLevelInfo = Episode("Bosses", w);
+		window.AssaultlevelInfo = Episode("Assaults", w);
+		window.LevelsPanel = Panel("LevelsPanel", w).gameObject;
+		window.MissionsPanel = Panel("MissionsPanel", w);
+		Transform m = window.MissionsPanel.transform;
+		window.MissionTitle = Label("Title", m);
+		window.MissionTarget = Label("Target", m);
+		window.MissionDescription = Label("Description", m);
+		window.EnergyValue = Label("Energy", m);
+		window.GoldValue = Label("Reward", m);
+		window.bossOverlay = Off("BossOverlay", w);
+		window.bossOverlayText = Label("Text", window.bossOverlay.transform);
+		window.EndlessOverlay = Off("EndlessOverlay", w);
+		window.EndlessOverlayText = Label("Text", window.EndlessOverlay.transform);
+		menu.SpeciaOfferPanel = window.SpecialOfferPanel = Panel("SpecialOfferPanel", w);
+		Transform o = window.SpecialOfferPanel.transform;
+		window.SniperName = Label("Gun", o);
+		window.OriginalPriceText = Label("Price", o);
+		window.DiscountedPriceText = Label("Offer", o);
+		window.DiscountText = Label("Discount", o);
+		window.DiscountText1 = Label("Discount1", o);
+		window.GunsModels = Many("Gun", Guns, o);
+		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript));
+		window.BuyButton = Off("BuyButton", w);
+		window.DisabledButtons = Many("Disabled", 5, w, typeof(Button));
+		window.SelectedButtons = Many("Selected", 5, w);
+		window._3DModelsCameras = new GameObject[0];
+		window.RewardGuns = Enumerable.Range(0, Guns).Select(i => Off("RewardGun" + i, w)).ToArray();
+		window.targetLevelImages = Enum.GetValues(typeof(Sniper3DLevelData.ImageType)).Cast<object>().Select(_ => new Sprite()).ToArray();
+		window.CongratsPanel = menu.CongratsPanel;
+		var episode = Child("Episode2", w, typeof(EpisodeButtonScript), typeof(BoxCollider)).GetComponent<EpisodeButtonScript>();
+		episode.lockSprite = Off("Lock", episode.transform);
+
+		var store = Child("Store", ui, typeof(NewStoreScript)).GetComponent<NewStoreScript>();
+		Transform s = store.transform;
+		menu.StoreMenu = store;
+		store.GunsModel = Panel("GunsModel", s);
+		store.RiflesModel = Panel("RiflesModel", s);
+		store.CategoryScreenUpgrdaesection = Panel("GunPage", s);
+		Transform page = store.CategoryScreenUpgrdaesection.transform;
+		store.Guns = Many("Gun", Guns, store.GunsModel.transform);
+		store.Rifles = Many("Rifle", Guns, store.RiflesModel.transform);
+		store.GunNames = store.Guns.Select(g => Label("Name", g.transform)).ToArray();
+		store.RifleNames = store.Rifles.Select(g => Label("Name", g.transform)).ToArray();
+		store.txtPlayerCoins = top._PlayerCoins;
+		store.txtPlayerCash = top._PlayerCash;
+		store.GunPrice = Label("Price", page);
+		store.DamageText = Label("Damage", page);
+		store.StabilityText = Label("Stability", page);
+		store.ZoomText = Label("Zoom", page);
+		store.ClipSize = Label("ClipSize", page);
+		store.ButtonBuyGun = Child("Buy", page);
+		Child("Gold", store.ButtonBuyGun.transform);
+		Child("Cash", store.ButtonBuyGun.transform);
+		store.LevelNeededGO = Off("LevelNeeded", page);
+		Child("LvlNumber", store.LevelNeededGO.transform, typeof(TextMesh));
+		store.SniperGunSection = Child("SniperGunSection", s, typeof(ScrollRect)).transform;
+		store.IAPScreen = menu.IAPScreen;
+
+		IAPScreenManager iap = menu.IAPScreen.GetComponent<IAPScreenManager>();
+		iap.IAPScreen = menu.IAPScreen;
+		iap.CoinsPanel = Panel("CoinsPanel", iap.transform);
+		iap.CashPanel = Panel("CashPanel", iap.transform);
+		iap.inAppPrices = InAppHandler.InAppIDsGold.Select(id => Product(id, iap.CoinsPanel.transform)).Concat(InAppHandler.InAppIDsCash.Select(id => Product(id, iap.CashPanel.transform)))
+			.Append(Product(InAppHandler.InAppID_AdRemoval, iap.transform)).ToArray();
+
+		var gun = Root<MenuPlayerGunEquipment>("MenuGun");
+		gun.Snipers = Many("Sniper", Guns, gun.transform);
+
+		var buyTutorial = Root<GunBuyStoreTutorial>("GunBuyTutorial");
+		Transform t = buyTutorial.transform;
+		buyTutorial.WelcomeDialogue = Off("Welcome", t);
+		buyTutorial.GunSelection = Off("ChooseGun", t);
+		buyTutorial.GunBuy = Off("BuyGun", t);
+		buyTutorial.GunEquip = Off("EquipGun", t);
+		buyTutorial.BuyConfirmation = Off("Confirmation", t);
+		buyTutorial.Play = Off("Play", t);
+		buyTutorial.GunsButtons = Many("GunButton", 4, t);
+		var swipe = Root<Sniper3DMenuTutorialManager>("StoreTutorial");
+		swipe.WeaponSwipeHint = Off("SwipeHint", swipe.transform);
+		Root<MissionsScreenTutorialManager>("MissionsTutorial");
+		var boss = Root<BossPoPup>("BossPopup");
+		boss.BossPromptBG = Off("PromptBG", boss.transform);
+		var assault = Root<AssaultMissionPopup>("AssaultPopup");
+		assault.AssaultPromptBG = Off("PromptBG", assault.transform);
+		var endless = Root<EndlessTutorialManager>("EndlessPopup");
+		endless.EndlessPromptBG = Off("PromptBG", endless.transform);
+		Root<ScrollRectScript>("MissionList");
+		Root<ScrollButtonDownScript>("ScrollUp");
+	}
+
+	static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>
+	static void Persistent<T>(Action<T> set = null) where T : Component
+	{
+		if (UnityEngine.Object.FindObjectOfType<T>() != null) return;
+		T c = Root<T>(typeof(T).Name);
+		set?.Invoke(c);
+	}
+
+	static GameObject Child(string name, Transform parent, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	/// <summary>An object that the scene keeps hidden until the game shows it.</summary>
+	static GameObject Off(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = Child(name, parent, components);
+		go.SetActive(false);
+		SceneFill.Hidden.Add(go);
+		return go;
+	}
+
+	static GameObject[] Many(string name, int count, Transform parent, params Type[] components) =>
+		Enumerable.Range(0, count).Select(i => Child(name + i, parent, components)).ToArray();
+
+	static Text Label(string name, Transform parent, string text = "")
+	{
+		var label = Child(name, parent, typeof(Text)).GetComponent<Text>();
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>An in-app product on the store screen, with its price label.</summary>
+	static IAPScreenManager.InappProduct Product(string id, Transform parent) =>
+		new IAPScreenManager.InappProduct { productId = id, priceText = Label(id, parent).gameObject };
+
+	/// <summary>A panel that slides in and out; SceneFill gives it its two places.</summary>
+	static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
+		Child(name, parent, components.Append(typeof(AnimateTweenUsingPositionArray)).ToArray()).GetComponent<AnimateTweenUsingPositionArray>();
+
+	/// <summary>The missions of one mode, from Resources/LevelInfo.</summary>
+	static Sniper3dEpisodeInfo Episode(string name, Transform parent)
+	{
+		var info = Child(name, parent, typeof(Sniper3dEpisodeInfo)).GetComponent<Sniper3dEpisodeInfo>();
+		info._EpisodeData = new[] { Resources.Load<Sniper3DLevelInfo>("LevelInfo/" + name) };
+		return info;
 	}
 }

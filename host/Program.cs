@@ -7,8 +7,11 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
-/// the splash scene (or the scene named as the first argument), then runs frames and reads commands, one a line, from stdin:
-/// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | show | prefs | quit
+/// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
+/// then runs frames and reads commands, one a line, from stdin:
+/// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE |
+/// show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set` sets a static field
+/// (state that a scene not merged yet would leave, e.g. set Constants.isComingFromGameplay true).
 /// </summary>
 public static class Program
 {
@@ -17,6 +20,7 @@ public static class Program
 		GameServer.Server server = Scenes.StartServer();
 		{
 			Scenes.Register();
+			if (args.Length > 0 && !Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
 			Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
 			Engine.Step(Engine.FrameTime);
 			string line;
@@ -35,6 +39,14 @@ public static class Program
 		return 0;
 	}
 
+	/// <summary>Sets a saved value: a whole number, a decimal one (with a point) or text.</summary>
+	static void Pref(string key, string value)
+	{
+		if (int.TryParse(value, out int i)) PlayerPrefs.SetInt(key, i);
+		else if (value.Contains('.')) PlayerPrefs.SetFloat(key, F(value));
+		else PlayerPrefs.SetString(key, value);
+	}
+
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
 	static void Run(string[] c)
@@ -50,17 +62,28 @@ public static class Program
 			case "tap": Input.Tap(new Vector2(F(c[1]), F(c[2]))); Engine.Run(0.1f); break;
 			case "drag": Input.Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(F(c[1]), F(c[2])), 10); Engine.Run(0.5f); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), c[1], true)); Engine.Run(0.1f); break;
+			case "pause": Engine.ApplicationPause(true); break;
+			case "resume": Engine.ApplicationPause(false); Engine.Run(0.1f); break;
 			case "show": Show(); break;
+			case "prefs" when c.Length > 2: Pref(c[1], c[2]); break;
 			case "prefs": foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key)) Console.WriteLine($"{kv.Key} = {kv.Value}"); break;
-			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | show | prefs | quit"); break;
+			case "set":
+				int at = c[1].LastIndexOf('.');
+				System.Reflection.FieldInfo field = typeof(Constants).Assembly.GetType(c[1].Substring(0, at)).GetField(c[1].Substring(at + 1));
+				field.SetValue(null, field.FieldType == typeof(bool) ? c[2] == "true" : Convert.ChangeType(c[2], field.FieldType, CultureInfo.InvariantCulture));
+				break;
+			case "load": SwitchScreenScript.Target = c[1]; Application.LoadLevel("LoadingScene"); Engine.Run(1.5f); break;
+			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
 		}
 	}
 
-	/// <summary>The scene, the texts on screen and the tagged objects with their screen positions.</summary>
+	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions.</summary>
 	public static void Show()
 	{
 		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}");
-		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
+		Console.WriteLine("  panels in: " + string.Join(", ", Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<AnimateTweenUsingPositionArray>() && In(g)).Select(Path)));
+		Console.WriteLine("  shown: " + string.Join(", ", SceneFill.Hidden.Where(g => g && g.activeInHierarchy && In(g)).Select(Path)));
+		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && In(g)))
 		{
 			string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
@@ -72,6 +95,9 @@ public static class Program
 			Console.WriteLine($"  {go.tag} {Path(go)} at {go.transform.position}{at}");
 		}
 	}
+
+	/// <summary>Whether the object is on screen: no panel it sits on is slid out.</summary>
+	public static bool In(GameObject go) => go.GetComponentsInParent<AnimateTweenUsingPositionArray>().All(p => p.CurrentPosID == 0);
 
 	static string Path(GameObject go) => go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 }

@@ -16,13 +16,17 @@ public static class SceneFill
 
 	static HashSet<Component> placed = new HashSet<Component>();
 
+	/// <summary>Objects a scene builds hidden (popups, overlays, tutorial steps); `show` lists those the game has shown.</summary>
+	public static readonly List<GameObject> Hidden = new List<GameObject>();
+
 	/// <summary>
-	/// Fills the fields of every component in the scene, and of the children it adds. The game's
-	/// components placed before the fill are shared by every field of their type; the fill makes a
-	/// new one for each other field.
+	/// Fills the fields of every component in the scene, and of the children it adds. A game
+	/// component placed before the fill, the only one of its type, is shared by every field of its
+	/// type; the fill makes a new one for each other field.
 	/// </summary>
 	public static void All()
 	{
+		Hidden.RemoveAll(g => !g);
 		placed = new HashSet<Component>(Engine.AllObjects().SelectMany(g => g.GetComponents<Component>()));
 		var done = new HashSet<Component>();
 		for (int pass = 0; pass < 4; pass++)
@@ -31,6 +35,26 @@ public static class SceneFill
 				.Where(c => c.GetType().Assembly == game && !done.Contains(c)).ToArray();
 			if (pending.Length == 0) break;
 			foreach (Component c in pending) { done.Add(c); Fields(c); }
+		}
+		Panels();
+	}
+
+	/// <summary>Where a panel waits off screen: one screen height above its place.</summary>
+	public static readonly Vector3 OffScreen = new Vector3(0, 720, 0);
+
+	/// <summary>
+	/// Each position-tweened panel the scene left without places gets two, as the game's panels
+	/// have: 0 on screen and 1 off screen, where it starts; and the tween that moves it.
+	/// </summary>
+	static void Panels()
+	{
+		foreach (AnimateTweenUsingPositionArray p in Engine.AllObjects().SelectMany(g => g.GetComponents<AnimateTweenUsingPositionArray>()).Where(p => p.PositionArray.Count == 0).ToArray())
+		{
+			p.PositionArray.Add(Vector3.zero);
+			p.PositionArray.Add(OffScreen);
+			p.CurrentPosID = 1;
+			p.transform.localPosition = OffScreen;
+			if (!p.GetComponent<AnimateTweenPositionObject>()) p.gameObject.AddComponent<AnimateTweenPositionObject>();
 		}
 	}
 
@@ -57,8 +81,8 @@ public static class SceneFill
 		if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
 		if (type.Assembly == game)
 		{
-			Component existing = placed.FirstOrDefault(c => c && type.IsInstanceOfType(c));
-			if (existing) return existing;
+			Component[] existing = placed.Where(c => c && type.IsInstanceOfType(c)).Take(2).ToArray();
+			if (existing.Length == 1) return existing[0];
 		}
 		return Child(owner, name).gameObject.AddComponent(type);
 	}

@@ -18,6 +18,22 @@ public static class Scenes
 		return server;
 	}
 
+	class Caller : MonoBehaviour { }
+
+	/// <summary>
+	/// What the splash does before it opens the menu: fetches the weapon catalogue (and a new
+	/// device's wallet) from the server, running frames until it answers. True on success.
+	/// </summary>
+	public static bool FetchWeapons()
+	{
+		ServerConstants.ResponceStatusCodes? answer = null;
+		var caller = new GameObject("Splash").AddComponent<Caller>();
+		ServerCallHandler.GetWeapons(caller, (code, msg) => answer = code);
+		for (int i = 0; i < 300 && answer == null; i++) Engine.Step(Engine.FrameTime);
+		UnityEngine.Object.Destroy(caller.gameObject);
+		return answer == ServerConstants.ResponceStatusCodes.Success;
+	}
+
 	public static void Register()
 	{
 		Add("EnvironmentLoader1", EnvironmentLoader);

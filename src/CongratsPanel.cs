@@ -10,4 +10,10 @@ public class CongratsPanel : MonoBehaviour
 	{
 		GetComponent<AnimateTweenUsingPositionArray>().InAnimation();
 	}
+
+	/// <summary>The panel's OK button: it slides out.</summary>
+	public void OutAnimation()
+	{
+		GetComponent<AnimateTweenUsingPositionArray>().OutAnimation();
+	}
 }

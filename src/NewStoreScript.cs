@@ -194,7 +194,7 @@ public class NewStoreScript : MonoBehaviour {
     {
         GunBuyStoreTutorial gst = FindObjectOfType<GunBuyStoreTutorial>();
         // Stops horizontal scrolling while the tutorial forces a choice; onSniperButton turns it
-        // back on when id 1 is chosen.
+        // back on when id 2 is chosen.
         SniperGunSection.GetComponent<ScrollRect>().horizontal = false;
         gst.EnforceGunSelection();
     }
@@ -606,9 +606,10 @@ public class NewStoreScript : MonoBehaviour {
     /// </summary>
     public void onSniperButton(int id)
     {
-        // Choosing the first sniper during the buy tutorial moves the tutorial on and re-enables
-        // the scrolling that enforcegunselection turned off.
-        if(id == 1 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughStoreTutorialBuyGun())
+        // Choosing the second sniper (the tutorial's gun, through Sniper2Tutorial) during the buy
+        // tutorial moves the tutorial on and re-enables the scrolling that enforcegunselection
+        // turned off.
+        if(id == 2 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughStoreTutorialBuyGun())
         {
             if (FindObjectOfType<GunBuyStoreTutorial>())
             {

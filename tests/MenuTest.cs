@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Starts as `dotnet run --project host -- Menu` does: the server stand-in (on a free port), the
+/// scene table, the weapon catalogue fetched as the splash does, then the Menu scene. Taps are the
+/// host's `call`; each waits out the menu's one-second tap gate.
+/// </summary>
+public abstract class MenuTest : GameTest
+{
+	readonly string savedUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+	protected readonly GameServer.Server Server;
+
+	protected MenuTest()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/");
+		probe.Stop();
+		Server = Scenes.StartServer();
+		Constants.isComingFromGameplay = Constants.isComingFromLevels = Constants.ShouldShowLevelUp = Constants.GotGunFromRewardedVideo = false;
+		Constants.CanClickButton = Constants.isSniperShopSelected = true;
+		Constants.ShouldRateUsShow = 0;
+	}
+
+	/// <summary>Opens the menu as it opens after the splash (or after a mission) and runs its first seconds.</summary>
+	protected void Open(float seconds = 2)
+	{
+		Scenes.Register();
+		if (SingeltonBase<LoadGunData>.Instance.GunDataList.Count == 0) Assert.True(Scenes.FetchWeapons());
+		SwitchScreenScript.Target = "Menu";
+		Engine.LoadScene("Menu");
+		Engine.Run(seconds);
+	}
+
+	/// <summary>Taps a button: calls the method as the host's `call` does, then waits past the tap gate.</summary>
+	protected static void Tap(string type, string method, params string[] args)
+	{
+		Engine.Call(type, method, args);
+		Engine.Run(1.1f);
+	}
+
+	/// <summary>The gun shop, from the mission window's store button.</summary>
+	protected static void OpenStore()
+	{
+		Tap("MainMenuManager", "OnPlayNew");
+		Tap("LevelScreenBottomBarScript", "OnStoreButton");
+	}
+
+	/// <summary>Whether billing was asked for the product (and, as it always does here, said it was not paid).</summary>
+	protected static bool Billed(string sku) => Engine.Logs.Contains($"[billing] purchase {sku}: cancelled, nothing is paid");
+
+	/// <summary>The object at the path from its root (e.g. "Menu/TopBar/_PlayerCoins"), shown or hidden.</summary>
+	protected static GameObject Find(string path)
+	{
+		string[] parts = path.Split('/', 2);
+		foreach (GameObject root in Engine.AllObjects())
+			if (root.transform.parent == null && root.name == parts[0] && (parts.Length == 1 ? root.transform : root.transform.Find(parts[1])) is Transform t && t)
+				return t.gameObject;
+		return null;
+	}
+
+	protected static string Text(string path) => Find(path).GetComponent<Text>().text;
+	/// <summary>Whether the panel (or object) is on screen, as `show` lists it.</summary>
+	protected static bool In(string path) => Find(path) is GameObject g && g.activeInHierarchy && Program.In(g);
+
+	public override void Dispose()
+	{
+		Server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", savedUrl);
+		base.Dispose();
+	}
+}
