@@ -20,6 +20,7 @@ public class BootTests : SceneTest
 	[Fact]
 	public void LoadingSceneOpensTheTarget()
 	{
+		Assert.True(Scenes.FetchWeapons());
 		SwitchScreenScript.Target = "Menu";
 		Load("LoadingScene", 2);
 		Assert.Equal("Menu", Application.loadedLevelName);

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,18 +9,10 @@ using Xunit;
 /// scene table, the weapon catalogue fetched as the splash does, then the Menu scene. Taps are the
 /// host's `call`; each waits out the menu's one-second tap gate.
 /// </summary>
-public abstract class MenuTest : GameTest
+public abstract class MenuTest : SceneTest
 {
-	readonly string savedUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-	protected readonly GameServer.Server Server;
-
 	protected MenuTest()
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/");
-		probe.Stop();
-		Server = Scenes.StartServer();
 		Constants.isComingFromGameplay = Constants.isComingFromLevels = Constants.ShouldShowLevelUp = Constants.GotGunFromRewardedVideo = false;
 		Constants.CanClickButton = Constants.isSniperShopSelected = true;
 		Constants.ShouldRateUsShow = 0;
@@ -31,7 +21,6 @@ public abstract class MenuTest : GameTest
 	/// <summary>Opens the menu as it opens after the splash (or after a mission) and runs its first seconds.</summary>
 	protected void Open(float seconds = 2)
 	{
-		Scenes.Register();
 		if (SingeltonBase<LoadGunData>.Instance.GunDataList.Count == 0) Assert.True(Scenes.FetchWeapons());
 		SwitchScreenScript.Target = "Menu";
 		Engine.LoadScene("Menu");
@@ -68,11 +57,4 @@ public abstract class MenuTest : GameTest
 	protected static string Text(string path) => Find(path).GetComponent<Text>().text;
 	/// <summary>Whether the panel (or object) is on screen, as `show` lists it.</summary>
 	protected static bool In(string path) => Find(path) is GameObject g && g.activeInHierarchy && Program.In(g);
-
-	public override void Dispose()
-	{
-		Server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", savedUrl);
-		base.Dispose();
-	}
 }

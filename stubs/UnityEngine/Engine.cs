@@ -45,14 +45,19 @@ namespace UnityEngine
 
 		// ---- host controls -------------------------------------------------------------------
 
-		public static void AddScene(string name, Action build) => Scenes.Add(new KeyValuePair<string, Action>(name, build));
+		public static void AddScene(string name, Action build)
+		{
+			int i = Scenes.FindIndex(s => s.Key == name);
+			if (i >= 0) Scenes[i] = new KeyValuePair<string, Action>(name, build);
+			else Scenes.Add(new KeyValuePair<string, Action>(name, build));
+		}
 
-		/// <summary>Destroys every object and clears time, input, logs, prefs cache and hooks' state.</summary>
+		/// <summary>Destroys every object and clears time, input, logs, prefs cache and hooks' state; the scene table stays.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-			destroyQueue.Clear(); pendingLoads.Clear(); built.Clear(); Scenes.Clear();
+			destroyQueue.Clear(); pendingLoads.Clear(); built.Clear();
 			buildDepth = 0; fixedAccumulator = 0; ExceptionCount = 0; Logs.Clear();
 			LoadedScene = ""; LoadedSceneIndex = 0;
 			Time.ResetClock();
