@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
 /// the splash scene (or the scene named as the first argument), then runs frames and reads commands, one a line, from stdin:
-/// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | show | prefs | quit
+/// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | show | prefs | quit
 /// </summary>
 public static class Program
 {
@@ -47,13 +47,21 @@ public static class Program
 				object result = Engine.Call(c[1].Substring(0, dot), c[1].Substring(dot + 1), c.Skip(2).ToArray());
 				if (result != null) Console.WriteLine("= " + result);
 				break;
+			case "press": Press(c[1]); break;
 			case "tap": Input.Tap(new Vector2(F(c[1]), F(c[2]))); Engine.Run(0.1f); break;
 			case "drag": Input.Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(F(c[1]), F(c[2])), 10); Engine.Run(0.5f); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), c[1], true)); Engine.Run(0.1f); break;
 			case "show": Show(); break;
 			case "prefs": foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key)) Console.WriteLine($"{kv.Key} = {kv.Value}"); break;
-			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | show | prefs | quit"); break;
+			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | show | prefs | quit"); break;
 		}
+	}
+
+	/// <summary>A player's tap on the button of that name on screen.</summary>
+	public static void Press(string name)
+	{
+		Engine.AllObjects().First(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>()).GetComponent<Button>().Press();
+		Engine.Run(0.1f);
 	}
 
 	/// <summary>The scene, the texts on screen and the tagged objects with their screen positions.</summary>
@@ -64,6 +72,7 @@ public static class Program
 		{
 			string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
+			if (go.GetComponent<Image>() is Image bar && bar.fillAmount < 1) Console.WriteLine($"  bar {Path(go)}: {bar.fillAmount:F2}");
 		}
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))

@@ -25,6 +25,7 @@ public static class Scenes
 		Add("Dragon_simulator_New_Day", Environment);
 		Add("LoadingScene", () => new GameObject("Loading").AddComponent<SwitchScreenScript>());
 		Add("Menu", MenuScene.Build);
+		for (int n = 0; n < 20; n++) { int level = n; Add("Level" + level, () => LevelScene.Build(level)); }
 	}
 
 	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });

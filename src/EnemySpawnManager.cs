@@ -99,6 +99,7 @@ public class EnemySpawnManager : MonoBehaviour
                 {
                     Invoke("showLevelComplete", levelCompleteOrBossShowDelay);
                     LMC.gameplayOver = true;
+                    GameManager.Instance.setMissionEndTime();
                 }
         }
     }

@@ -219,6 +219,8 @@ public class LevelWinFail : MonoBehaviour
 			// the scene loaded is "Level1" while Selected_Level becomes 2.
 			SwitchScreenScript.Target = "Level" + Constants.Selected_Level.ToString();
 			Constants.Selected_Level++;
+			this.setMissionDetails(Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions")._LevelData[Constants.Selected_Level - 1]);
+			LMC.currentLevelData = LevelDataLoader.Instance.getLevelData(1, Constants.Selected_Level - 1);
 		}
 		else
 		{

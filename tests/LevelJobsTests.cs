@@ -1,0 +1,183 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs 21, 23, 24, 27 and 28 through the host's Level scene: a mission played from the menu's
+/// Start to its result, with the host's buttons, drags and frames.
+/// </summary>
+public class LevelJobsTests : SceneTest
+{
+	public LevelJobsTests()
+	{
+		Constants.reset();
+		LMC.currentLevelData = null;
+	}
+
+	/// <summary>The boot, then the mission window's Start (the menu's LevelPlayScript and level manager) for the mission.</summary>
+	static void Play(int mission)
+	{
+		Load("Splash", 5);
+		LevelInfoManager.Instance.SelectedSniperLevel = mission;
+		Constants.IsLevelSelected = true;
+		new GameObject("LevelManager").AddComponent<Sniper3DLevelManager>();
+		new GameObject("Start").AddComponent<LevelPlayScript>().OnLevelPlay();
+		Engine.Run(2);
+	}
+
+	static string Text(string path) => GameObject.Find(path)?.GetComponent<Text>().text;
+
+	static EnemyScript[] Enemies() => Object.FindObjectsOfType<EnemyScript>().Where(e => e.IsAlive).ToArray();
+
+	/// <summary>A one-finger drag, as the host's drag command, that turns the view onto the point.</summary>
+	static void AimAt(Vector3 point)
+	{
+		FPSController fps = Object.FindObjectOfType<FPSController>();
+		Vector3 to = point - fps.FPSCamera.transform.position;
+		Vector3 now = fps.FPSmain.transform.localEulerAngles;
+		float yaw = Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg, pitch = -Mathf.Atan2(to.y, new Vector2(to.x, to.z).magnitude) * Mathf.Rad2Deg;
+		float perPixel = fps.FPSCamera.fieldOfView / Screen.height;
+		Input.Drag(new Vector2(640, 360), new Vector2(Mathf.DeltaAngle(now.y, yaw), -Mathf.DeltaAngle(now.x, pitch)) / perPixel, 10);
+		Engine.Run(0.5f);
+	}
+
+	static Vector3 Head(EnemyScript enemy) => enemy.transform.Find("Head").position;
+
+	[Fact]
+	public void BriefingThenBeginStartsControlsAndEnemies()
+	{
+		Play(4);
+		Assert.Equal("Level3", Application.loadedLevelName);
+		Engine.Run(6);
+		Assert.Equal(("Rocket Team", "Kill the rocket soldier before he fires."), (Text("Hud/BeginScreen/Title"), Text("Hud/BeginScreen/Objective")));
+		Transform view = Object.FindObjectOfType<FPSController>().FPSmain.transform;
+		Input.Drag(new Vector2(640, 360), new Vector2(100, 0), 10);
+		Engine.Run(1);
+		Assert.Equal(Quaternion.identity, view.localRotation);
+		Assert.Empty(Enemies());
+
+		Program.Press("Begin");
+		Assert.Null(GameObject.Find("Hud/BeginScreen"));
+		Assert.NotNull(GameObject.Find("Hud/HudItems/Fire"));
+		Input.Drag(new Vector2(640, 360), new Vector2(100, 0), 10);
+		Engine.Run(3);
+		Assert.NotEqual(Quaternion.identity, view.localRotation);
+		Assert.Single(Enemies());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AimedShotsHitAndCountHeadshotsAMissOnlyUsesABulletReloadRefills()
+	{
+		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
+		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial2(true);
+		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial3(true);
+		Play(1);
+		Program.Press("Begin");
+		Engine.Run(8);
+		EnemyScript soldier = Enemies().Single();
+
+		Program.Press("Fire");
+		Assert.Equal(("4", 60), (Text("Hud/HudItems/Ammo/RemainingAmmo"), (int)soldier.currentHealth));
+
+		AimAt(Head(soldier));
+		Engine.Run(1);
+		Program.Press("Fire");
+		Assert.Equal(("3", 0, 1), (Text("Hud/HudItems/Ammo/RemainingAmmo"), (int)soldier.currentHealth, Constants.HeadShots));
+		Assert.Equal("HEADSHOT", Text("Hud/HeadShot"));
+		for (int shot = 0; shot < 4; shot++)
+		{
+			Engine.Run(1.1f);
+			Program.Press("Fire");
+		}
+		Assert.Equal("0", Text("Hud/HudItems/Ammo/RemainingAmmo"));
+		Program.Press("Reload");
+		Assert.Equal(("5", "/5"), (Text("Hud/HudItems/Ammo/RemainingAmmo"), Text("Hud/HudItems/Ammo/TotalAmmo")));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void EnemiesComeMoveAndFireUntilThePlayerFalls()
+	{
+		Play(1);
+		Program.Press("Begin");
+		Engine.Run(2.5f);
+		EnemyScript soldier = Enemies().Single();
+		float far = soldier.transform.position.z;
+		Engine.Run(2);
+		Assert.True(soldier.transform.position.z < far);
+		Image health = GameObject.Find("Hud/HudItems/HealthBar").GetComponent<Image>();
+		Engine.Run(10);
+		Assert.InRange(health.fillAmount, 0.5f, 0.99f);
+
+		Engine.Run(60);
+		Assert.True(Object.FindObjectOfType<PlayerScript>().isPlayerDead());
+		Assert.Null(GameObject.Find("Hud/HudItems"));
+		Engine.Run(2);
+		Program.Press("MainMenu");
+		Engine.Run(2);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void LastKillCompletesTheMissionWithRewardsUnlockAndServerSync()
+	{
+		Play(1);
+		Program.Press("Begin");
+		foreach (float arrive in new[] { 8f, 16f, 15f })
+		{
+			Engine.Run(arrive);
+			AimAt(Head(Enemies().Single()));
+			Program.Press("Fire");
+		}
+		Engine.Run(14);
+
+		float seconds = GameManager.Instance.getMissionCompleteTime();
+		Assert.InRange(seconds, 30, 60);
+		int timeBonus = (int)Mathf.Clamp(Mathf.Round(1000 / seconds), 10, 100);
+		Assert.Equal("MISSION COMPLETE", Text("Hud/LevelWinFail/MainScreen/WinTitle"));
+		Assert.Equal(new[] { timeBonus.ToString(), "10", "3", (timeBonus + 10).ToString(), "3" },
+			new[] { "TimeBonus", "Accuracy", "HeadShots", "TotalReward", "TotalRewardGems" }.Select(t => Text("Hud/LevelWinFail/MainScreen/" + t)));
+		Assert.Equal((98550 + timeBonus + 10, 993), (Constants.getPlayerCash(), Constants.getPlayerCoins()));
+		Assert.Equal((1, timeBonus + 10), (PreferenceManager.getHuntsNumber(), PreferenceManager.getLeaderBoardScore()));
+		Assert.Equal(2, LevelInfoManager.Instance.UnlockedSniperLevel);
+		Assert.Equal(993, (int)Server.Profile["gold"]);
+
+		Program.Press("Next");
+		Engine.Run(3);
+		Assert.Equal(("Level1", "Rooftops"), (Application.loadedLevelName, Text("Hud/BeginScreen/Title")));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void GameOverShowsTheFailScreenAndRetryPlaysAgainForEnergy()
+	{
+		Play(6);
+		Program.Press("Begin");
+		Engine.Run(45);
+
+		Assert.Equal("MISSION FAILED", Text("Hud/LevelWinFail/MainScreen/LoseTitle"));
+		Assert.Equal(("0", "0"), (Text("Hud/LevelWinFail/MainScreen/CashReward"), Text("Hud/LevelWinFail/MainScreen/TotalReward")));
+		Assert.Null(GameObject.Find("Hud/LevelWinFail/BottomArea/Next"));
+		Assert.Equal((1, 1), (PreferenceManager.getHuntsNumber(), SmartDiscountManager.Instance.LevelFailedTimes));
+		Assert.Contains("mission/complete", Server.Calls);
+		float energy = EnergyManagerNew.Instance.CurrentEnergy;
+
+		Program.Press("Retry");
+		Engine.Run(3);
+		Assert.Equal(("Level5", "Breakout"), (Application.loadedLevelName, Text("Hud/BeginScreen/Title")));
+		Assert.InRange(energy - EnergyManagerNew.Instance.CurrentEnergy, 0.9f, 1f);
+		Assert.Contains("mission/start", Server.Calls);
+		NoExceptions();
+	}
+
+	public override void Dispose()
+	{
+		foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null).ToArray())
+			Object.Destroy(root);
+		Engine.Step(0);
+		base.Dispose();
+	}
+}
