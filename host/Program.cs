@@ -9,9 +9,9 @@ using UnityEngine.UI;
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
 /// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
 /// then runs frames and reads commands, one a line, from stdin:
-/// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE |
-/// show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set` sets a static field
-/// (state that a scene not merged yet would leave, e.g. set Constants.isComingFromGameplay true).
+/// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE |
+/// set Type.Field VALUE | show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set`
+/// sets a static field (e.g. set Constants.isComingFromGameplay true).
 /// </summary>
 public static class Program
 {
@@ -59,6 +59,7 @@ public static class Program
 				object result = Engine.Call(c[1].Substring(0, dot), c[1].Substring(dot + 1), c.Skip(2).ToArray());
 				if (result != null) Console.WriteLine("= " + result);
 				break;
+			case "press": Press(c[1]); break;
 			case "tap": Input.Tap(new Vector2(F(c[1]), F(c[2]))); Engine.Run(0.1f); break;
 			case "drag": Input.Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(F(c[1]), F(c[2])), 10); Engine.Run(0.5f); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), c[1], true)); Engine.Run(0.1f); break;
@@ -73,8 +74,15 @@ public static class Program
 				field.SetValue(null, field.FieldType == typeof(bool) ? c[2] == "true" : Convert.ChangeType(c[2], field.FieldType, CultureInfo.InvariantCulture));
 				break;
 			case "load": SwitchScreenScript.Target = c[1]; Application.LoadLevel("LoadingScene"); Engine.Run(1.5f); break;
-			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
+			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
 		}
+	}
+
+	/// <summary>A player's tap on the button of that name on screen.</summary>
+	public static void Press(string name)
+	{
+		Engine.AllObjects().First(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>()).GetComponent<Button>().Press();
+		Engine.Run(0.1f);
 	}
 
 	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions.</summary>
@@ -87,6 +95,7 @@ public static class Program
 		{
 			string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
+			if (go.GetComponent<Image>() is Image bar && bar.fillAmount < 1) Console.WriteLine($"  bar {Path(go)}: {bar.fillAmount:F2}");
 		}
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))

@@ -53,7 +53,7 @@ public class MenuJobsTests : MenuTest
 		Open();
 		Tap("BottomBarScript", "onPlay");
 		Tap("LevelPlayScript", "OnLevelPlay");
-		Assert.Equal("LoadingScene", Application.loadedLevelName);
+		Assert.Equal("Level0", Application.loadedLevelName);
 		Assert.InRange(Energy.CurrentEnergy, 0f, 0.01f);
 
 		Open();
@@ -124,7 +124,7 @@ public class MenuJobsTests : MenuTest
 	{
 		Open();
 		Tap("BottomBarScript", "onPlay");
-		Assert.Equal(("LoadingScene", "Level0"), (Application.loadedLevelName, SwitchScreenScript.Target));
+		Assert.Equal(("Level0", "Level0"), (Application.loadedLevelName, SwitchScreenScript.Target));
 		Assert.Equal(10f, Energy.CurrentEnergy);
 
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
@@ -132,7 +132,7 @@ public class MenuJobsTests : MenuTest
 		Open();
 		Tap("BottomBarScript", "onPlay");
 		Tap("LevelPlayScript", "OnLevelPlay");
-		Assert.Equal(("LoadingScene", "Level2"), (Application.loadedLevelName, SwitchScreenScript.Target));
+		Assert.Equal(("Level2", "Level2"), (Application.loadedLevelName, SwitchScreenScript.Target));
 		Assert.Equal(3, Constants.Selected_Level);
 		Assert.NotNull(LMC.currentLevelData);
 		NoExceptions();

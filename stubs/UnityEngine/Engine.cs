@@ -52,9 +52,15 @@ namespace UnityEngine
 			else Scenes.Add(new KeyValuePair<string, Action>(name, build));
 		}
 
-		/// <summary>Destroys every object and clears time, input, logs, prefs cache and hooks' state; the scene table stays.</summary>
+		/// <summary>
+		/// Ends the app as Unity does when it quits (every object destroyed, with OnDisable and
+		/// OnDestroy, so static events lose their handlers), then clears time, input, logs, prefs
+		/// cache and hooks' state; the scene table stays.
+		/// </summary>
 		public static void Reset()
 		{
+			buildDepth = 0;
+			foreach (GameObject go in objects.Where(g => !g.destroyed && !g.isAsset && g.transform.parent == null).ToArray()) DestroyNow(go);
 			foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
 			destroyQueue.Clear(); pendingLoads.Clear(); built.Clear();
@@ -63,6 +69,7 @@ namespace UnityEngine
 			Time.ResetClock();
 			Input.Clear();
 			Physics.ResetState();
+			Random.InitState(12345);
 			PlayerPrefs.Reload();
 			foreach (Action a in ResetHooks) a();
 		}

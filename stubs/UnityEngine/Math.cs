@@ -392,7 +392,7 @@ namespace UnityEngine
 		public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
 	}
 
-	/// <summary>Seedable random numbers (Random.InitState), as deterministic as the tests need.</summary>
+	/// <summary>Seedable random numbers (Random.InitState); Engine.Reset starts the same sequence again.</summary>
 	public static class Random
 	{
 		static System.Random rng = new System.Random(12345);
