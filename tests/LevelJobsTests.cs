@@ -184,12 +184,4 @@ public class LevelJobsTests : SceneTest
 		Assert.Contains("mission/start", Server.Calls);
 		NoExceptions();
 	}
-
-	public override void Dispose()
-	{
-		foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null).ToArray())
-			Object.Destroy(root);
-		Engine.Step(0);
-		base.Dispose();
-	}
 }
