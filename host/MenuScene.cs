@@ -140,14 +140,14 @@ public static class MenuScene
 	static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
 	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>
-	static void Persistent<T>(Action<T> set = null) where T : Component
+	internal static void Persistent<T>(Action<T> set = null) where T : Component
 	{
 		if (UnityEngine.Object.FindObjectOfType<T>() != null) return;
 		T c = Root<T>(typeof(T).Name);
 		set?.Invoke(c);
 	}
 
-	static GameObject Child(string name, Transform parent, params Type[] components)
+	internal static GameObject Child(string name, Transform parent, params Type[] components)
 	{
 		var go = new GameObject(name, components);
 		go.transform.SetParent(parent, false);
@@ -155,7 +155,7 @@ public static class MenuScene
 	}
 
 	/// <summary>An object that the scene keeps hidden until the game shows it.</summary>
-	static GameObject Off(string name, Transform parent, params Type[] components)
+	internal static GameObject Off(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = Child(name, parent, components);
 		go.SetActive(false);
@@ -163,7 +163,7 @@ public static class MenuScene
 		return go;
 	}
 
-	static GameObject[] Many(string name, int count, Transform parent, params Type[] components) =>
+	internal static GameObject[] Many(string name, int count, Transform parent, params Type[] components) =>
 		Enumerable.Range(0, count).Select(i => Child(name + i, parent, components)).ToArray();
 
 	static Text Label(string name, Transform parent, string text = "")
@@ -178,7 +178,7 @@ public static class MenuScene
 		new IAPScreenManager.InappProduct { productId = id, priceText = Label(id, parent).gameObject };
 
 	/// <summary>A panel that slides in and out; SceneFill gives it its two places.</summary>
-	static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
+	internal static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
 		Child(name, parent, components.Append(typeof(AnimateTweenUsingPositionArray)).ToArray()).GetComponent<AnimateTweenUsingPositionArray>();
 
 	/// <summary>The missions of one mode, from Resources/LevelInfo.</summary>

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
 /// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
 /// then runs frames and reads commands, one a line, from stdin:
-/// wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE |
+/// wait S | call Type.Method [args] | press PATH | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE |
 /// show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set` sets a static field
 /// (state that a scene not merged yet would leave, e.g. set Constants.isComingFromGameplay true).
 /// </summary>
@@ -72,8 +72,9 @@ public static class Program
 				System.Reflection.FieldInfo field = typeof(Constants).Assembly.GetType(c[1].Substring(0, at)).GetField(c[1].Substring(at + 1));
 				field.SetValue(null, field.FieldType == typeof(bool) ? c[2] == "true" : Convert.ChangeType(c[2], field.FieldType, CultureInfo.InvariantCulture));
 				break;
+			case "press": (GameObject.Find(c[1]) ?? throw new ArgumentException(c[1] + " is not on screen")).GetComponent<Button>().Press(); Engine.Run(0.1f); break;
 			case "load": SwitchScreenScript.Target = c[1]; Application.LoadLevel("LoadingScene"); Engine.Run(1.5f); break;
-			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
+			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | press PATH | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
 		}
 	}
 

@@ -41,6 +41,7 @@ public static class Scenes
 		Add("Dragon_simulator_New_Day", Environment);
 		Add("LoadingScene", () => new GameObject("Loading").AddComponent<SwitchScreenScript>());
 		Add("Menu", MenuScene.Build);
+		Add("MainMenu", LegacyScenes.MainMenu);
 	}
 
 	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });

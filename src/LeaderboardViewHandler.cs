@@ -249,7 +249,7 @@ public class LeaderboardViewHandler : MonoBehaviour
 
     public void OnDailyPressed()
     {
-
+        SingeltonBase<LeaderBoardManager>.Instance.ShowLeaderboard(1);
     }
 
 
@@ -257,12 +257,12 @@ public class LeaderboardViewHandler : MonoBehaviour
 
     public void OnWeeklyPressed()
     {
-
+        SingeltonBase<LeaderBoardManager>.Instance.ShowLeaderboard(2);
     }
 
     public void OnMonthlyPressed()
     {
-
+        SingeltonBase<LeaderBoardManager>.Instance.ShowLeaderboard(3);
     }
 
     void OnGWPlacementPressed()

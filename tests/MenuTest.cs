@@ -54,7 +54,11 @@ public abstract class MenuTest : SceneTest
 		return null;
 	}
 
-	protected static string Text(string path) => Find(path).GetComponent<Text>().text;
+	/// <summary>The text of the label (a UI Text or a TextMesh) at the path.</summary>
+	protected static string Text(string path) => Find(path).GetComponent<Text>()?.text ?? Find(path).GetComponent<TextMesh>().text;
+
+	/// <summary>A tap on the button at the path, as the host's `press` does (no frames run).</summary>
+	protected static void Press(string path) => Find(path).GetComponent<Button>().Press();
 	/// <summary>Whether the panel (or object) is on screen, as `show` lists it.</summary>
 	protected static bool In(string path) => Find(path) is GameObject g && g.activeInHierarchy && Program.In(g);
 }
