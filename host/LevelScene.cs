@@ -57,7 +57,7 @@ public static class LevelScene
 			TankSpawnPointParent = Route("TankRoute", new Vector3(-40, 0, 130), new Vector3(40, 0, 130), 1),
 			CopterSpawnPointParent = Route("CopterRoute", new Vector3(-40, 20, 90), new Vector3(40, 20, 90), 1),
 		};
-		var spawner = new GameObject("EnemySpawnManager").AddComponent<EnemySpawnManager>();
+		var spawner = new GameObject("EnemySpawnManager") { tag = "SpawnManager" }.AddComponent<EnemySpawnManager>();
 		spawner.lvlData = data;
 		spawner.SADlevelPositionData = new[] { sad };
 		spawner.PABlevelPositionData = new[] { pab };
@@ -165,6 +165,9 @@ public static class LevelScene
 		result.WinContextComponents = new[] { next.transform, hud.WinMsg.transform };
 		result.FailContextComponents = new[] { hud.FailMsg.transform };
 		result.retryOnlyDialouge = Panel("RetryOnly", result.transform);
+		// The older result screen and tutorial, which the code keeps hidden.
+		LegacyScenes.ResultScreen();
+		LegacyScenes.Tutorial();
 	}
 
 	static GameObject Child(string name, Transform parent, params Type[] components)

@@ -78,10 +78,11 @@ public static class Program
 		}
 	}
 
-	/// <summary>A player's tap on the button of that name on screen.</summary>
+	/// <summary>A player's tap on the button of that name (or at that object path) on screen.</summary>
 	public static void Press(string name)
 	{
-		Engine.AllObjects().First(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>()).GetComponent<Button>().Press();
+		GameObject button = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>());
+		(button ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>().Press();
 		Engine.Run(0.1f);
 	}
 
