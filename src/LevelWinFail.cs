@@ -219,7 +219,7 @@ public class LevelWinFail : MonoBehaviour
 			// the scene loaded is "Level1" while Selected_Level becomes 2.
 			SwitchScreenScript.Target = "Level" + Constants.Selected_Level.ToString();
 			Constants.Selected_Level++;
-			this.setMissionDetails(Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions")._LevelData[Constants.Selected_Level - 1]);
+			setMissionDetails(Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions")._LevelData[Constants.Selected_Level - 1]);
 			LMC.currentLevelData = LevelDataLoader.Instance.getLevelData(1, Constants.Selected_Level - 1);
 		}
 		else
@@ -229,7 +229,7 @@ public class LevelWinFail : MonoBehaviour
 		Application.LoadLevel("LoadingScene");
 	}
 
-	private void setMissionDetails(Sniper3DLevelData data)
+	public static void setMissionDetails(Sniper3DLevelData data)
 	{
 		Constants.MissionTitle = data.Title;
 		Constants.Objective = data.Objective;

@@ -40,16 +40,7 @@ public class Sniper3DLevelManager : MonoBehaviour
 			data = missions._LevelData[Constants.Selected_Level - 1];
 			LevelSelected(Constants.Selected_Level - 1);
 		}
-		Constants.MissionTitle = data.Title;
-		Constants.Objective = data.Objective;
-		Constants.Target = data.Target;
-		Constants.Intel = data.Intel;
-		Constants.WinMessage = data.WinCaseMessage;
-		Constants.FailMessage = data.FailCaseMessage;
-		Constants.Level_Message = data.Message1;
-		Constants.CashReward = data.CashCost;
-		Constants.Level_XP = data.MinimumXP;
+		LevelWinFail.setMissionDetails(data);
 		Constants.TargetImageType = (int)data.imageType;
-		Constants.CurrentLevelRequiresSniper = true;
 	}
 }
