@@ -168,6 +168,7 @@ public static class LevelScene
 		// The older result screen and tutorial, which the code keeps hidden.
 		LegacyScenes.ResultScreen();
 		LegacyScenes.Tutorial();
+		LevelControls.Add(hud, fps, spawner);
 	}
 
 	static GameObject Child(string name, Transform parent, params Type[] components)

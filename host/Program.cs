@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
 /// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
 /// then runs frames and reads commands, one a line, from stdin:
-/// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE |
+/// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | pinch SPREAD | key NAME | pause | resume | load SCENE |
 /// set Type.Field VALUE | show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set`
 /// sets a static field (e.g. set Constants.isComingFromGameplay true).
 /// </summary>
@@ -62,6 +62,7 @@ public static class Program
 			case "press": Press(c[1]); break;
 			case "tap": Input.Tap(new Vector2(F(c[1]), F(c[2]))); Engine.Run(0.1f); break;
 			case "drag": Input.Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(F(c[1]), F(c[2])), 10); Engine.Run(0.5f); break;
+			case "pinch": Input.Pinch(new Vector2(Screen.width / 2f, Screen.height / 2f), 200, F(c[1]), 10); Engine.Run(0.5f); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), c[1], true)); Engine.Run(0.1f); break;
 			case "pause": Engine.ApplicationPause(true); break;
 			case "resume": Engine.ApplicationPause(false); Engine.Run(0.1f); break;
@@ -74,7 +75,7 @@ public static class Program
 				field.SetValue(null, field.FieldType == typeof(bool) ? c[2] == "true" : Convert.ChangeType(c[2], field.FieldType, CultureInfo.InvariantCulture));
 				break;
 			case "load": SwitchScreenScript.Target = c[1]; Application.LoadLevel("LoadingScene"); Engine.Run(1.5f); break;
-			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
+			default: Console.WriteLine("! commands: wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | pinch SPREAD | key NAME | pause | resume | load SCENE | set Type.Field VALUE | show | prefs [KEY VALUE] | quit"); break;
 		}
 	}
 
@@ -89,7 +90,8 @@ public static class Program
 	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions.</summary>
 	public static void Show()
 	{
-		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}");
+		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}" + (Camera.main ? $"  fov: {Camera.main.fieldOfView:F1}" : "") + (Constants.isZoomed ? "  zoomed" : ""));
+		Console.WriteLine("  sounds playing: " + string.Join(", ", Engine.AllObjects().SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => $"{Path(a.gameObject)} (volume {a.volume})")));
 		Console.WriteLine("  panels in: " + string.Join(", ", Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<AnimateTweenUsingPositionArray>() && In(g)).Select(Path)));
 		Console.WriteLine("  shown: " + string.Join(", ", SceneFill.Hidden.Where(g => g && g.activeInHierarchy && In(g)).Select(Path)));
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && In(g)))
@@ -98,6 +100,7 @@ public static class Program
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
 			if (go.GetComponent<Image>() is Image bar && bar.fillAmount < 1) Console.WriteLine($"  bar {Path(go)}: {bar.fillAmount:F2}");
 		}
+		if (GUI.Drawn.Count > 0) Console.WriteLine("  markers drawn at: " + string.Join(", ", GUI.Drawn.Select(d => d.Key.center)));
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))
 		{

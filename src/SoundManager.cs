@@ -60,6 +60,8 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void Play(Sound sound)
     {
+        // Sounds start only while the player's sound setting is on.
+        if (!PreferenceManager.getSoundStatus()) return;
         // Guarded sounds are ignored while already playing, so repeated calls never restart them.
         // Unguarded ones call Play again, which restarts the clip from the beginning each time.
         switch (sound)

@@ -2,7 +2,8 @@
 // holders: Animator (parameters, speed, update mode), Animation (plays a clip for its length),
 // AudioSource (isPlaying follows Play/Stop), AudioClip, Light, Renderer and Material, TextMesh,
 // ParticleSystem and the legacy ParticleEmitter/ParticleAnimator, LineRenderer, TrailRenderer,
-// RenderSettings, QualitySettings, GUI and Gizmos (no-ops), Texture, Sprite. Nothing renders.
+// RenderSettings, QualitySettings, GUI (keeps the textures OnGUI drew this frame) and Gizmos (no-ops),
+// Texture, Sprite. Nothing renders.
 using System;
 using System.Collections.Generic;
 
@@ -220,8 +221,10 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
+		/// <summary>Where each texture was drawn in this frame's OnGUI calls (GUI space: y down from the top).</summary>
+		public static readonly List<KeyValuePair<Rect, Texture>> Drawn = new List<KeyValuePair<Rect, Texture>>();
+		public static void DrawTexture(Rect position, Texture image) => Drawn.Add(new KeyValuePair<Rect, Texture>(position, image));
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => DrawTexture(position, image);
 		public static void Label(Rect position, string text) { }
 		public static bool Button(Rect position, string text) => false;
 		public static void Box(Rect position, string text) { }

@@ -1,6 +1,6 @@
 // The stand-in's own runtime, which plays the part of Unity's player loop: it keeps the scene's
 // objects, sends the messages by name (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate,
-// OnDisable, OnDestroy, ...), runs Invoke and coroutines, destroys at the end of the frame, loads
+// OnGUI, OnDisable, OnDestroy, ...), runs Invoke and coroutines, destroys at the end of the frame, loads
 // scenes through the table of scene builders that the host fills, and catches, logs and counts
 // every exception a message throws, as Unity does. Not part of Unity's API: the host and the tests
 // drive it.
@@ -612,6 +612,8 @@ namespace UnityEngine
 				if (b is ITicking t && !b.destroyed && !b.owner.isAsset && b.isActiveAndEnabled) Guard(t.Tick);
 			foreach (Action hook in FrameHooks.ToArray()) Guard(hook);
 			SendAll("LateUpdate");
+			GUI.Drawn.Clear();
+			SendAll("OnGUI");
 			RunCoroutines("end");
 			foreach (var d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
