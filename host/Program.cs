@@ -86,7 +86,7 @@ public static class Program
 		Engine.Run(0.1f);
 	}
 
-	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions.</summary>
+	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions (and a character's hp and animation state).</summary>
 	public static void Show()
 	{
 		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}");
@@ -102,7 +102,8 @@ public static class Program
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))
 		{
 			string at = cam != null ? $" screen {cam.WorldToScreenPoint(go.transform.position)}" : "";
-			Console.WriteLine($"  {go.tag} {Path(go)} at {go.transform.position}{at}");
+			string life = go.GetComponent<DamageManager>() is DamageManager d ? $" hp {d.hp} state {go.GetComponentInChildren<Animator>()?.GetInteger("State")}" : "";
+			Console.WriteLine($"  {go.tag} {Path(go)} at {go.transform.position}{at}{life}");
 		}
 	}
 

@@ -67,4 +67,45 @@ public class EffectsTests : GameTest
 		Assert.Equal(0f, coin.transform.eulerAngles.x, 2);
 		NoExceptions();
 	}
+
+	static T Prefab<T>() where T : Component => Engine.MakePrefab(new GameObject(typeof(T).Name, typeof(T))).GetComponent<T>();
+
+	[Fact]
+	public void PooledEffectsPlayThenGoBackToTheirPoolForTheNextSpawn()
+	{
+		Explosion boom = Prefab<Explosion>();
+		boom.animationCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		boom.duration = 1;
+		FireEffectParticleScript flame = Prefab<FireEffectParticleScript>();
+		flame.recycleTime = 1;
+		flame.movementSpeed = 4;
+		flame.currentMaterial = new Material((Shader)null);
+		flame.fireTextures = new Texture[] { new Texture2D(), new Texture2D() };
+		BloodSplatScript splat = Prefab<BloodSplatScript>();
+		splat.recycleTime = 1;
+		DestroyBullet spark = Prefab<DestroyBullet>();
+
+		Explosion e = boom.Spawn(Vector3.zero);
+		FireEffectParticleScript f = flame.Spawn(Vector3.zero);
+		f.fire(new Vector3(0, 90, 0), 1);
+		BloodSplatScript s = splat.Spawn(Vector3.zero);
+		s.playSplat();
+		DestroyBullet d = spark.Spawn(Vector3.zero);
+		d.playAnim();
+
+		// Half way the explosion and the flame have shrunk by half, the flame has gone 2 m along its
+		// heading with its texture, the spark spins.
+		Engine.Run(0.5f);
+		Assert.Equal(0.5f, e.transform.localScale.x, 1);
+		Assert.Equal(0.5f, f.transform.localScale.x, 1);
+		Assert.Equal(2f, f.transform.position.x, 0);
+		Assert.Same(flame.fireTextures[1], flame.currentMaterial.mainTexture);
+		Assert.NotEqual(0f, d.transform.eulerAngles.z);
+
+		Engine.Run(0.6f);
+		Assert.All(new Component[] { e, f, s, d }, c => Assert.False(c.gameObject.activeSelf));
+		Assert.Equal(new Component[] { e, f, s, d }, new Component[] { boom.Spawn(Vector3.one), flame.Spawn(Vector3.one), splat.Spawn(Vector3.one), spark.Spawn(Vector3.one) });
+		Assert.Equal(Vector3.one, e.transform.localScale);
+		NoExceptions();
+	}
 }

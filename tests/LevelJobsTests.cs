@@ -30,20 +30,6 @@ public class LevelJobsTests : SceneTest
 
 	static EnemyScript[] Enemies() => Object.FindObjectsOfType<EnemyScript>().Where(e => e.IsAlive).ToArray();
 
-	/// <summary>A one-finger drag, as the host's drag command, that turns the view onto the point.</summary>
-	static void AimAt(Vector3 point)
-	{
-		FPSController fps = Object.FindObjectOfType<FPSController>();
-		Vector3 to = point - fps.FPSCamera.transform.position;
-		Vector3 now = fps.FPSmain.transform.localEulerAngles;
-		float yaw = Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg, pitch = -Mathf.Atan2(to.y, new Vector2(to.x, to.z).magnitude) * Mathf.Rad2Deg;
-		float perPixel = fps.FPSCamera.fieldOfView / Screen.height;
-		Input.Drag(new Vector2(640, 360), new Vector2(Mathf.DeltaAngle(now.y, yaw), -Mathf.DeltaAngle(now.x, pitch)) / perPixel, 10);
-		Engine.Run(0.5f);
-	}
-
-	static Vector3 Head(EnemyScript enemy) => enemy.transform.Find("Head").position;
-
 	/// <summary>The next enemy once it has come out and stopped at its firing position.</summary>
 	static EnemyScript Arrived()
 	{

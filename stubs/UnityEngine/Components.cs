@@ -92,15 +92,22 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object { }
 
-	/// <summary>Keeps the parameters the scripts set; plays no animation, so it moves nothing (deltaPosition is zero).</summary>
-	public class Animator : Behaviour
+	/// <summary>
+	/// Keeps the parameters the scripts set; plays no animation: its root motion (deltaPosition) is
+	/// the speed a scene gives it, and after the frame's updates it sends OnAnimatorMove to a script
+	/// on its object that takes root motion over.
+	/// </summary>
+	public class Animator : Behaviour, ITicking
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1;
 		public AnimatorUpdateMode updateMode;
 		public bool applyRootMotion;
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public Vector3 deltaPosition => Vector3.zero;
+		/// <summary>The root motion of the playing clip, m/s (no clips here: a scene sets its model's walk).</summary>
+		public Vector3 rootMotion;
+		public Vector3 deltaPosition => rootMotion * Time.deltaTime;
+		void ITicking.Tick() => Engine.SendToObject(gameObject, "OnAnimatorMove", null);
 		public string CurrentState { get; private set; } = "";
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public bool GetBool(string n) => parameters.TryGetValue(n, out object v) && v is bool b && b;

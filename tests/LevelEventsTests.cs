@@ -1,0 +1,161 @@
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Job 33: the levels' scripted events, each on its host scene (mission 1's Level scene with the
+/// event's objects) as the player meets it after Begin; triggers come from the physics step.
+/// </summary>
+public class LevelEventsTests : SceneTest
+{
+	public LevelEventsTests()
+	{
+		Constants.reset();
+		LMC.currentLevelData = null;
+	}
+
+	/// <summary>Leaves no level counts (headshots) to the next test.</summary>
+	public override void Dispose()
+	{
+		Constants.reset();
+		base.Dispose();
+	}
+
+	/// <summary>The scene as the host starts it (after fetching the weapon catalogue), then Begin.</summary>
+	static void Begin(string scene)
+	{
+		Assert.True(Scenes.FetchWeapons());
+		Load(scene);
+		Program.Press("Begin");
+	}
+
+	static T Of<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
+
+	/// <summary>Aims at the head where it will be when the shot goes, moving at velocity, and fires.</summary>
+	static void Shoot(string path, Vector3 velocity = default)
+	{
+		AimAt(Head(Of<Transform>(path)) + velocity * 0.5f);
+		Program.Press("Fire");
+		Engine.Run(1);
+	}
+
+	static PlayerScript Player => Object.FindObjectOfType<PlayerScript>();
+
+	[Fact]
+	public void AmbushHoldsTheCarTillBothGunmenAreDeadThenTheLookoutWakesTheRoofGunman()
+	{
+		Begin("Ambush");
+		Engine.Run(5);
+		Transform car = Of<Transform>("Car");
+		float held = car.position.z;
+		Assert.InRange(held, 15, 20);
+		Assert.All(new[] { "Gunman1", "Gunman2" }, g => Assert.Equal(28, Of<Animator>(g + "/Model").GetInteger("State")));
+		Assert.True(Player.playerCurrentHealth < 100);
+
+		Shoot("Gunman1");
+		Engine.Run(2);
+		Assert.Equal(held, car.position.z);
+		Shoot("Gunman2");
+		Assert.False(Of<PrisonerBehaviour>("RoofGunman").enabled);
+		Engine.Run(8);
+		Assert.True(car.position.z > 60);
+		Assert.True(Of<PrisonerBehaviour>("RoofGunman").ShootMode);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TheHiderComesOutWhenTheFirstGuardFallsAndTheNextGroupWhenBothAreDead()
+	{
+		Begin("Activation");
+		PrisonerBehaviour hider = Of<PrisonerBehaviour>("Hider");
+		Engine.Run(2);
+		Assert.False(hider.enabled);
+		Shoot("Guard1");
+		Engine.Run(2);
+		Assert.True(hider.enabled && hider.ShootMode);
+		Assert.Null(GameObject.Find("NextGroup"));
+
+		Shoot("Guard2");
+		Assert.True(Of<PrisonerBehaviour>("NextGroup/Gunman").ShootMode);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ParatroopersDropInTurnLandAndFireAndOneShotInTheAirLandsDead()
+	{
+		Begin("Paratroopers");
+		Engine.Run(2.5f);
+		Assert.Null(GameObject.Find("Paratrooper2"));
+		Shoot("Paratrooper0", Of<Rigidbody>("Paratrooper0").velocity);
+		Assert.Equal(0, Of<DamageManager>("Paratrooper0").hp);
+
+		Engine.Run(8);
+		Assert.Equal(ANIMATIONSTATES.Infantry.DEATH, (ANIMATIONSTATES.Infantry)Of<Animator>("Paratrooper0/Model").GetInteger("State"));
+		foreach (string name in new[] { "Paratrooper1", "Paratrooper2" })
+		{
+			PrisonerBehaviour man = Of<PrisonerBehaviour>(name);
+			Assert.True(man.GetComponent<Rigidbody>().isKinematic && man.GetComponent<NavMeshAgent>().enabled && man.ShootMode);
+			Assert.InRange(man.transform.position.y, -0.5f, 0);
+			Assert.Null(GameObject.Find(name + "/Parachute"));
+		}
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TheCarWakesTheBomberWhoRunsAtThePlayerAndBlowsUp()
+	{
+		Begin("SuicideBomber");
+		Engine.Run(2);
+		PrisonerBehaviour bomber = Of<PrisonerBehaviour>("Bomber");
+		Assert.False(bomber.enabled);
+		Engine.Run(2);
+		Assert.True(bomber.enabled && bomber.panic);
+		Assert.Equal(4, bomber.GetComponent<NavMeshAgent>().speed);
+
+		Engine.Run(6);
+		Assert.True(bomber.GetComponent<SuicideBomber>().hasExploded);
+		Assert.False(bomber.GetComponent<EnemyScript>().IsAlive);
+		Assert.True(Player.isPlayerDead());
+		Engine.Run(3);
+		Assert.NotNull(GameObject.Find("Hud/LevelWinFail/MainScreen/LoseTitle"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ZombiesWalkUpAtTheirStridesPaceAndClawThePlayer()
+	{
+		Begin("Zombies");
+		Engine.Run(4);
+		Transform zombie = Of<Transform>("Zombie0");
+		Assert.InRange(zombie.position.z, 11, 14);
+		Assert.Equal(7, Of<Animator>("Zombie0/Model").GetInteger("State"));
+
+		Engine.Run(8);
+		Assert.All(new[] { "Zombie0", "Zombie1" }, z =>
+		{
+			Assert.InRange(Of<Animator>(z + "/Model").GetInteger("State"), 70, 72);
+			Assert.True(Vector3.Distance(Of<Transform>(z).position, Player.transform.position) <= 4);
+		});
+		Assert.True(Player.playerCurrentHealth < 100);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void GunshipFliesToItsHoverPointThenFiresUntilThePlayerIsDead()
+	{
+		Begin("Cannon");
+		HealthManager.FillHealth();
+		Engine.Run(4);
+		Assert.Equal(100, HealthManager.HealthValue, 0);
+
+		Engine.Run(1.5f);
+		Assert.Equal(Of<GenericMovementScript>("Gunship").hoverPoint.position, Of<Transform>("Gunship").position);
+		Assert.InRange(HealthManager.HealthValue, 80, 95);
+		Engine.Run(10);
+		Assert.True(Player.isPlayerDead());
+		Engine.Run(3);
+		Assert.Equal("MISSION FAILED", Of<Text>("Hud/LevelWinFail/MainScreen/LoseTitle").text);
+		NoExceptions();
+	}
+}
