@@ -18,6 +18,11 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Engine.Echo = false;
 		Engine.Reset();
+		// The game's own static state starts afresh too, as in a new process.
+		Constants.reset();
+		LMC.currentLevelData = null;
+		Constants.discountedWeaponInfo = null;
+		Constants.CachedServerData_GangBO = new Sniper3DConstants.GangBO();
 	}
 
 	/// <summary>Asserts that no message, coroutine or callback threw.</summary>

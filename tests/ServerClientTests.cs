@@ -26,8 +26,6 @@ public class ServerClientTests : GameTest
 		probe.Stop();
 		server = new GameServer.Server(port, FakeServer.GangInfo, FakeServer.WeaponResponse);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		Constants.discountedWeaponInfo = null;
-		Constants.CachedServerData_GangBO = new Sniper3DConstants.GangBO();
 		Engine.Build(() => host = new GameObject("caller").AddComponent<Caller>());
 	}
 
