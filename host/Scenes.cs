@@ -43,6 +43,7 @@ public static class Scenes
 		Add("Menu", MenuScene.Build);
 		for (int n = 0; n < 20; n++) { int level = n; Add("Level" + level, () => LevelScene.Build(level)); }
 		Add("MainMenu", LegacyScenes.MainMenu);
+		ModeScenes.Register();
 	}
 
 	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });

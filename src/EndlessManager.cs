@@ -181,7 +181,7 @@ public class EndlessManager : MonoBehaviour
 	IEnumerator instantiateNextWaveAfterTime()
 	{
 		TimerCounter	= 0;
-		// Counts to a random 10 to 30 s in 0.1 s steps.
+		// Counts to a random 10 to 30 s in 0.1 s steps, then brings the next wave.
 		TimerTime		= Random.Range(10.0f, 30.0f);
 		while(TimerCounter <= TimerTime)
 		{
@@ -189,6 +189,7 @@ public class EndlessManager : MonoBehaviour
 			TimerCounter += 0.1f;
 			yield return new WaitForSeconds(0.1f);
 		}
+		instantiateWave();
 	}
 	
 	public void MoveToNextPoint()

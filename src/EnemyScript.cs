@@ -122,6 +122,16 @@ public class EnemyScript : MonoBehaviour
 		{
 			LMC.g_enemyUnitsRemaining--;
 			LMC.totalEnemyUnitsInScene--;
+			// An endless kill: the wave's and the alive counts go down and the score up; the last
+			// one alive brings the next wave (or the move to the next spot).
+			if (GameManager.Instance && GameManager.Instance.isEndless)
+			{
+				Constants.waveEnemiesRemaining--;
+				Constants.EndlessScore++;
+				GameManager.Instance.hudScript.updateEndlessTexts();
+				if (--Constants.TotalEnemiesAlive <= 0)
+					GameManager.Instance.InstantiateNextWave();
+			}
 		}
 		if (!dontPlayDeathAnimation)
 			playDeathAnimation();

@@ -369,8 +369,9 @@ public class LevelInfoManager : SingeltonBase<LevelInfoManager> {
 		{
 		case LevelType.Missions:
 			// A new level unlocks only when the player wins the highest unlocked level. Replaying
-			// an earlier level leaves the unlock count alone. Unlocks never go past level 20.
-			if(UnlockedSniperLevel == SelectedSniperLevel && UnlockedSniperLevel+1<=20)
+			// an earlier level leaves the unlock count alone. Winning the last, level 20, unlocks
+			// 21: all missions done, which opens the assault missions.
+			if(UnlockedSniperLevel == SelectedSniperLevel && UnlockedSniperLevel+1<=21)
 			{
 				UnlockedSniperLevel+=1;
 				// The XP level follows the unlocked level; LevelUpScript shows the rise on the menu.

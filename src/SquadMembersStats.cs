@@ -61,7 +61,7 @@ public class SquadMembersStats : MonoBehaviour{
 
 	public int getSelectedGun(SquadMember squadMemberID){
 		int temp = 0;
-			temp =  PreferenceManager.getSelectedGun ();
+			temp =  SquadMembersGun [(int)squadMemberID];
 		
 		return temp;
 
