@@ -123,14 +123,14 @@ public class EndlessManager : MonoBehaviour
 		Constants.waveNum++;
 		Constants.globalWaveNum++;
 
-		// Past the last wave of this spot, the player moves on only once every enemy is dead; the
-		// decrement undoes this call's global increment because no wave spawns.
+		// Past the last wave of this spot no wave spawns, so the decrement undoes this call's global
+		// increment; the player moves on only once every enemy is dead.
 		if (Constants.waveNum >= EngagementPoints[EngagementCount].Waves.Length)
 		{
+			Constants.globalWaveNum--;
 			if (Constants.TotalEnemiesAlive <= 0)
 			{
 				Constants.waveNum = 0;
-				Constants.globalWaveNum--;
 				MoveToNextPoint();
 			}
 

@@ -124,10 +124,10 @@ public class ModesJobsTests : LevelTest
 
 		Engine.Run(60);
 		Assert.True(In("Hud/ResumePromptPanel"));
-		int reached = Constants.globalWaveNum;
+		string reached = Text("Hud/ResumePromptPanel/Wave");
 		Program.Press("Hud/ResumePromptPanel/No");
 		Engine.Run(3);
-		Assert.Equal(("MISSION FAILED", reached.ToString()), (Text("Hud/LevelWinFail/MainScreen/LoseTitle"), Text("Hud/LevelWinFail/MainScreen/WaveReached")));
+		Assert.Equal(("MISSION FAILED", reached), (Text("Hud/LevelWinFail/MainScreen/LoseTitle"), Text("Hud/LevelWinFail/MainScreen/WaveReached")));
 		Assert.Equal(2, Progress.TimesPlayedEndlessLevel);
 		NoExceptions();
 	}
