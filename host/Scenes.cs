@@ -44,6 +44,7 @@ public static class Scenes
 		for (int n = 0; n < 20; n++) { int level = n; Add("Level" + level, () => LevelScene.Build(level)); }
 		Add("MainMenu", LegacyScenes.MainMenu);
 		LevelEvents.Register();
+		ModeScenes.Register();
 	}
 
 	static void Add(string name, Action build) => Engine.AddScene(name, () => { build(); SceneFill.All(); });

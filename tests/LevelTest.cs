@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// A test that plays a mission in the host's Level scene, reached from the splash through the
 /// menu's mission start, with helpers to aim as the player's drag does and to wait for enemies.
 /// </summary>
-public abstract class LevelTest : SceneTest
+public abstract class LevelTest : MenuTest
 {
 	/// <summary>The boot, then the mission window's Start (the menu's LevelPlayScript and level manager) for the mission.</summary>
 	protected static void Play(int mission)
@@ -19,7 +19,8 @@ public abstract class LevelTest : SceneTest
 		Engine.Run(2);
 	}
 
-	protected static string Text(string path) => GameObject.Find(path)?.GetComponent<Text>().text;
+	/// <summary>The text of the label at the path while it is shown, else null.</summary>
+	protected new static string Text(string path) => GameObject.Find(path)?.GetComponent<Text>().text;
 
 	protected static EnemyScript[] Enemies() => Object.FindObjectsOfType<EnemyScript>().Where(e => e.IsAlive).ToArray();
 
