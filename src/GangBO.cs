@@ -11,5 +11,7 @@ namespace Sniper3DConstants
 		public int killPoints;
 		public int CurrentEnergy, MaxEnergy;
 		public int CurrentHealth, MaxHealth;
+		/// <summary>Seconds to regain one health point.</summary>
+		public float healthInterval;
 	}
 }

@@ -44,6 +44,11 @@ public static class ServerCallHandler
 			{
 				Constants.discountedWeaponInfo = reply.weaponList.weapons.Find(w => w.discount > 0);
 				SingeltonBase<LoadGunData>.Instance.SetWeapons(reply.weaponList.weapons);
+				// The player's health meter starts from the profile's health.
+				if (UnityEngine.Object.FindObjectOfType<HealthManager>() != null)
+				{
+					HealthManager.SetHealthValues(reply.gang.CurrentHealth, reply.gang.MaxHealth, reply.gang.healthInterval);
+				}
 				if (!ServerPreference.HasWallet())
 				{
 					Constants.setPlayerCoins(reply.gang.gold);

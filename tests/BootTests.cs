@@ -13,6 +13,7 @@ public class BootTests : SceneTest
 		Assert.Equal(29, guns.Count);
 		Assert.Equal(("AK 47", 1000, 1), (guns[4].name, guns[4].price, guns[4].currency));
 		Assert.Equal(990, Constants.getPlayerCoins());
+		Assert.Equal(100, HealthManager.HealthValue, 0);
 		Assert.Contains("weapons", Server.Calls);
 		NoExceptions();
 	}
