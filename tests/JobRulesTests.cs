@@ -50,12 +50,7 @@ public class JobRulesTests : MenuTest
 		PreferenceManager.AdsRemoved = true;
 		Open();
 		Assert.Equal(1, Find("Menu/LevelModes/RemoveAdsPanel").GetComponent<AnimateTweenUsingPositionArray>().CurrentPosID);
-		NORRELIATapdaqHandler ads = SingeltonBase<NORRELIATapdaqHandler>.Instance;
-		ads.LoadAd(3);
-		ads.ShowAd();
-		ads.RequestLevelEndAd(4);
-		ads.ShowLevelEndAd();
-		ads.ShowCrossPromotionOnNoInventory(4);
+		AskForEveryAd();
 		AdManager.RequestAdMobInterstitial();
 		AdManager.ShowAdmonInterstitial();
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("[Tapdaq]"));

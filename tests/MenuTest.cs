@@ -59,6 +59,17 @@ public abstract class MenuTest : SceneTest
 
 	/// <summary>A tap on the button at the path, as the host's `press` does (no frames run).</summary>
 	protected static void Press(string path) => Find(path).GetComponent<Button>().Press();
+	/// <summary>Asks for every ad the game shows: an interstitial, a level-end ad and the cross-promotion.</summary>
+	protected static void AskForEveryAd()
+	{
+		NORRELIATapdaqHandler ads = SingeltonBase<NORRELIATapdaqHandler>.Instance;
+		ads.LoadAd(3);
+		ads.ShowAd();
+		ads.RequestLevelEndAd(4);
+		ads.ShowLevelEndAd();
+		ads.ShowCrossPromotionOnNoInventory(4);
+	}
+
 	/// <summary>Whether the panel (or object) is on screen, as `show` lists it.</summary>
 	protected static bool In(string path) => Find(path) is GameObject g && g.activeInHierarchy && Program.In(g);
 }

@@ -150,12 +150,7 @@ public class StoreJobsTests : MenuTest
 		Open();
 		Tap("BottomBarScript", "onPlay");
 		Assert.Contains("Banner is now Hide", Engine.Logs);
-		NORRELIATapdaqHandler ads = SingeltonBase<NORRELIATapdaqHandler>.Instance;
-		ads.LoadAd(3);
-		ads.ShowAd();
-		ads.RequestLevelEndAd(4);
-		ads.ShowLevelEndAd();
-		ads.ShowCrossPromotionOnNoInventory(4);
+		AskForEveryAd();
 		Assert.Equal(new[] { "[Tapdaq] Video ad loaded", "[Tapdaq] video ad shown", "[Tapdaq] Interstitial ad loaded", "[Tapdaq] interstitial ad shown" }, Engine.Logs.FindAll(l => l.StartsWith("[Tapdaq]")));
 		NoExceptions();
 	}
