@@ -3,6 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// The older tk2d screens still in the code. The legacy main menu scene, "MainMenu": MainMenu, its
@@ -15,54 +16,54 @@ public static class LegacyScenes
 {
 	public static void MainMenu()
 	{
-		MenuScene.Persistent<InAppHandler>();
-		MenuScene.Persistent<LeaderBoardManager>();
-		MenuScene.Persistent<NORRELIATapdaqHandler>();
+		Persistent<InAppHandler>();
+		Persistent<LeaderBoardManager>();
+		Persistent<NORRELIATapdaqHandler>();
 		Transform ui = new GameObject("MainMenu").AddComponent<MainMenu>().transform;
 
 		// The mission list: a mission a child, named by its number, with its text, reward and the XP that unlocks it;
 		// its unlocked look is the button (a locked mission takes no tap).
-		var list = MenuScene.Child("Missions", ui, typeof(LevelButtonsInitializer)).GetComponent<LevelButtonsInitializer>();
-		list.message = MenuScene.Child("Message", ui, typeof(TextMesh)).GetComponent<TextMesh>();
-		list.reward = MenuScene.Child("Reward", ui, typeof(TextMesh)).GetComponent<TextMesh>();
-		list.scroll = MenuScene.Child("Scroll", ui, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		var list = Child("Missions", ui, typeof(LevelButtonsInitializer)).GetComponent<LevelButtonsInitializer>();
+		list.message = Child("Message", ui, typeof(TextMesh)).GetComponent<TextMesh>();
+		list.reward = Child("Reward", ui, typeof(TextMesh)).GetComponent<TextMesh>();
+		list.scroll = Child("Scroll", ui, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
 		list.content = list.transform;
 		Sniper3DLevelData[] missions = Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions")._LevelData;
 		for (int i = 0; i < missions.Length; i++)
 		{
-			var b = MenuScene.Child((i + 1).ToString(), list.transform, typeof(LevelButtonController)).GetComponent<LevelButtonController>();
+			var b = Child((i + 1).ToString(), list.transform, typeof(LevelButtonController)).GetComponent<LevelButtonController>();
 			GameObject go = b.gameObject;
 			(b.unlockXP, b.message, b.reward) = (missions[i].MinimumXP, missions[i].Message1, missions[i].CashCost);
 			if (Resources.Load<LevelData>("LevelData/EP1LVL" + i).missionType == LevelData.MissionType.PointAtoB) b.type = LevelButtonController.MissionType.AtoB;
 			b.currentState = Send("Current", go.transform, go, "OnSerialHuntPressed");
 			b.currentState.AddComponent<tk2dSprite>();
-			b.lockedState = MenuScene.Child("Locked", go.transform);
-			MenuScene.Child("UnlockConditionText", b.lockedState.transform, typeof(TextMesh));
-			b.missionNoTxt = new[] { MenuScene.Child("MissionNo", go.transform, typeof(TextMesh)).GetComponent<TextMesh>() };
-			b.KPCount = new[] { MenuScene.Child("KP", go.transform, typeof(TextMesh)).GetComponent<TextMesh>() };
+			b.lockedState = Child("Locked", go.transform);
+			Child("UnlockConditionText", b.lockedState.transform, typeof(TextMesh));
+			b.missionNoTxt = new[] { Child("MissionNo", go.transform, typeof(TextMesh)).GetComponent<TextMesh>() };
+			b.KPCount = new[] { Child("KP", go.transform, typeof(TextMesh)).GetComponent<TextMesh>() };
 		}
 
-		GameObject store = MenuScene.Off("Store", ui, typeof(InAppScreenHandler));
+		GameObject store = Off("Store", ui, typeof(InAppScreenHandler));
 		Press("StoreButton", ui, () => store.SetActive(true));
 		Send("Close", store.transform, store, "OnClosePressed");
 		Send("RemoveAds", store.transform, store, "removeAdsSelected");
 		Send("Restore", store.transform, store, "restoreSelected");
 
 		// The leaderboard: the top anchor bar, the tier bars (each with the player's and the others' look) and the last bar.
-		var board = MenuScene.Child("Leaderboard", ui, typeof(LeaderboardViewHandler)).GetComponent<LeaderboardViewHandler>();
+		var board = Child("Leaderboard", ui, typeof(LeaderboardViewHandler)).GetComponent<LeaderboardViewHandler>();
 		Set(board, "positionBars", Enumerable.Range(0, 6).Select(i =>
 		{
-			Transform bar = MenuScene.Child("Bar" + i, board.transform).transform;
+			Transform bar = Child("Bar" + i, board.transform).transform;
 			bar.localPosition = new Vector3(0, 10 - 2 * i, 0);
 			foreach (string look in i == 0 ? new string[0] : new[] { "Self", "Other" })
-				MenuScene.Child("KillVal", MenuScene.Child(look, bar).transform, typeof(TextMesh));
+				Child("KillVal", Child(look, bar).transform, typeof(TextMesh));
 			return bar;
 		}).ToArray());
-		Set(board, "rewardScreens", new[] { "Daily", "Weekly", "Monthly" }.Select(p => MenuScene.Child(p + "Rewards", board.transform)).ToArray());
+		Set(board, "rewardScreens", new[] { "Daily", "Weekly", "Monthly" }.Select(p => Child(p + "Rewards", board.transform)).ToArray());
 		foreach (string p in new[] { "Daily", "Weekly", "Monthly" }) Send(p, board.transform, board.gameObject, "On" + p + "Pressed");
-		GameObject error = MenuScene.Panel("ErrorScreen", ui, typeof(ErrorScreenHandler)).gameObject;
+		GameObject error = Panel("ErrorScreen", ui, typeof(ErrorScreenHandler)).gameObject;
 		Send("Retry", error.transform, error, "ErrorRetryPressed");
-		GameObject news = MenuScene.Off("RewardPopup", ui, typeof(RewardPopupHandler));
+		GameObject news = Off("RewardPopup", ui, typeof(RewardPopupHandler));
 		Send("Close", news.transform, news, "OnClosePressed");
 	}
 
@@ -72,23 +73,23 @@ public static class LegacyScenes
 	/// </summary>
 	public static LevelCompleteFailScript ResultScreen()
 	{
-		var result = MenuScene.Off("LevelCompleteFail", null, typeof(LevelCompleteFailScript)).GetComponent<LevelCompleteFailScript>();
-		result.OtherRoot = MenuScene.Child("OtherRoot", result.transform);
+		var result = Off("LevelCompleteFail", null, typeof(LevelCompleteFailScript)).GetComponent<LevelCompleteFailScript>();
+		result.OtherRoot = Child("OtherRoot", result.transform);
 		Transform o = result.OtherRoot.transform;
 		result.btnRetry = result.Retry_Button = Press("Retry", o, result.OnRetry);
 		result.btnContinue = result.Continue_Btn = Press("Continue", o, result.OnNext);
 		result.Home_Btn = Press("Home", o, result.OnHome);
 		Press("Levels", o, result.onLevelSelection);
-		result.DestroySections = MenuScene.Many("Kills", 6, o);
-		result.DestroyText = result.DestroySections.Select(s => MenuScene.Off("Text", s.transform)).ToArray();
-		result.rateUs = MenuScene.Off("RateUs", result.transform, typeof(RateUsScript)).GetComponent<RateUsScript>();
-		var map = MenuScene.Off("LevelMap", result.transform, typeof(LevelSelection)).GetComponent<LevelSelection>();
+		result.DestroySections = Many("Kills", 6, o);
+		result.DestroyText = result.DestroySections.Select(s => Off("Text", s.transform)).ToArray();
+		result.rateUs = Off("RateUs", result.transform, typeof(RateUsScript)).GetComponent<RateUsScript>();
+		var map = Off("LevelMap", result.transform, typeof(LevelSelection)).GetComponent<LevelSelection>();
 		(result.LevelSelectionPanel, map.tweenTime) = (map.gameObject, 0.5f);
 		// A slot takes a tap only while its collider is on.
 		map.levels = Enumerable.Range(1, 12).Select(i =>
 		{
-			GameObject slot = MenuScene.Child("Level" + i, map.transform, typeof(BoxCollider), typeof(tk2dSprite));
-			MenuScene.Child("Number", slot.transform, typeof(TextMesh));
+			GameObject slot = Child("Level" + i, map.transform, typeof(BoxCollider), typeof(tk2dSprite));
+			Child("Number", slot.transform, typeof(TextMesh));
 			return Press(null, null, () => { if (slot.GetComponent<Collider>().enabled) map.onLevelButton(); }, slot);
 		}).ToArray();
 		return result;
@@ -98,16 +99,16 @@ public static class LegacyScenes
 	public static TutorialScript Tutorial()
 	{
 		var t = new GameObject("Tutorial").AddComponent<TutorialScript>();
-		t.btnInVul = MenuScene.Child("InVul", t.transform, typeof(BoxCollider));
-		t.btnHealthUp = MenuScene.Child("HealthUp", t.transform, typeof(BoxCollider));
-		t.btnPowerUp = MenuScene.Child("PowerUp", t.transform, typeof(BoxCollider));
+		t.btnInVul = Child("InVul", t.transform, typeof(BoxCollider));
+		t.btnHealthUp = Child("HealthUp", t.transform, typeof(BoxCollider));
+		t.btnPowerUp = Child("PowerUp", t.transform, typeof(BoxCollider));
 		return t;
 	}
 
 	/// <summary>A button that does onClick when pressed (on the given object, or a new child).</summary>
 	static GameObject Press(string name, Transform parent, UnityAction onClick, GameObject on = null)
 	{
-		GameObject go = on ?? MenuScene.Child(name, parent);
+		GameObject go = on ?? Child(name, parent);
 		go.AddComponent<Button>().onClick.AddListener(onClick);
 		return go;
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// The Level scene's gameplay controls as its scene file wires them: the pause button and the
@@ -39,20 +40,6 @@ public static class LevelControls
 			prefab.gameObject.AddComponent<EnemyIndicator>().Indicator = new Texture2D();
 			Child("PointerTargetTag", prefab.transform).transform.localPosition = new Vector3(0, 2.5f, 0);
 		}
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Btn(string name, Transform parent, UnityAction onClick)
-	{
-		GameObject go = Child(name, parent);
-		go.AddComponent<Button>().onClick.AddListener(onClick);
-		Child("Label", go.transform).AddComponent<Text>().text = name;
 	}
 }
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// A mission's scene, Level{n} for mission n + 1, built from the mission's level data: the player
@@ -169,45 +170,6 @@ public static class LevelScene
 		LegacyScenes.ResultScreen();
 		LegacyScenes.Tutorial();
 		LevelControls.Add(hud, fps, spawner);
-	}
-
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		var go = new GameObject(name, components);
-		if (parent) go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static GameObject Off(GameObject go)
-	{
-		go.SetActive(false);
-		return go;
-	}
-
-	static Text Label(string name, Transform parent, string text)
-	{
-		Text label = Child(name, parent, typeof(Text)).GetComponent<Text>();
-		label.text = text ?? "";
-		return label;
-	}
-
-	static GameObject Btn(string name, Transform parent, params UnityAction[] onClick)
-	{
-		Button button = Child(name, parent, typeof(Button)).GetComponent<Button>();
-		foreach (UnityAction a in onClick) button.onClick.AddListener(a);
-		Label("Label", button.transform, name);
-		return button.gameObject;
-	}
-
-	/// <summary>A panel that slides between its place (0) and off screen (1), where it starts.</summary>
-	static AnimateTweenUsingPositionArray Panel(string name, Transform parent)
-	{
-		var panel = Child(name, parent, typeof(AnimateTweenPositionObject)).AddComponent<AnimateTweenUsingPositionArray>();
-		panel.PositionArray.Add(Vector3.zero);
-		panel.PositionArray.Add(new Vector3(0, 720, 0));
-		panel.CurrentPosID = 1;
-		panel.transform.localPosition = panel.PositionArray[1];
-		return panel;
 	}
 
 	/// <summary>A Stand and Deliver spawn set: each child is a point.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// The Menu scene: the main menu and its bars, the mission window, the gun shop, the in-app store,
@@ -137,49 +138,9 @@ public static class MenuScene
 		Root<ScrollButtonDownScript>("ScrollUp");
 	}
 
-	static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
-
-	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>
-	internal static void Persistent<T>(Action<T> set = null) where T : Component
-	{
-		if (UnityEngine.Object.FindObjectOfType<T>() != null) return;
-		T c = Root<T>(typeof(T).Name);
-		set?.Invoke(c);
-	}
-
-	internal static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		var go = new GameObject(name, components);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	/// <summary>An object that the scene keeps hidden until the game shows it.</summary>
-	internal static GameObject Off(string name, Transform parent, params Type[] components)
-	{
-		GameObject go = Child(name, parent, components);
-		go.SetActive(false);
-		SceneFill.Hidden.Add(go);
-		return go;
-	}
-
-	internal static GameObject[] Many(string name, int count, Transform parent, params Type[] components) =>
-		Enumerable.Range(0, count).Select(i => Child(name + i, parent, components)).ToArray();
-
-	static Text Label(string name, Transform parent, string text = "")
-	{
-		var label = Child(name, parent, typeof(Text)).GetComponent<Text>();
-		label.text = text;
-		return label;
-	}
-
 	/// <summary>An in-app product on the store screen, with its price label.</summary>
 	static IAPScreenManager.InappProduct Product(string id, Transform parent) =>
 		new IAPScreenManager.InappProduct { productId = id, priceText = Label(id, parent).gameObject };
-
-	/// <summary>A panel that slides in and out; SceneFill gives it its two places.</summary>
-	internal static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
-		Child(name, parent, components.Append(typeof(AnimateTweenUsingPositionArray)).ToArray()).GetComponent<AnimateTweenUsingPositionArray>();
 
 	/// <summary>The missions of one mode, from Resources/LevelInfo.</summary>
 	static Sniper3dEpisodeInfo Episode(string name, Transform parent)

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// The other modes' scenes, each the Level scene with what the mode adds: mission 4's scene (Level3)
@@ -32,22 +33,22 @@ public static class ModeScenes
 	/// </summary>
 	static void Squad()
 	{
-		MenuScene.Persistent<SquadMembersStats>();
+		Persistent<SquadMembersStats>();
 		PlayerScript player = UnityEngine.Object.FindObjectOfType<PlayerScript>();
 		player.gameObject.AddComponent<SquadMemberInitializer>();
 		MouseLook look = player.controlScript;
-		look.GunsSection = MenuScene.Many("Gun", 12, look.transform);
-		look.gunSounds = MenuScene.Many("GunSound", 12, look.transform, typeof(AudioSource)).Select(g => g.GetComponent<AudioSource>()).ToArray();
+		look.GunsSection = Many("Gun", 12, look.transform);
+		look.gunSounds = Many("GunSound", 12, look.transform, typeof(AudioSource)).Select(g => g.GetComponent<AudioSource>()).ToArray();
 		var squad = new GameObject("SquadSwitcher").AddComponent<SquadSwitcher>();
-		squad.SwitcherCamera = MenuScene.Off("SwitcherCamera", squad.transform, typeof(Camera)).GetComponent<Camera>();
+		squad.SwitcherCamera = Off("SwitcherCamera", squad.transform, typeof(Camera)).GetComponent<Camera>();
 		Transform posts = new GameObject("SquadPosts").transform;
 		Vector3[] at = { Vector3.zero, new Vector3(-15, 5, 5), new Vector3(15, 5, 5), new Vector3(0, 10, -10) };
 		squad._playerPositions = at.Select((p, i) =>
 		{
-			var data = MenuScene.Child("Post" + i, posts, typeof(SquadMemberData)).GetComponent<SquadMemberData>();
+			var data = Child("Post" + i, posts, typeof(SquadMemberData)).GetComponent<SquadMemberData>();
 			data.transform.position = p;
 			data.member = (SquadMembersStats.SquadMember)i;
-			data.mainCameraTransform = MenuScene.Child("Camera", data.transform).transform;
+			data.mainCameraTransform = Child("Camera", data.transform).transform;
 			data.mainCameraTransform.localPosition = new Vector3(0, 1.7f, 0);
 			return data.transform;
 		}).ToArray();
@@ -75,9 +76,9 @@ public static class ModeScenes
 		boss.GetComponent<NavMeshAgent>().speed = 2;
 		boss.SetActive(false);
 		new GameObject("EnableBoss").AddComponent<EnableBoss>().Boss = boss;
-		GameObject marker = MenuScene.Child("Marker", new GameObject("BossMarkers").transform, typeof(tk2dSprite), typeof(BossTarget));
+		GameObject marker = Child("Marker", new GameObject("BossMarkers").transform, typeof(tk2dSprite), typeof(BossTarget));
 		marker.GetComponent<BossTarget>().Enemy = boss.GetComponent<EnemyScript>();
-		Label("ELIMINATED", MenuScene.Off("Eliminated", marker.transform).transform, "ELIMINATED");
+		Label("ELIMINATED", Off("Eliminated", marker.transform).transform, "ELIMINATED");
 	}
 
 	/// <summary>An assault mission: its units by type as AsLevelManager plans the assault level (soldiers, rocket men, jeeps, copters).</summary>
@@ -107,7 +108,7 @@ public static class ModeScenes
 		endlessPlayer.AddComponent<NavMeshAgent>();
 		endlessPlayer.AddComponent<HeadBobber>().enabled = false;
 		// The camera that looks on when the player falls: the main camera then, as the markers ask for one.
-		endlessPlayer.GetComponent<PlayerScript>().DummyfpsCameraForDeath = MenuScene.Off("DeathCamera", endlessPlayer.transform, typeof(Camera));
+		endlessPlayer.GetComponent<PlayerScript>().DummyfpsCameraForDeath = Off("DeathCamera", endlessPlayer.transform, typeof(Camera));
 		endlessPlayer.GetComponent<PlayerScript>().DummyfpsCameraForDeath.tag = "MainCamera";
 		endless.PlayerPrefab = endlessPlayer;
 		endless.PlayerSpawnPoint = GameObject.Find("StartPoint");
@@ -124,13 +125,13 @@ public static class ModeScenes
 			var wave = new EndlessManager.WavesData { PossibleEnemyPrefabs = new[] { gunman }, possibleEnemyPositions = places };
 			return new EndlessManager.EngagementSpot { PlayerPosition = spot.gameObject, Waves = Enumerable.Repeat(wave, 2 + i).ToArray() };
 		}).ToArray();
-		endless.indicatorScript = MenuScene.Child("Indicators", hud.transform, typeof(IndicatorPanel)).GetComponent<IndicatorPanel>();
+		endless.indicatorScript = Child("Indicators", hud.transform, typeof(IndicatorPanel)).GetComponent<IndicatorPanel>();
 		Transform items = hud.hudItems.transform;
 		hud.WavesText = Label("Wave", items, "0");
 		hud.killsText = Label("Kills", items, "0");
 		hud.EnemiesText = Label("Enemies", items, "0");
 		hud.WaveTextOnHeathDown = Label("Wave", hud.ResumePromptPanel.transform, "0");
-		Button no = MenuScene.Child("No", hud.ResumePromptPanel.transform, typeof(Button)).GetComponent<Button>();
+		Button no = Child("No", hud.ResumePromptPanel.transform, typeof(Button)).GetComponent<Button>();
 		no.onClick.AddListener(hud.OnResumeNo);
 		hud.levelFailComplete.WaveNumText = Label("WaveReached", hud.levelFailComplete.MainScreen.transform, "0");
 	}
@@ -168,8 +169,8 @@ public static class ModeScenes
 		var body = go.GetComponent<BoxCollider>();
 		body.size = new Vector3(0.6f, 1.45f, 0.4f);
 		body.center = new Vector3(0, 0.725f, 0);
-		MenuScene.Child("Model", go.transform, typeof(Animator));
-		GameObject head = MenuScene.Child("Head", go.transform, typeof(BoxCollider));
+		Child("Model", go.transform, typeof(Animator));
+		GameObject head = Child("Head", go.transform, typeof(BoxCollider));
 		head.tag = "enemy";
 		head.transform.localPosition = new Vector3(0, 1.6f, 0);
 		head.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
@@ -179,15 +180,8 @@ public static class ModeScenes
 
 	static T Point<T>(Transform parent, string name, float x, float z) where T : Component
 	{
-		GameObject go = MenuScene.Child(name, parent, typeof(T) == typeof(Transform) ? new Type[0] : new[] { typeof(T) });
+		GameObject go = Child(name, parent, typeof(T) == typeof(Transform) ? new Type[0] : new[] { typeof(T) });
 		go.transform.position = new Vector3(x, 0, z);
 		return go.GetComponent<T>();
-	}
-
-	static Text Label(string name, Transform parent, string text)
-	{
-		Text label = MenuScene.Child(name, parent, typeof(Text)).GetComponent<Text>();
-		label.text = text;
-		return label;
 	}
 }

@@ -93,11 +93,4 @@ public static class SceneFill
 		go.transform.SetParent(owner.transform, false);
 		return go.transform;
 	}
-
-	/// <summary>A new object at the scene's root with the given components, then its fields filled.</summary>
-	public static GameObject Root(string name, params Type[] components)
-	{
-		var go = new GameObject(name, components);
-		return go;
-	}
 }

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// The small pieces every scene builder makes: a child object with components, a hidden one, a
+/// row of them, a label, a sliding panel, a labelled button, and a persistent service.
+/// </summary>
+public static class SceneParts
+{
+	internal static GameObject Child(string name, Transform parent, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	/// <summary>An object that the scene keeps hidden until the game shows it; `show` lists it once shown.</summary>
+	internal static GameObject Off(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = Child(name, parent, components);
+		go.SetActive(false);
+		SceneFill.Hidden.Add(go);
+		return go;
+	}
+
+	/// <summary>The object, hidden.</summary>
+	internal static GameObject Off(GameObject go)
+	{
+		go.SetActive(false);
+		return go;
+	}
+
+	internal static GameObject[] Many(string name, int count, Transform parent, params Type[] components) =>
+		Enumerable.Range(0, count).Select(i => Child(name + i, parent, components)).ToArray();
+
+	internal static Text Label(string name, Transform parent, string text = "")
+	{
+		Text label = Child(name, parent, typeof(Text)).GetComponent<Text>();
+		label.text = text ?? "";
+		return label;
+	}
+
+	/// <summary>A panel that slides in and out; SceneFill gives it its two places (0 on screen, 1 off, where it starts).</summary>
+	internal static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
+		Child(name, parent, components.Append(typeof(AnimateTweenUsingPositionArray)).ToArray()).GetComponent<AnimateTweenUsingPositionArray>();
+
+	/// <summary>A button labelled with its name that does each onClick when pressed.</summary>
+	internal static GameObject Btn(string name, Transform parent, params UnityAction[] onClick)
+	{
+		Button button = Child(name, parent, typeof(Button)).GetComponent<Button>();
+		foreach (UnityAction a in onClick) button.onClick.AddListener(a);
+		Label("Label", button.transform, name);
+		return button.gameObject;
+	}
+
+	/// <summary>A new object at the scene's root holding the component.</summary>
+	internal static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>
+	internal static void Persistent<T>(Action<T> set = null) where T : Component
+	{
+		if (UnityEngine.Object.FindObjectOfType<T>() != null) return;
+		T c = Root<T>(typeof(T).Name);
+		set?.Invoke(c);
+	}
+}
