@@ -18,7 +18,7 @@ public static class Constants
 
 	// Selection made in the menus.
 	public static int Selected_Level = 1;
-	public static int Boss_Selected_Level;
+	public static int Boss_Selected_Level = -1; // -1: no boss selected
 	public static int Assault_Selected_Level;
 	public static int CURRENT_EPISODE = 1;
 	public static bool IsLevelSelected, IsBossLevelSelected, IsEndlessSelected, IsAssaultSelected;

@@ -105,6 +105,7 @@ public class GameManager : MonoBehaviour {
 	void Awake()
 	{
 		Instance = this;
+		Constants.BeginPressed = false;
 		
 		// The 0.1 s delay lets other objects finish their own Awake and Start before the
 		// references are filled.

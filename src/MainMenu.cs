@@ -11,6 +11,8 @@ public class MainMenu : MonoBehaviour
 	{
 		Constants.LevelType = Sniper3DLevelWindow.LevelType.Level.ToString();
 		SwitchScreenScript.Target = "Level" + (Constants.Selected_Level - 1);
+		LevelWinFail.setMissionDetails(Resources.Load<Sniper3DLevelInfo>("LevelInfo/Missions")._LevelData[Constants.Selected_Level - 1]);
+		LMC.currentLevelData = LevelDataLoader.Instance.getLevelData(1, Constants.Selected_Level - 1);
 		Application.LoadLevel("LoadingScene");
 	}
 }

@@ -132,8 +132,8 @@ public static class PreferenceManager
 	public static float getGenericTimerValue(string id) { return PlayerPrefs.GetFloat("GenericTimer" + id); }
 	public static void setGenericTimerValue(string id, float value) { PlayerPrefs.SetFloat("GenericTimer" + id, value); }
 
-	// The old tutorial's shown flags. getGameTutorialShowin reads what setGameTutorialShown writes.
-	public static bool getGameTutorialShowin() { return GetBool("GameTutorialShown"); }
+	/// <summary>Whether the game's tutorial has been played: mission 1's gameplay tutorial, or the old tutorial's end.</summary>
+	public static bool getGameTutorialShowin() { return Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial() || GetBool("GameTutorialShown"); }
 	public static void setGameTutorialShown() { SetBool("GameTutorialShown", true); }
 	public static void setLevel3TutorialShown() { SetBool("Level3TutorialShown", true); }
 	public static void setLevel5TutorialShown() { SetBool("Level5TutorialShown", true); }

@@ -16,10 +16,11 @@ public class Sniper3DLevelManager : MonoBehaviour
 		assaults = Resources.Load<Sniper3DLevelInfo>("LevelInfo/Assaults");
 	}
 
-	/// <summary>level counts from 0: 0 is the first mission, the tutorial level.</summary>
+	/// <summary>Sets up the mission: its spawning data, briefing, reward and target image. level counts from 0: 0 is the first mission, the tutorial level.</summary>
 	public void LevelSelected(int level)
 	{
 		LMC.currentLevelData = LevelDataLoader.Instance.getLevelData(1, level);
+		SetDetails(missions._LevelData[level]);
 	}
 
 	/// <summary>
@@ -28,18 +29,16 @@ public class Sniper3DLevelManager : MonoBehaviour
 	/// </summary>
 	public void setLevelInfoInConstants()
 	{
-		Sniper3DLevelData data;
 		if (Constants.IsBossLevelSelected)
-			data = bosses._LevelData[Constants.Boss_Selected_Level - 1];
+			SetDetails(bosses._LevelData[Constants.Boss_Selected_Level - 1]);
 		else if (Constants.IsAssaultSelected)
-			data = assaults._LevelData[Constants.Assault_Selected_Level - 1];
-		else if (Constants.IsEndlessSelected)
-			return;
-		else
-		{
-			data = missions._LevelData[Constants.Selected_Level - 1];
+			SetDetails(assaults._LevelData[Constants.Assault_Selected_Level - 1]);
+		else if (!Constants.IsEndlessSelected)
 			LevelSelected(Constants.Selected_Level - 1);
-		}
+	}
+
+	static void SetDetails(Sniper3DLevelData data)
+	{
 		LevelWinFail.setMissionDetails(data);
 		Constants.TargetImageType = (int)data.imageType;
 	}

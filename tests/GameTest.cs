@@ -13,6 +13,9 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "sniper-tests", Guid.NewGuid().ToString("N"));
 
+	/// <summary>The boss selection a new process starts with, read before any test has selected one.</summary>
+	static readonly int NoBoss = Constants.Boss_Selected_Level;
+
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
@@ -20,6 +23,9 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		// The game's own static state starts afresh too, as in a new process.
 		Constants.reset();
+		Constants.Boss_Selected_Level = NoBoss;
+		Constants.MissionTitle = null;
+		Constants.CashReward = 0;
 		LMC.currentLevelData = null;
 		Constants.discountedWeaponInfo = null;
 		Constants.CachedServerData_GangBO = new Sniper3DConstants.GangBO();

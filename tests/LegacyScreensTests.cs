@@ -43,6 +43,8 @@ public class LegacyScreensTests : MenuTest
 		Assert.EndsWith(":Mission3", GameAnalytics.Events.Last());
 		Engine.Run(0.1f);
 		Assert.Equal(("LoadingScene", "Level2", "Level"), (Application.loadedLevelName, SwitchScreenScript.Target, Constants.LevelType));
+		Engine.Run(2);
+		Assert.Equal(("Checkpoint", 5), (Text("Hud/BeginScreen/Title"), LMC.currentLevelData.enemyCount[0]));
 		NoExceptions();
 	}
 

@@ -12,6 +12,11 @@ public class LevelJobsTests : LevelTest
 	[Fact]
 	public void BriefingThenBeginStartsControlsAndEnemies()
 	{
+		// An earlier mission begun, then quit from its pause menu.
+		Play(2);
+		Program.Press("Begin");
+		Program.Press("Pause");
+		Program.Press("Quit");
 		Play(4);
 		Assert.Equal("Level3", Application.loadedLevelName);
 		Engine.Run(6);
@@ -89,14 +94,7 @@ public class LevelJobsTests : LevelTest
 	[Fact]
 	public void LastKillCompletesTheMissionWithRewardsUnlockAndServerSync()
 	{
-		Play(1);
-		Program.Press("Begin");
-		for (int kill = 0; kill < 3; kill++)
-		{
-			AimAt(Head(Arrived()));
-			Program.Press("Fire");
-		}
-		Engine.Run(14);
+		Win(1);
 
 		float seconds = GameManager.Instance.getMissionCompleteTime();
 		Assert.InRange(seconds, 30, 60);

@@ -19,6 +19,19 @@ public abstract class LevelTest : MenuTest
 		Engine.Run(2);
 	}
 
+	/// <summary>Plays the mission and shoots each enemy in the head once it is in position, then waits out the kill shot to the result screen.</summary>
+	internal static void Win(int mission)
+	{
+		Play(mission);
+		Program.Press("Begin");
+		for (int kill = LMC.currentLevelData.enemyCount.Sum(); kill > 0; kill--)
+		{
+			AimAt(Head(Arrived()));
+			Program.Press("Fire");
+		}
+		Engine.Run(14);
+	}
+
 	/// <summary>The text of the label at the path while it is shown, else null.</summary>
 	protected new static string Text(string path) => GameObject.Find(path)?.GetComponent<Text>().text;
 

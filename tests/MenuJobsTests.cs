@@ -69,14 +69,17 @@ public class MenuJobsTests : MenuTest
 	[Fact]
 	public void Job08_WinningTheNewestMissionShowsTheLevelUpPopupWithItsCoin()
 	{
-		Progress.IncrementSelectedLevel();
-		PreferenceManager.setLatestLevel(2);
-		Constants.isComingFromGameplay = true;
-		Open();
+		// Mission 1's tutorial played and mission 3 reached; mission 3 won, then Next back to the menu.
+		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
+		Reached(3);
+		LevelTest.Win(3);
+		int coins = Constants.getPlayerCoins();
+		Program.Press("Next");
+		Engine.Run(3);
 		Assert.True(In("Menu/LevelUp"));
-		Assert.Equal("2", Text("Menu/LevelUp/_LevelNo"));
-		Assert.Equal("991", Text("Menu/TopBar/_PlayerCoins"));
-		Assert.Equal("2", Text("Menu/TopBar/_LevelupValue"));
+		Assert.Equal("4", Text("Menu/LevelUp/_LevelNo"));
+		Assert.Equal((coins + 1).ToString(), Text("Menu/TopBar/_PlayerCoins"));
+		Assert.Equal("4", Text("Menu/TopBar/_LevelupValue"));
 		Tap("LevelUpScript", "OnProceed");
 		Assert.False(In("Menu/LevelUp"));
 		Assert.True(In("Menu/LevelModes"));
@@ -125,6 +128,7 @@ public class MenuJobsTests : MenuTest
 		Open();
 		Tap("BottomBarScript", "onPlay");
 		Assert.Equal(("Level0", "Level0"), (Application.loadedLevelName, SwitchScreenScript.Target));
+		Assert.Equal(("First Shot", 100), (Text("Hud/BeginScreen/Title"), Constants.CashReward));
 		Assert.Equal(10f, Energy.CurrentEnergy);
 
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);

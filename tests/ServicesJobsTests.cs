@@ -17,6 +17,10 @@ public class ServicesJobsTests : MenuTest
 		Tap("NewStoreScript", "OnBuyGun");
 		Assert.Equal(new[] { "design:SplashStart", "design:SplashStart:Gunshop", "design:Gunshop", "design:SplashStart:Gunshop:Gunshop", "design:Gunshop:Buy", "design:Gunshop:Buy:Success" },
 			GameAnalytics.Events.Where(e => !e.Contains("SpecialOffer")));
+
+		LevelTest.Win(1);
+		Assert.Contains("progression:Complete:CartoonEnv:Success:Mission1:0", GameAnalytics.Events);
+		Assert.DoesNotContain(GameAnalytics.Events, e => e.Contains("Boss"));
 		NoExceptions();
 	}
 

@@ -44,10 +44,13 @@ public class StoreJobsTests : MenuTest
 	[Fact]
 	public void Job15_BuyGunTutorialWalksFromWelcomeToPlayAndIsDoneForGood()
 	{
-		PreferenceManager.setLatestLevel(3);
-		Constants.isComingFromGameplay = true;
-		Open(4);
+		// Mission 1's tutorial played, mission 3 won, and Next back to the menu.
+		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
+		LevelTest.Win(3);
+		Program.Press("Next");
+		Engine.Run(6);
 		Assert.True(Find("GunBuyTutorial/Welcome").activeSelf);
+		int coins = Constants.getPlayerCoins();
 		Tap("NewStoreScript", "ForceStore");
 		Assert.True(In("Menu/Store/GunPage") && Find("GunBuyTutorial/ChooseGun").activeSelf && !Find("GunBuyTutorial/Welcome").activeSelf);
 		Assert.False(Find("GunBuyTutorial/GunButton0").activeSelf);
@@ -57,7 +60,7 @@ public class StoreJobsTests : MenuTest
 			Tap("NewStoreScript", s[0]);
 			Assert.True(Find("GunBuyTutorial/" + s[1]).activeSelf, step);
 		}
-		Assert.Equal((970, 1), (Constants.getPlayerCoins(), PreferenceManager.getSelectedGun()));
+		Assert.Equal((coins - 20, 1), (Constants.getPlayerCoins(), PreferenceManager.getSelectedGun()));
 		Assert.True(Find("GunBuyTutorial/GunButton0").activeSelf);
 		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughStoreTutorialBuyGun());
 		NoExceptions();
