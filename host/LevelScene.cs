@@ -119,7 +119,7 @@ public static class LevelScene
 		hud.zoomScope = Off(Child("Scope", ui));
 		hud.pausePanel = Off(Child("Pause", ui));
 		hud.SoundText = Child("SoundText", hud.pausePanel.transform, typeof(TextMesh)).GetComponent<TextMesh>();
-		hud.CivilianWarning = Off(Child("CivilianWarning", ui));
+		hud.CivilianWarning = Off("CivilianWarning", ui);
 		hud.ComboText = Off(Label("Combo", ui, "").gameObject).GetComponent<Text>();
 		foreach (string field in new[] { "ResumePromptPanel", "ContinuePromptPanel", "ContinuePanelGameplay", "VideoPromptPanel" })
 			typeof(HudScript).GetField(field).SetValue(hud, Panel(field, ui));

@@ -194,6 +194,7 @@ public class EndlessManager : MonoBehaviour
 	
 	public void MoveToNextPoint()
 	{
+		StopCoroutine("instantiateNextWaveAfterTime");
 		EngagementCount++;
 		// After the last spot the player loops back to the first.
 		if(EngagementCount >= EngagementPoints.Length)

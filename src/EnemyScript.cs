@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.AI;
 
 /// <summary>
 /// The base of every enemy (soldier, commando, humvee, copter, tank) and of the placed characters
@@ -118,6 +119,8 @@ public class EnemyScript : MonoBehaviour
 			return false;
 		IsAlive = false;
 		StopAllCoroutines();
+		if (GetComponent<NavMeshAgent>())
+			GetComponent<NavMeshAgent>().isStopped = true;
 		if (!isCivilian)
 		{
 			LMC.g_enemyUnitsRemaining--;

@@ -102,6 +102,7 @@ public class EnemySpawnManager : MonoBehaviour
                     GameManager.Instance.setMissionEndTime();
                 }
         }
+        hud.updateHUD();
     }
 
     private void onDummyHit()

@@ -1,10 +1,11 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// The player's view: FPSmain turns to aim, FPSCamera (under it) looks along the crosshair and
 /// GunView shows the gun in hand. Once the mission has begun, a one-finger drag turns the view;
 /// each pixel turns it by the camera's field of view over the screen height, so the aim keeps
-/// pace with the finger when zoomed.
+/// pace with the finger when zoomed. While the crosshair is on a civilian, the HUD warns.
 /// </summary>
 public class FPSController : MonoBehaviour
 {
@@ -21,6 +22,18 @@ public class FPSController : MonoBehaviour
 		Vector3 angles = FPSmain.transform.localEulerAngles;
 		yaw = angles.y;
 		pitch = Mathf.DeltaAngle(0, angles.x);
+	}
+
+	/// <summary>Every 0.1 s the HUD's civilian warning shows whether the crosshair is on a civilian, as MouseLook's WarnCivilianAim does.</summary>
+	IEnumerator Start()
+	{
+		while (true)
+		{
+			RaycastHit hit;
+			EnemyScript aimed = Physics.Raycast(FPSCamera.transform.position, FPSCamera.transform.forward, out hit) ? hit.transform.GetComponentInParent<EnemyScript>() : null;
+			GameManager.Instance.hudScript.ShowCivilianWarning(aimed && aimed.isCivilian);
+			yield return new WaitForSeconds(0.1f);
+		}
 	}
 
 	void Update()

@@ -2,20 +2,20 @@ using UnityEngine;
 
 /// <summary>
 /// The player's controls, reached from the HUD through GameManager: fire, reload and zoom go to
-/// the gun in hand and the player's camera. Through the scope the view is ScopeFOV wide; holding
-/// the zoom button narrows it down to ScopeFOV over the gun's zoom.
+/// the gun in hand and the player's camera. Through the scope the view is ScopeFOV wide; the zoom
+/// slider's knob narrows it down to ScopeFOV over the gun's zoom, as far as the knob's level says.
 /// </summary>
 public class FPSInputController : MonoBehaviour
 {
 	const float ScopeFOV = 40f;
-	/// <summary>Degrees a second the view narrows while the zoom button is held.</summary>
-	public float zoomSpeed = 20f;
+	/// <summary>The camera script whose zoomLevel the zoom slider's knob sets: 1 at the bottom, 0 at the top.</summary>
+	public MouseLook look;
 
 	GunHanddle guns;
 	FPSController fps;
 	KillShotManager killShot;
 	float defaultFOV;
-	bool zoomingIn;
+	float knobLevel;
 
 	void Awake()
 	{
@@ -23,6 +23,7 @@ public class FPSInputController : MonoBehaviour
 		fps = GetComponent<FPSController>();
 		killShot = GetComponent<KillShotManager>();
 		defaultFOV = fps.FPSCamera.fieldOfView;
+		knobLevel = look.zoomLevel;
 	}
 
 	/// <summary>
@@ -55,14 +56,13 @@ public class FPSInputController : MonoBehaviour
 		fps.FPSCamera.fieldOfView = Constants.isZoomed ? ScopeFOV : defaultFOV;
 	}
 
+	/// <summary>The knob held and let go; the view follows the knob's level in Update.</summary>
 	public void onZoomDown()
 	{
-		zoomingIn = true;
 	}
 
 	public void onZoomUp()
 	{
-		zoomingIn = false;
 	}
 
 	/// <summary>The fire button let go: a shot still queued in the gun's animator is dropped.</summary>
@@ -71,10 +71,12 @@ public class FPSInputController : MonoBehaviour
 		guns.CurrentGun.GetComponent<Animator>().ResetTrigger("Fire");
 	}
 
+	/// <summary>Once the knob moves, the zoomed view is between ScopeFOV over the gun's zoom (level 0) and ScopeFOV (level 1), as MouseLook has it.</summary>
 	void Update()
 	{
-		if (zoomingIn && Constants.isZoomed)
-			fps.FPSCamera.fieldOfView = Mathf.Max(ScopeFOV / guns.CurrentGun.Zoom, fps.FPSCamera.fieldOfView - zoomSpeed * Time.unscaledDeltaTime);
+		if (Constants.isZoomed && look.zoomLevel != knobLevel)
+			fps.FPSCamera.fieldOfView = Mathf.Lerp(ScopeFOV / guns.CurrentGun.Zoom, ScopeFOV, look.zoomLevel);
+		knobLevel = look.zoomLevel;
 	}
 
 	void UpdateAmmo()

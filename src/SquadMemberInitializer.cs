@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On the player: keeps the health of the squad member being left and takes up the member being
-/// switched to, with that member's health, gun and stats.
+/// switched to, with that member's health, gun and stats; the member's gun is the one in hand.
 /// </summary>
 public class SquadMemberInitializer : MonoBehaviour
 {
@@ -15,5 +15,8 @@ public class SquadMemberInitializer : MonoBehaviour
 	{
 		float health = data.currentHealth >= 0 ? data.currentHealth : SquadMembersStats.getInstance().getSquadMembersHealth(data.member);
 		GetComponentInChildren<MouseLook>().updateGunAndSquadMember(data.member, health);
+		GunHanddle guns = GetComponent<GunHanddle>();
+		guns.SwitchGun(SquadMembersStats.getInstance().getSelectedGun(data.member) - 1);
+		GameManager.Instance.hudScript.UpdateAmmo(guns.CurrentGun.Bullets, guns.CurrentGun.ClipSize);
 	}
 }

@@ -113,6 +113,9 @@ public class ControlsJobsTests : LevelTest
 		Engine.Run(1.5f);
 		Assert.Equal((0f, 40 / gun.Zoom), (Object.FindObjectOfType<MouseLook>().zoomLevel, view.fieldOfView));
 		Assert.False(Sound("ZoomIn").isPlaying);
+		Engine.Call("ZoomSlider", "Slide", "30", "1");
+		Engine.Run(1.5f);
+		Assert.Equal((40 + 40 / gun.Zoom) / 2, view.fieldOfView, 3);
 
 		Tap(100, 360);
 		Assert.Equal((false, 60f), (Constants.isZoomed, view.fieldOfView));

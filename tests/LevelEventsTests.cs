@@ -110,21 +110,33 @@ public class LevelEventsTests : SceneTest
 	}
 
 	[Fact]
-	public void ZombiesWalkUpAtTheirStridesPaceAndClawThePlayer()
+	public void ZombiesWalkUpAtTheirStridesPaceAndClawThePlayerAndOneShotWalkingStopsWhereItFalls()
 	{
 		Begin("Zombies");
 		Engine.Run(4);
 		Transform zombie = Of<Transform>("Zombie0");
 		Assert.InRange(zombie.position.z, 11, 14);
 		Assert.Equal(7, Of<Animator>("Zombie0/Model").GetInteger("State"));
+		Shoot("Zombie1", Of<NavMeshAgent>("Zombie1").velocity);
+		Vector3 fell = Of<Transform>("Zombie1").position;
+		Assert.Equal(0, Of<DamageManager>("Zombie1").hp);
 
 		Engine.Run(8);
-		Assert.All(new[] { "Zombie0", "Zombie1" }, z =>
-		{
-			Assert.InRange(Of<Animator>(z + "/Model").GetInteger("State"), 70, 72);
-			Assert.True(Vector3.Distance(Of<Transform>(z).position, Player.transform.position) <= 4);
-		});
+		Assert.InRange(Of<Animator>("Zombie0/Model").GetInteger("State"), 70, 72);
+		Assert.True(Vector3.Distance(zombie.position, Player.transform.position) <= 4);
+		Assert.Equal(fell, Of<Transform>("Zombie1").position);
 		Assert.True(Player.playerCurrentHealth < 100);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TheCrosshairOnACivilianShowsTheWarningAndOnAnEnemyHidesIt()
+	{
+		Begin("Street");
+		AimAt(Head(Of<Transform>("Victim")));
+		Assert.True(GameObject.Find("Hud/CivilianWarning"));
+		AimAt(Head(Of<Transform>("Guard")));
+		Assert.False(GameObject.Find("Hud/CivilianWarning"));
 		NoExceptions();
 	}
 

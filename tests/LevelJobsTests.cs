@@ -55,6 +55,7 @@ public class LevelJobsTests : LevelTest
 		Engine.Run(1);
 		Program.Press("Fire");
 		Assert.Equal(("3", 0, 1), (Text("Hud/HudItems/Ammo/RemainingAmmo"), (int)soldier.currentHealth, Constants.HeadShots));
+		Assert.Equal(("1/3", 1 / 3f), (Text("Hud/HudItems/EnemyCount"), GameObject.Find("Hud/HudItems/KillsBar").GetComponent<Image>().fillAmount));
 		Assert.Equal("HEADSHOT", Text("Hud/HeadShot"));
 		for (int shot = 0; shot < 4; shot++)
 		{

@@ -45,6 +45,8 @@ public class ModesJobsTests : LevelTest
 		MouseLook look = player.controlScript;
 		float hurt = player.playerCurrentHealth;
 		Assert.InRange(hurt, 1, 99);
+		Program.Press("Fire");
+		Assert.Equal("4", Text("Hud/HudItems/Ammo/RemainingAmmo"));
 
 		Program.Press("Squad2");
 		Camera eye = look.GetComponent<Camera>();
@@ -58,6 +60,8 @@ public class ModesJobsTests : LevelTest
 		Assert.Equal(0.01f, eye.nearClipPlane);
 		Assert.Equal(Find("SquadPosts/Post2/Camera").transform.position, Find("SquadSwitcher/SwitcherCamera").transform.position);
 		Assert.Equal(LoadGunData.Instance.GunDataList[2].GunClipSize.ToString(), look.gunBullets.text);
+		Assert.Equal(LoadGunData.Instance.GunDataList[2].GunClipSize.ToString(), Text("Hud/HudItems/Ammo/RemainingAmmo"));
+		Assert.Equal(LoadGunData.Instance.GunDataList[2].GunDamage, Object.FindObjectOfType<GunHanddle>().CurrentGun.Damage);
 
 		Program.Press("Squad0");
 		Assert.Equal((Vector3.zero, 100f), (player.transform.position, player.MaxHealth));
@@ -120,7 +124,7 @@ public class ModesJobsTests : LevelTest
 		Assert.Equal(("4", "0"), (Text("Hud/HudItems/Kills"), Text("Hud/HudItems/Enemies")));
 		Engine.Run(15);
 		Assert.Equal(30, Object.FindObjectOfType<PlayerScript>().transform.position.z, 0.5f);
-		Assert.True(int.Parse(Text("Hud/HudItems/Wave")) >= 2 && Enemies().All(e => e.transform.position.z == 70));
+		Assert.True(Text("Hud/HudItems/Wave") == "2" && Enemies().All(e => e.transform.position.z == 70));
 
 		Engine.Run(60);
 		Assert.True(In("Hud/ResumePromptPanel"));
