@@ -115,6 +115,7 @@ public static class MenuScene
 
 		var gun = Root<MenuPlayerGunEquipment>("MenuGun");
 		gun.Snipers = Many("Sniper", Guns, gun.transform);
+		SceneFill.Hidden.AddRange(gun.Snipers); // `show` lists the gun shown
 
 		var buyTutorial = Root<GunBuyStoreTutorial>("GunBuyTutorial");
 		Transform t = buyTutorial.transform;

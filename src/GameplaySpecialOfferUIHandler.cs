@@ -131,14 +131,6 @@ public class GameplaySpecialOfferUIHandler : MonoBehaviour
                 GameManager.Instance.fpsController.GetComponent<GunHanddle>().SwitchGun(SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.GunId);
             }
             SingeltonBase<GAManager>.Instance.LogDesignEvent("SpecialOffer:Gun" + SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.gunModelIndex + ":Ended");
-            // The next offer is calculated and its end time is set to now plus OfferDays. So after
-            // the Ended event, the Started event and the purchase event below report the new
-            // offer's gunModelIndex.
-            SingeltonBase<SmartDiscountManager>.Instance.CalculateDiscountForCurrentGun();
-            SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = DateTime.Now;
-            // Local time is used, so a change to the device clock moves the deadline.
-            SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime.AddDays(SingeltonBase<SmartDiscountManager>.Instance.OfferDays);
-            SingeltonBase<GAManager>.Instance.LogDesignEvent("SpecialOffer:Gun" + SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.gunModelIndex + ":Started");
 
             if (SingeltonBase<LevelInfoManager>.Instance.SelectedLevelType == LevelInfoManager.LevelType.Boss)
             {
@@ -204,8 +196,8 @@ public class GameplaySpecialOfferUIHandler : MonoBehaviour
         }
         if (coinsIsGreaterThanDiscountPrice)
         {
-            // Runs before onBuyPressed moves to the next offer, but the callback reads
-            // RunningOfferObject when the server replies, which may by then be the new offer.
+            // The callback reads RunningOfferObject, still the bought gun's offer when the server
+            // replies; the next offer is worked out once the gun is unlocked.
             ServerCallHandler.BuyWeaponFromGameplay(this, SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.GunId, (code, msg, itemID) => 
             {
                 if (code == ServerConstants.ResponceStatusCodes.Success)
@@ -221,6 +213,12 @@ public class GameplaySpecialOfferUIHandler : MonoBehaviour
                     Constants.EventFlowString += ":Success";
                     Constants.ReportEventFlowString();
                     Constants.AppendIfContainsAndLog(ref Constants.EventFlowString2, ":Success", ":Play");
+                    // The next offer is calculated and its end time is set to now plus OfferDays.
+                    SingeltonBase<SmartDiscountManager>.Instance.CalculateDiscountForCurrentGun();
+                    SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = DateTime.Now;
+                    // Local time is used, so a change to the device clock moves the deadline.
+                    SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime.AddDays(SingeltonBase<SmartDiscountManager>.Instance.OfferDays);
+                    SingeltonBase<GAManager>.Instance.LogDesignEvent("SpecialOffer:Gun" + SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.gunModelIndex + ":Started");
                 }
             });
         }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The guns the player carries, one in hand: at the start the gun selected in the store. Each gun
+/// The guns the player carries, one in hand: at the start the gun selected in the store, or the
+/// gun a rewarded video lends for one mission. Each gun
 /// of the store uses the model at its index, or the last model when there are fewer models.
 /// </summary>
 public class GunHanddle : MonoBehaviour
@@ -19,7 +20,10 @@ public class GunHanddle : MonoBehaviour
 	{
 		if (Guns == null || Guns.Length == 0)
 			Guns = GetComponentsInChildren<Gun>(true);
-		SwitchGun(PreferenceManager.getSelectedGun());
+		// A gun lent by a rewarded video is the one in the hands for this one mission.
+		bool lent = Constants.GotGunFromRewardedVideo;
+		Constants.GotGunFromRewardedVideo = false;
+		SwitchGun(lent ? PreferenceManager.getSelectedSniperRewarded() : PreferenceManager.getSelectedGun());
 	}
 
 	/// <summary>Takes the next gun the player owns.</summary>

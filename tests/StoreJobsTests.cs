@@ -80,6 +80,13 @@ public class StoreJobsTests : MenuTest
 		Assert.True(Find("MenuGun/Sniper1").activeSelf && !Find("MenuGun/Sniper0").activeSelf);
 		Assert.True(In("Menu/Congrats") && !In("Menu/TryGun") && !In("Menu/Store/GunPage"));
 		Assert.False(Constants.getIsGunUnLocked(1));
+
+		// The next mission is played with the lent gun; back on the menu the equipped gun is shown.
+		Tap("LevelPlayScript", "OnLevelPlay");
+		Engine.Run(2);
+		Assert.Equal(LoadGunData.Instance.GunDataList[1].GunDamage, UnityEngine.Object.FindObjectOfType<GunHanddle>().CurrentGun.Damage);
+		Open();
+		Assert.True(Find("MenuGun/Sniper0").activeSelf && !Find("MenuGun/Sniper1").activeSelf);
 		NoExceptions();
 	}
 
@@ -124,6 +131,10 @@ public class StoreJobsTests : MenuTest
 		Assert.Equal(("Semi automatic", 1), (Offer.RunningOfferObject.GunName, Offer.LastIAPClaimed));
 		Tap("CongratsPanel", "OutAnimation");
 		Assert.False(In("Menu/Congrats"));
+		Tap("LevelScreenBottomBarScript", "OnStoreButton");
+		Tap("NewStoreScript", "onSniperButton", "7");
+		Tap("NewStoreScript", "OnBuyGun");
+		Assert.Equal(980 - 130, Constants.getPlayerCoins());
 
 		Constants.setPlayerCoins(5);
 		Tap("MainMenuManager", "OnPlayNew");
@@ -132,6 +143,16 @@ public class StoreJobsTests : MenuTest
 		Assert.True(Billed("specialoffer3"));
 		Assert.Equal(5, Constants.getPlayerCoins());
 		Assert.False(Constants.getIsGunUnLocked(3));
+
+		// The in-game offer, after the third win, bought with coins: the next offer is a gun not owned.
+		Offer.NormalMissionCompleteTimes = 2;
+		Constants.setPlayerCoins(100);
+		LevelTest.Win(1);
+		Assert.Equal("Semi automatic", Text("Hud/SpecialOffer/GunName"));
+		Engine.Call("GameplaySpecialOfferUIHandler", "onBuyPressed");
+		Engine.Run(1);
+		Assert.True(Constants.getIsGunUnLocked(3));
+		Assert.False(Constants.getIsGunUnLocked(Offer.RunningOfferObject.GunId));
 		NoExceptions();
 	}
 
