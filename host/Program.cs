@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
-/// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
+/// the splash scene (or, after making what the splash makes and fetching the weapon catalogue as it does, the scene named as the first argument),
 /// then runs frames and reads commands, one a line, from stdin:
 /// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | pinch SPREAD | key NAME | pause | resume | load SCENE |
 /// set Type.Field VALUE | show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set`
@@ -18,23 +18,28 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		GameServer.Server server = Scenes.StartServer();
+		Scenes.Register();
+		if (args.Length > 0)
 		{
-			Scenes.Register();
-			if (args.Length > 0 && !Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
-			Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
+			// What the splash makes, without its switch to the menu; the catalogue's reply sets the player's health.
+			Engine.LoadScene(Scenes.First);
 			Engine.Step(Engine.FrameTime);
-			string line;
-			while ((line = Console.ReadLine()) != null)
-			{
-				line = line.Trim();
-				if (line.Length == 0 || line.StartsWith("#")) continue;
-				Console.WriteLine("> " + line);
-				if (line == "quit") break;
-				try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
-				catch (Exception ex) { Console.WriteLine("! " + ex.Message); }
-			}
-			Engine.ApplicationQuit();
+			UnityEngine.Object.FindObjectOfType<GameState>().CancelInvoke();
+			if (!Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
 		}
+		Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
+		Engine.Step(Engine.FrameTime);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			if (line == "quit") break;
+			try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+			catch (Exception ex) { Console.WriteLine("! " + ex.Message); }
+		}
+		Engine.ApplicationQuit();
 		server.Stop();
 		return 0;
 	}
