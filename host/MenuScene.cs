@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static SceneParts;
 
@@ -30,8 +31,9 @@ public static class MenuScene
 		top._PlayerCoins = Label("_PlayerCoins", top.transform, "0");
 		top._PlayerCash = Label("_PlayerCash", top.transform, "0");
 		menu.MainMenuBottomBar = Panel("BottomBar", ui, typeof(BottomBarScript));
-		Child("Play", menu.MainMenuBottomBar.transform, typeof(Button));
-		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript));
+		Btn("Play", menu.MainMenuBottomBar.transform, menu.MainMenuBottomBar.GetComponent<BottomBarScript>().onPlay);
+		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript), typeof(Button));
+		menu.BackButton.GetComponent<Button>().onClick.AddListener(menu.BackButton.GetComponent<BackButtonScript>().OnBack);
 		menu.LevelScreenBottomBar = Panel("LevelScreenBottomBar", ui, typeof(LevelScreenBottomBarScript));
 		menu.Energy = Panel("Energy", ui, typeof(GetMoreEnergyScript));
 		top.EnergyTimer2 = Label("EnergyTimer2", menu.Energy.transform);
@@ -69,9 +71,15 @@ public static class MenuScene
 		window.DiscountText = Label("Discount", o);
 		window.DiscountText1 = Label("Discount1", o);
 		window.GunsModels = Many("Gun", Guns, o);
-		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript));
-		window.BuyButton = Off("BuyButton", w);
-		window.DisabledButtons = Many("Disabled", 5, w, typeof(Button));
+		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript), typeof(Button));
+		window.StartButton.GetComponent<Button>().onClick.AddListener(window.StartButton.GetComponent<LevelPlayScript>().OnLevelPlay);
+		window.BuyButton = Off("BuyButton", w, typeof(Button));
+		window.BuyButton.GetComponent<Button>().onClick.AddListener(window.onSpecialOfferBuyClicked);
+		// The mode tabs (0 missions, 1 boss, 2 endless, 3 special offer, 4 assault) and the locked boss and endless tabs.
+		window.DisabledButtons = new UnityAction[] { window.onNormalMissionsClicked, window.onBossMissionsClicked, window.onEndlessMissionsClicked, window.onSpecialOffersClicked, window.onAssaultMissionsClicked }
+			.Select((tab, i) => Btn("Disabled" + i, w, tab)).ToArray();
+		window.BossLockedButton = Off(Btn("BossLockedButton", w, window.OnBosslockedButton));
+		window.EndlessLockedButton = Off(Btn("EndlessLockedButton", w, window.OnEndlesslockedButton));
 		window.SelectedButtons = Many("Selected", 5, w);
 		window._3DModelsCameras = new GameObject[0];
 		window.RewardGuns = Enumerable.Range(0, Guns).Select(i => Off("RewardGun" + i, w)).ToArray();

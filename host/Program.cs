@@ -87,8 +87,10 @@ public static class Program
 	/// <summary>A player's tap on the button of that name (or at that object path) on screen.</summary>
 	public static void Press(string name)
 	{
-		GameObject button = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>());
-		(button ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>().Press();
+		GameObject go = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().Where(g => g.activeInHierarchy && g.name == name).OrderBy(g => !g.GetComponent<Button>()).FirstOrDefault();
+		Button button = (go ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>();
+		if (!button || button.onClick.GetPersistentEventCount() == 0) throw new ArgumentException(name + (button ? " has no handler" : " is not a button"));
+		button.Press();
 		Engine.Run(0.1f);
 	}
 

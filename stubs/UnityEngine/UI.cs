@@ -17,6 +17,8 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction a) => listeners.Add(a);
 		public void RemoveListener(UnityAction a) => listeners.Remove(a);
 		public void RemoveAllListeners() => listeners.Clear();
+		/// <summary>The listeners added: here a scene's wiring, which Unity keeps as persistent ones.</summary>
+		public int GetPersistentEventCount() => listeners.Count;
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) Engine.Guard(() => a()); }
 	}
 
