@@ -18,7 +18,7 @@ public static class LevelScene
 	{
 		// What the boot leaves for a mission, when the scene is started directly.
 		if (!UnityEngine.Object.FindObjectOfType<EnvironmentManager>()) new GameObject("EnvironmentManager").AddComponent<EnvironmentManager>();
-		if (!UnityEngine.Object.FindObjectOfType<SoundManager>()) new GameObject("SoundManager").AddComponent<SoundManager>();
+		if (!UnityEngine.Object.FindObjectOfType<SoundManager>()) Sounds();
 		LevelData data = LevelDataLoader.Instance.getLevelData(1, n);
 		if (LMC.currentLevelData == null) LMC.currentLevelData = data;
 

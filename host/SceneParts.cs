@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The small pieces every scene builder makes: a child object with components, a hidden one, a
-/// row of them, a label, a sliding panel, a labelled button, and a persistent service.
+/// row of them, a label, a sliding panel, a labelled button, the sound manager, and a persistent service.
 /// </summary>
 public static class SceneParts
 {
@@ -58,6 +58,14 @@ public static class SceneParts
 
 	/// <summary>A new object at the scene's root holding the component.</summary>
 	internal static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+	/// <summary>The sound manager, its music looping as a scene's music does; SceneFill gives its other sounds.</summary>
+	internal static void Sounds()
+	{
+		var sounds = Root<SoundManager>("SoundManager");
+		AudioSource Music(string name) { AudioSource music = Child(name, sounds.transform, typeof(AudioSource)).GetComponent<AudioSource>(); music.loop = true; return music; }
+		(sounds.MenusBG, sounds.EndlessBG, sounds.BGMusic2) = (Music("MenusBG"), Music("EndlessBG"), Music("BGMusic2"));
+	}
 
 	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>
 	internal static void Persistent<T>(Action<T> set = null) where T : Component

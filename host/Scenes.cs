@@ -53,7 +53,7 @@ public static class Scenes
 	static void Splash()
 	{
 		new GameObject("GameState").AddComponent<GameState>();
-		new GameObject("SoundManager").AddComponent<SoundManager>();
+		SceneParts.Sounds();
 		new GameObject("InAppHandler").AddComponent<InAppHandler>();
 		new GameObject("LocalPushNotificationManager").AddComponent<LocalPushNotificationManager>();
 		new GameObject("HealthManager").AddComponent<HealthManager>();

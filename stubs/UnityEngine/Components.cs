@@ -1,6 +1,6 @@
 // Stand-ins for UnityEngine's render, audio and animation components and settings, as plain state
 // holders: Animator (parameters, speed, update mode), Animation (plays a clip for its length),
-// AudioSource (isPlaying follows Play/Stop), AudioClip, Light, Renderer and Material, TextMesh,
+// AudioSource (plays its clip to the end, or loops), AudioClip, Light, Renderer and Material, TextMesh,
 // ParticleSystem and the legacy ParticleEmitter/ParticleAnimator, LineRenderer, TrailRenderer,
 // RenderSettings, QualitySettings, GUI (keeps the textures OnGUI drew this frame) and Gizmos (no-ops),
 // Texture, Sprite. Nothing renders.
@@ -65,13 +65,13 @@ namespace UnityEngine
 		public static bool pause;
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Behaviour, ITicking
 	{
-		public AudioClip clip;
+		public AudioClip clip = new AudioClip();
 		public float volume = 1, pitch = 1, time;
 		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { isPlaying = true; time = 0; }
 		public void Play(ulong delay) => Play();
 		public void PlayDelayed(float delay) => Play();
 		public void PlayOneShot(AudioClip c) { }
@@ -81,6 +81,8 @@ namespace UnityEngine
 		public void UnPause() { isPlaying = true; }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+		/// <summary>Audio runs in real time; a clip that does not loop stops at its end.</summary>
+		void ITicking.Tick() { if (isPlaying && !loop && (time += Time.unscaledDeltaTime) >= clip.length) isPlaying = false; }
 	}
 
 	public struct AnimatorStateInfo
