@@ -57,12 +57,11 @@ namespace GameServer
 			listener.Start();
 			Task.Run(async () =>
 			{
+				// A failed exchange (a client that gave up) ends only that exchange; Stop ends the loop.
 				while (listener.IsListening)
 				{
-					HttpListenerContext context;
-					try { context = await listener.GetContextAsync(); }
-					catch (Exception) { return; }
-					Serve(context);
+					try { Serve(await listener.GetContextAsync()); }
+					catch (Exception) { }
 				}
 			});
 		}
