@@ -31,7 +31,7 @@ public static class MenuScene
 		top._PlayerCoins = Label("_PlayerCoins", top.transform, "0");
 		top._PlayerCash = Label("_PlayerCash", top.transform, "0");
 		menu.MainMenuBottomBar = Panel("BottomBar", ui, typeof(BottomBarScript));
-		Btn("Play", menu.MainMenuBottomBar.transform, menu.MainMenuBottomBar.GetComponent<BottomBarScript>().onPlay);
+		Child("Glow", Btn("Play", menu.MainMenuBottomBar.transform, menu.MainMenuBottomBar.GetComponent<BottomBarScript>().onPlay).transform, typeof(Image), typeof(UGUISpriteGlowAnimation));
 		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript), typeof(Button));
 		menu.BackButton.GetComponent<Button>().onClick.AddListener(menu.BackButton.GetComponent<BackButtonScript>().OnBack);
 		menu.LevelScreenBottomBar = Panel("LevelScreenBottomBar", ui, typeof(LevelScreenBottomBarScript));
@@ -45,6 +45,16 @@ public static class MenuScene
 		menu.RewardedVideoAcceptancePanel = Panel("TryGun", ui);
 		menu.SniperNameOnRewardedVideoPanel = Label("SniperName", menu.RewardedVideoAcceptancePanel.transform);
 		menu.LevelModes = Panel("LevelModes", ui, typeof(LevelWindowManager));
+		// The effects (job 40): the background slides in; the free-gem button pulses, rays turning behind its
+		// flip-book gem; the wallet's coin pops and its cash wobbles.
+		menu.BG = Panel("BG", ui, typeof(Tweener));
+		menu.rewardedAdButton = Panel("rewardedAdButton", ui, typeof(ScaleUpDown));
+		Child("Rays", menu.rewardedAdButton.transform, typeof(Image), typeof(UIRotate));
+		Child("Gem", menu.rewardedAdButton.transform, typeof(SpriteAnimation)).GetComponent<SpriteAnimation>().animationFrames = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+		var pop = Child("CoinIcon", top.transform, typeof(Image), typeof(TransitionScale)).GetComponent<TransitionScale>();
+		(pop.from, pop.to, pop.type, pop.oneTime, pop.completeAction) = (Vector3.one, Vector3.one * 1.2f, TweenType.PingPong, false, new UnityEvent());
+		var wobble = Child("CashIcon", top.transform, typeof(Image), typeof(TransitionRotate)).GetComponent<TransitionRotate>();
+		(wobble.from, wobble.to, wobble.type, wobble.oneTime, wobble.completeAction) = (-15, 15, TweenType.PingPong, false, new UnityEvent());
 
 		LevelWindowManager window = menu.LevelModes.GetComponent<LevelWindowManager>();
 		Transform w = window.transform;

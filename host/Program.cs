@@ -94,7 +94,7 @@ public static class Program
 		Engine.Run(0.1f);
 	}
 
-	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions (and a character's hp and animation state).</summary>
+	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts, what each visual effect changes, and the tagged objects with their screen positions (and a character's hp and animation state).</summary>
 	public static void Show()
 	{
 		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}" + (Camera.main ? $"  fov: {Camera.main.fieldOfView:F1}" : "") + (Constants.isZoomed ? "  zoomed" : ""));
@@ -107,6 +107,8 @@ public static class Program
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
 			if (go.GetComponent<Image>() is Image bar && bar.fillAmount < 1) Console.WriteLine($"  bar {Path(go)}: {bar.fillAmount:F2}");
 		}
+		foreach (MonoBehaviour e in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()))
+			if (Effect(e) is string now) Console.WriteLine($"  effect {Path(e.gameObject)} ({e.GetType().Name}): {now}");
 		if (GUI.Drawn.Count > 0) Console.WriteLine("  markers drawn at: " + string.Join(", ", GUI.Drawn.Select(d => d.Key.center)));
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))
@@ -116,6 +118,20 @@ public static class Program
 			Console.WriteLine($"  {go.tag} {Path(go)} at {go.transform.position}{at}{life}");
 		}
 	}
+
+	/// <summary>What a visual effect component (job 40) changes, as it stands; null for any other component.</summary>
+	static string Effect(Component e) => e switch
+	{
+		BlinkingLight _ => "light " + (e.GetComponent<Light>().enabled ? "on" : "off"),
+		GlowScript _ or FadeInSprite _ => $"alpha {e.GetComponent<tk2dSprite>().color.a:F2}",
+		UGUISpriteGlowAnimation _ => $"alpha {e.GetComponent<Image>().color.a:F2}",
+		SpriteAnimation s => "frame " + Array.IndexOf(s.animationFrames, e.GetComponent<Image>().sprite),
+		Floater _ => $"height {e.transform.position.y:F2}",
+		RotationAnimScript _ or UIRotate _ or TransitionRotate _ => $"rotation {e.transform.eulerAngles}",
+		TransitionScale _ or ScaleUpDown _ => $"scale {e.transform.localScale}",
+		Tweener _ => $"position {e.transform.localPosition}",
+		_ => null,
+	};
 
 	/// <summary>Whether the object is on screen: no panel it sits on is slid out.</summary>
 	public static bool In(GameObject go) => go.GetComponentsInParent<AnimateTweenUsingPositionArray>().All(p => p.CurrentPosID == 0);

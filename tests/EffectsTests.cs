@@ -1,70 +1,83 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 40: the visual effect components change what they animate as frames run.</summary>
-public class EffectsTests : GameTest
+/// <summary>Job 40: the visual effect components, in the scenes that hold them, change what they animate as frames run.</summary>
+public class EffectsTests : MenuTest
 {
 	[Fact]
-	public void BlinkingLightTogglesAndFloaterBobsWhileFixedRotationHolds()
+	public void LevelBeaconBlinksBalloonBobsAndRadarTurnsOnceEveryTwoSeconds()
 	{
-		GameObject lamp = null, buoy = null, parent = null;
-		Engine.Build(() =>
-		{
-			lamp = new GameObject("Lamp");
-			lamp.AddComponent<Light>();
-			lamp.AddComponent<BlinkingLight>().blinkTime = 0.5f;
+		Assert.True(Scenes.FetchWeapons());
+		Load("Level0", 0);
+		Light beacon = Find("Beacon").GetComponent<Light>();
+		Transform balloon = Find("Balloon").transform, radar = Find("Radar").transform;
 
-			parent = new GameObject("Boat");
-			buoy = new GameObject("Buoy");
-			buoy.transform.SetParent(parent.transform);
-			buoy.transform.position = new Vector3(0, 2, 0);
-			Floater floater = buoy.AddComponent<Floater>();
-			floater.amplitude = 1; floater.frequency = 1;
-			buoy.AddComponent<FixedRotation>();
-		});
-		Light light = lamp.GetComponent<Light>();
-
-		Engine.Run(0.4f);
-		Assert.True(light.enabled);
-		Engine.Run(0.2f);
-		Assert.False(light.enabled);
+		// The beacon switches each second; a quarter of the way through each 2 s loop the radar faces
+		// 90 degrees round, and each loop starts over.
 		Engine.Run(0.5f);
-		Assert.True(light.enabled);
+		Assert.Equal((true, 90f), (beacon.enabled, Mathf.Round(radar.eulerAngles.y)));
+		Engine.Run(1);
+		Assert.Equal((false, 270f), (beacon.enabled, Mathf.Round(radar.eulerAngles.y)));
+		Engine.Run(1);
+		Assert.Equal((true, 90f), (beacon.enabled, Mathf.Round(radar.eulerAngles.y)));
+		Assert.Equal(0f, radar.eulerAngles.x, 2);
 
-		// Over a full cycle the buoy bobs amplitude above and below its start height, and its world
-		// rotation stays put while the boat under it turns.
-		parent.transform.Rotate(0, 90, 0);
+		// Over a full cycle the balloon bobs half a metre above and below its height of 15 m.
 		float low = float.MaxValue, high = float.MinValue;
 		for (int i = 0; i < 70; i++)
 		{
 			Engine.Step(Engine.FrameTime);
-			low = Mathf.Min(low, buoy.transform.position.y);
-			high = Mathf.Max(high, buoy.transform.position.y);
+			low = Mathf.Min(low, balloon.position.y);
+			high = Mathf.Max(high, balloon.position.y);
 		}
-		Assert.InRange(high, 2.9f, 3.001f);
-		Assert.InRange(low, 0.999f, 1.1f);
-		Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, buoy.transform.rotation), 2);
+		Assert.InRange(high, 15.45f, 15.501f);
+		Assert.InRange(low, 14.499f, 14.55f);
 		NoExceptions();
 	}
 
 	[Fact]
-	public void RotationAnimTurnsOnceEveryTwoSecondsAndStartsOver()
+	public void MenuEffectsSlideGlowPulseTurnAndAnimateAndTheOldMenuTitleFadesIn()
 	{
-		GameObject coin = null;
-		Engine.Build(() =>
-		{
-			coin = new GameObject("Coin");
-			coin.AddComponent<RotationAnimScript>();
-		});
+		Open(0);
+		Image glow = Find("Menu/BottomBar/Play/Glow").GetComponent<Image>(), gem = Find("Menu/rewardedAdButton/Gem").GetComponent<Image>();
+		Transform rays = Find("Menu/rewardedAdButton/Rays").transform, coin = Find("Menu/TopBar/CoinIcon").transform, cash = Find("Menu/TopBar/CashIcon").transform;
+		Assert.False(In("Menu/BG"));
 
-		// A quarter of the way through each 2 s loop it faces 90 degrees round; each loop starts over.
+		// Over 2.5 s: the background slides in; the play button's glow rises to full; the rays turn
+		// 10 degrees a second; the gem shows each of its frames; the coin pops between 1 and 1.2 and the
+		// cash wobbles 15 degrees either way; the free-gem button pulses once its slide is over (1.5 s).
+		var alpha = new List<float>();
+		var frames = new HashSet<Sprite>();
+		var pops = new List<float>();
+		var wobbles = new List<float>();
+		for (int i = 0; i < 75; i++)
+		{
+			Engine.Step(Engine.FrameTime);
+			alpha.Add(glow.color.a);
+			frames.Add(gem.sprite);
+			pops.Add(coin.localScale.x);
+			wobbles.Add(Mathf.Round(Mathf.DeltaAngle(0, cash.eulerAngles.z)));
+		}
+		Assert.True(In("Menu/BG"));
+		Assert.InRange(alpha.Max(), 0.99f, 1);
+		Assert.Equal(25f, rays.eulerAngles.z, 0);
+		Assert.Equal(4, frames.Count(f => f != null));
+		Assert.Equal((1f, 1.2f), (pops.Min(), pops.Max()));
+		Assert.Equal((-15f, 15f), (wobbles.Min(), wobbles.Max()));
+		Assert.InRange(Find("Menu/rewardedAdButton").transform.localScale.x, 1.25f, 1.3f);
+
+		// The old tk2d menu: its title fades in over a second and stays; its store button glows on and off.
+		Load("MainMenu", 0);
+		tk2dSprite title = Find("MainMenu/Title").GetComponent<tk2dSprite>(), store = Find("MainMenu/StoreButton/Glow").GetComponent<tk2dSprite>();
 		Engine.Run(0.5f);
-		Assert.Equal(90f, coin.transform.eulerAngles.y, 0);
-		Engine.Run(0.5f);
-		Assert.Equal(180f, coin.transform.eulerAngles.y, 0);
-		Engine.Run(1.5f);
-		Assert.Equal(90f, coin.transform.eulerAngles.y, 0);
-		Assert.Equal(0f, coin.transform.eulerAngles.x, 2);
+		float lit = store.color.a;
+		Assert.Equal(0.5f, title.color.a, 1);
+		Engine.Run(1);
+		Assert.InRange(title.color.a, 1, 1.04f);
+		Assert.Equal(1 - lit, store.color.a, 1);
 		NoExceptions();
 	}
 
