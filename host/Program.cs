@@ -19,16 +19,16 @@ public static class Program
 	{
 		GameServer.Server server = Scenes.StartServer();
 		Scenes.Register();
+		Engine.LoadScene(Scenes.First);
+		Engine.Step(Engine.FrameTime);
 		if (args.Length > 0)
 		{
-			// What the splash makes, without its switch to the menu; the catalogue's reply sets the player's health.
-			Engine.LoadScene(Scenes.First);
-			Engine.Step(Engine.FrameTime);
+			// Keeps what the splash makes, without its switch to the menu; the catalogue's reply sets the player's health.
 			UnityEngine.Object.FindObjectOfType<GameState>().CancelInvoke();
 			if (!Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
+			Engine.LoadScene(args[0]);
+			Engine.Step(Engine.FrameTime);
 		}
-		Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
-		Engine.Step(Engine.FrameTime);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
