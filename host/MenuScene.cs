@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static SceneParts;
 
@@ -30,8 +31,9 @@ public static class MenuScene
 		top._PlayerCoins = Label("_PlayerCoins", top.transform, "0");
 		top._PlayerCash = Label("_PlayerCash", top.transform, "0");
 		menu.MainMenuBottomBar = Panel("BottomBar", ui, typeof(BottomBarScript));
-		Child("Play", menu.MainMenuBottomBar.transform, typeof(Button));
-		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript));
+		Child("Glow", Btn("Play", menu.MainMenuBottomBar.transform, menu.MainMenuBottomBar.GetComponent<BottomBarScript>().onPlay).transform, typeof(Image), typeof(UGUISpriteGlowAnimation));
+		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript), typeof(Button));
+		menu.BackButton.GetComponent<Button>().onClick.AddListener(menu.BackButton.GetComponent<BackButtonScript>().OnBack);
 		menu.LevelScreenBottomBar = Panel("LevelScreenBottomBar", ui, typeof(LevelScreenBottomBarScript));
 		menu.Energy = Panel("Energy", ui, typeof(GetMoreEnergyScript));
 		top.EnergyTimer2 = Label("EnergyTimer2", menu.Energy.transform);
@@ -43,6 +45,16 @@ public static class MenuScene
 		menu.RewardedVideoAcceptancePanel = Panel("TryGun", ui);
 		menu.SniperNameOnRewardedVideoPanel = Label("SniperName", menu.RewardedVideoAcceptancePanel.transform);
 		menu.LevelModes = Panel("LevelModes", ui, typeof(LevelWindowManager));
+		// The effects (job 40): the background slides in; the free-gem button pulses, rays turning behind its
+		// flip-book gem; the wallet's coin pops and its cash wobbles.
+		menu.BG = Panel("BG", ui, typeof(Tweener));
+		menu.rewardedAdButton = Panel("rewardedAdButton", ui, typeof(ScaleUpDown));
+		Child("Rays", menu.rewardedAdButton.transform, typeof(Image), typeof(UIRotate));
+		Child("Gem", menu.rewardedAdButton.transform, typeof(SpriteAnimation)).GetComponent<SpriteAnimation>().animationFrames = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+		var pop = Child("CoinIcon", top.transform, typeof(Image), typeof(TransitionScale)).GetComponent<TransitionScale>();
+		(pop.from, pop.to, pop.type, pop.oneTime, pop.completeAction) = (Vector3.one, Vector3.one * 1.2f, TweenType.PingPong, false, new UnityEvent());
+		var wobble = Child("CashIcon", top.transform, typeof(Image), typeof(TransitionRotate)).GetComponent<TransitionRotate>();
+		(wobble.from, wobble.to, wobble.type, wobble.oneTime, wobble.completeAction) = (-15, 15, TweenType.PingPong, false, new UnityEvent());
 
 		LevelWindowManager window = menu.LevelModes.GetComponent<LevelWindowManager>();
 		Transform w = window.transform;
@@ -69,9 +81,15 @@ public static class MenuScene
 		window.DiscountText = Label("Discount", o);
 		window.DiscountText1 = Label("Discount1", o);
 		window.GunsModels = Many("Gun", Guns, o);
-		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript));
-		window.BuyButton = Off("BuyButton", w);
-		window.DisabledButtons = Many("Disabled", 5, w, typeof(Button));
+		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript), typeof(Button));
+		window.StartButton.GetComponent<Button>().onClick.AddListener(window.StartButton.GetComponent<LevelPlayScript>().OnLevelPlay);
+		window.BuyButton = Off("BuyButton", w, typeof(Button));
+		window.BuyButton.GetComponent<Button>().onClick.AddListener(window.onSpecialOfferBuyClicked);
+		// The mode tabs (0 missions, 1 boss, 2 endless, 3 special offer, 4 assault) and the locked boss and endless tabs.
+		window.DisabledButtons = new UnityAction[] { window.onNormalMissionsClicked, window.onBossMissionsClicked, window.onEndlessMissionsClicked, window.onSpecialOffersClicked, window.onAssaultMissionsClicked }
+			.Select((tab, i) => Btn("Disabled" + i, w, tab)).ToArray();
+		window.BossLockedButton = Off(Btn("BossLockedButton", w, window.OnBosslockedButton));
+		window.EndlessLockedButton = Off(Btn("EndlessLockedButton", w, window.OnEndlesslockedButton));
 		window.SelectedButtons = Many("Selected", 5, w);
 		window._3DModelsCameras = new GameObject[0];
 		window.RewardGuns = Enumerable.Range(0, Guns).Select(i => Off("RewardGun" + i, w)).ToArray();

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays Unity's part. It starts the game-server stand-in, fills the scene table, loads
-/// the splash scene (or, after fetching the weapon catalogue as the splash does, the scene named as the first argument),
+/// the splash scene (or, after making what the splash makes and fetching the weapon catalogue as it does, the scene named as the first argument),
 /// then runs frames and reads commands, one a line, from stdin:
 /// wait S | call Type.Method [args] | press BUTTON | tap X Y | drag DX DY | pinch SPREAD | key NAME | pause | resume | load SCENE |
 /// set Type.Field VALUE | show | prefs [KEY VALUE] | quit. `load` goes through the loading scene as the game does; `set`
@@ -18,23 +18,28 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		GameServer.Server server = Scenes.StartServer();
+		Scenes.Register();
+		Engine.LoadScene(Scenes.First);
+		Engine.Step(Engine.FrameTime);
+		if (args.Length > 0)
 		{
-			Scenes.Register();
-			if (args.Length > 0 && !Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
-			Engine.LoadScene(args.Length > 0 ? args[0] : Scenes.First);
+			// Keeps what the splash makes, without its switch to the menu; the catalogue's reply sets the player's health.
+			UnityEngine.Object.FindObjectOfType<GameState>().CancelInvoke();
+			if (!Scenes.FetchWeapons()) Console.WriteLine("! the server gave no weapon catalogue");
+			Engine.LoadScene(args[0]);
 			Engine.Step(Engine.FrameTime);
-			string line;
-			while ((line = Console.ReadLine()) != null)
-			{
-				line = line.Trim();
-				if (line.Length == 0 || line.StartsWith("#")) continue;
-				Console.WriteLine("> " + line);
-				if (line == "quit") break;
-				try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
-				catch (Exception ex) { Console.WriteLine("! " + ex.Message); }
-			}
-			Engine.ApplicationQuit();
 		}
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			if (line == "quit") break;
+			try { Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+			catch (Exception ex) { Console.WriteLine("! " + ex.Message); }
+		}
+		Engine.ApplicationQuit();
 		server.Stop();
 		return 0;
 	}
@@ -82,12 +87,14 @@ public static class Program
 	/// <summary>A player's tap on the button of that name (or at that object path) on screen.</summary>
 	public static void Press(string name)
 	{
-		GameObject button = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name && g.GetComponent<Button>());
-		(button ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>().Press();
+		GameObject go = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().Where(g => g.activeInHierarchy && g.name == name).OrderBy(g => !g.GetComponent<Button>()).FirstOrDefault();
+		Button button = (go ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>();
+		if (!button || button.onClick.GetPersistentEventCount() == 0) throw new ArgumentException(name + (button ? " has no handler" : " is not a button"));
+		button.Press();
 		Engine.Run(0.1f);
 	}
 
-	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts and the tagged objects with their screen positions (and a character's hp and animation state).</summary>
+	/// <summary>The scene, the panels slid in, the objects built hidden and shown since, the texts, what each visual effect changes, and the tagged objects with their screen positions (and a character's hp and animation state).</summary>
 	public static void Show()
 	{
 		Console.WriteLine($"scene: {Application.loadedLevelName}  time: {Time.time:F1}  timeScale: {Time.timeScale}" + (Camera.main ? $"  fov: {Camera.main.fieldOfView:F1}" : "") + (Constants.isZoomed ? "  zoomed" : ""));
@@ -100,6 +107,8 @@ public static class Program
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine($"  text {Path(go)}: {text.Replace("\n", " | ")}");
 			if (go.GetComponent<Image>() is Image bar && bar.fillAmount < 1) Console.WriteLine($"  bar {Path(go)}: {bar.fillAmount:F2}");
 		}
+		foreach (MonoBehaviour e in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()))
+			if (Effect(e) is string now) Console.WriteLine($"  effect {Path(e.gameObject)} ({e.GetType().Name}): {now}");
 		if (GUI.Drawn.Count > 0) Console.WriteLine("  markers drawn at: " + string.Join(", ", GUI.Drawn.Select(d => d.Key.center)));
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "MainCamera"))
@@ -109,6 +118,20 @@ public static class Program
 			Console.WriteLine($"  {go.tag} {Path(go)} at {go.transform.position}{at}{life}");
 		}
 	}
+
+	/// <summary>What a visual effect component (job 40) changes, as it stands; null for any other component.</summary>
+	static string Effect(Component e) => e switch
+	{
+		BlinkingLight _ => "light " + (e.GetComponent<Light>().enabled ? "on" : "off"),
+		GlowScript _ or FadeInSprite _ => $"alpha {e.GetComponent<tk2dSprite>().color.a:F2}",
+		UGUISpriteGlowAnimation _ => $"alpha {e.GetComponent<Image>().color.a:F2}",
+		SpriteAnimation s => "frame " + Array.IndexOf(s.animationFrames, e.GetComponent<Image>().sprite),
+		Floater _ => $"height {e.transform.position.y:F2}",
+		RotationAnimScript _ or UIRotate _ or TransitionRotate _ => $"rotation {e.transform.eulerAngles}",
+		TransitionScale _ or ScaleUpDown _ => $"scale {e.transform.localScale}",
+		Tweener _ => $"position {e.transform.localPosition}",
+		_ => null,
+	};
 
 	/// <summary>Whether the object is on screen: no panel it sits on is slid out.</summary>
 	public static bool In(GameObject go) => go.GetComponentsInParent<AnimateTweenUsingPositionArray>().All(p => p.CurrentPosID == 0);
