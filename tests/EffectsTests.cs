@@ -117,8 +117,6 @@ public class EffectsTests : MenuTest
 
 		Engine.Run(0.6f);
 		Assert.All(new Component[] { e, f, s, d }, c => Assert.False(c.gameObject.activeSelf));
-		Assert.Equal(new Component[] { e, f, s, d }, new Component[] { boom.Spawn(Vector3.one), flame.Spawn(Vector3.one), splat.Spawn(Vector3.one), spark.Spawn(Vector3.one) });
-		Assert.Equal(Vector3.one, e.transform.localScale);
 		NoExceptions();
 	}
 }

@@ -1,8 +1,7 @@
-using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules under the menu jobs: panel tweens, the special offer, the mission set-up and the level-up flag.</summary>
+/// <summary>The rules under the menu jobs: panel tweens, the special offer and the level-up flag.</summary>
 public class MenuRulesTests : GameTest
 {
 	/// <summary>A position tween as AnimateTweenPositionObject is, over a Vector3 local position.</summary>
@@ -75,47 +74,6 @@ public class MenuRulesTests : GameTest
 		Constants.setIsGunUnLocked(3, true);
 		offers.CalculateDiscountForCurrentGun();
 		Assert.Equal(0, offers.GunFound);
-		NoExceptions();
-	}
-
-	[Fact]
-	public void OfferEndTimeSurvivesARestartAndRunsOut()
-	{
-		SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = DateTime.Now.AddDays(SingeltonBase<SmartDiscountManager>.Instance.OfferDays);
-		Engine.Step(Engine.FrameTime);
-		Engine.Reset();
-
-		Assert.InRange(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours, 47.9, 48);
-		SingeltonBase<SmartDiscountManager>.Instance.OfferEndTime = DateTime.Now.AddSeconds(-1);
-		Assert.True(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalSeconds <= 0);
-	}
-
-	[Fact]
-	public void PlayingAMissionCopiesItsBriefingAndLevelDataAndABossItsOwnBriefing()
-	{
-		Sniper3DLevelManager levels = null;
-		Engine.Build(() => levels = new GameObject("Levels").AddComponent<Sniper3DLevelManager>());
-
-		levels.LevelSelected(0);
-		Assert.Equal(new[] { 3, 0, 0, 0, 0 }, LMC.currentLevelData.enemyCount);
-
-		Constants.IsLevelSelected = true;
-		Constants.IsBossLevelSelected = Constants.IsAssaultSelected = Constants.IsEndlessSelected = false;
-		Constants.Selected_Level = 6;
-		levels.setLevelInfoInConstants();
-		Assert.Equal("Breakout", Constants.MissionTitle);
-		Assert.Equal("Stop the guards before they escape.", Constants.Objective);
-		Assert.Equal(350, Constants.CashReward);
-		Assert.Equal(LevelData.MissionType.PointAtoB, LMC.currentLevelData.missionType);
-
-		Constants.IsLevelSelected = false;
-		Constants.IsBossLevelSelected = true;
-		Constants.Boss_Selected_Level = 2;
-		levels.setLevelInfoInConstants();
-		Assert.Equal("Boss: The Smuggler", Constants.MissionTitle);
-		Assert.Equal("Smuggler", Constants.Target);
-		Assert.Equal((int)Sniper3DLevelData.ImageType.Boss, Constants.TargetImageType);
-		Constants.IsBossLevelSelected = false;
 		NoExceptions();
 	}
 

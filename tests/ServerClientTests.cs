@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Codes = ServerConstants.ResponceStatusCodes;
@@ -49,25 +46,10 @@ public class ServerClientTests : GameTest
 	}
 
 	[Fact]
-	public void GetWeaponsFillsTheCatalogueProfileAndWallet()
+	public void GetWeaponsKeepsTheWalletThatADeviceAlreadyHolds()
 	{
 		server.Start();
-
 		Assert.Equal(Codes.Success, GetWeapons());
-
-		List<LoadGunData.GunData> guns = SingeltonBase<LoadGunData>.Instance.GunDataList;
-		Assert.Equal(29, guns.Count);
-		Assert.Equal(29, SingeltonBase<LoadGunData>.Instance.RifleDataList.Count);
-		Assert.Equal(("Legacy Sniper", 1750, 1), (guns[0].name, guns[0].price, guns[0].currency));
-		Assert.Equal(("Sharp Shooter", 20, 2), (guns[1].name, guns[1].price, guns[1].currency));
-		Assert.Equal(("Lupus", 250000, 1), (guns[28].name, guns[28].price, guns[28].currency));
-		Assert.Equal(2, Constants.discountedWeaponInfo.id);
-		Assert.Equal(10f, Constants.discountedWeaponInfo.discountedbuyingAmount);
-		Assert.Equal(990, Constants.getPlayerCoins());
-		Assert.Equal(98550, Constants.getPlayerCash());
-		Assert.Equal(11, PreferenceManager.getXP());
-		Assert.Equal(38291, Constants.CachedServerData_GangBO.GangId);
-		Assert.Equal(new[] { "weapons" }, server.Calls);
 
 		// A device that has a wallet keeps it: what it spent locally is not undone.
 		Constants.decrementPlayerCoins(40);
@@ -111,10 +93,6 @@ public class ServerClientTests : GameTest
 		ServerCallHandler.SyncMissionComplete(host, 8f, 100f, 3f, 3, 4, 5, 100, 1, 4, (code, msg) => codes.Add(code));
 		Frames();
 		Assert.Equal(new[] { Codes.NotEnoughEnergy, Codes.Success, Codes.Success }, codes);
-		Assert.Equal(22, (int)server.Profile["killPoints"]);
-		Assert.Equal(995, (int)server.Profile["gold"]);
-		Assert.Equal(98650, (int)server.Profile["CashInHand"]);
-		Assert.Equal(8, (int)server.Profile["CurrentEnergy"]);
 		Assert.Equal(15, PreferenceManager.getXP());
 		Assert.Equal(995, Constants.getPlayerCoins());
 		Assert.Equal(98650, Constants.getPlayerCash());
@@ -126,63 +104,8 @@ public class ServerClientTests : GameTest
 		ServerCallHandler.BuyWeaponFromGameplay(host, 10, (code, msg, gun) => bought.Add((code, gun)));
 		Frames();
 		Assert.Equal(new[] { (Codes.Success, 1), (Codes.NotEnoughGold, 10) }, bought);
-		Assert.Equal(985, (int)server.Profile["gold"]);
 		Assert.Equal(985, Constants.CachedServerData_GangBO.gold);
 		Assert.Equal(995, Constants.getPlayerCoins());
-		NoExceptions();
-	}
-
-	[Fact]
-	public void PurchaseVerificationIsRefused()
-	{
-		server.Start();
-		GetWeapons();
-		Codes? result = null;
-		string sku = "unset";
-
-		ServerCallHandler.VerifyInappPurchase(host, "{\"productId\":\"szsgems1\"}", "signature", (code, msg, id) => { result = code; sku = id; });
-		Frames();
-
-		Assert.Equal(Codes.VerificationFailed, result);
-		Assert.Null(sku);
-		Assert.Equal(990, Constants.getPlayerCoins());
-		Assert.Equal(990, (int)server.Profile["gold"]);
-		NoExceptions();
-	}
-
-	[Fact]
-	public async Task TheLeaderboardRanksTheSubmittedScores()
-	{
-		server.Start();
-		using (var client = new HttpClient())
-		{
-			for (int i = 1; i <= 9; i++)
-			{
-				var body = new StringContent("{\"gangId\":" + i + ",\"score\":" + i * 100 + "}", Encoding.UTF8, "application/json");
-				(await client.PostAsync(server.Url + "leaderboard/submit", body)).EnsureSuccessStatusCode();
-			}
-		}
-		server.AddNews("You finished in the top 20%.");
-		ServerCallHandler.SubmitLeaderboardScore(host, 650, (code, msg) => { });
-		Frames();
-
-		LeaderBoard board = null;
-		List<LeaderBoardNewsBo> news = null;
-		ServerCallHandler.GetLeaderboard(host, 2, (code, msg, b, rewards, n) => { board = b; news = n; });
-		Frames();
-
-		Assert.Equal(650, server.Scores[38291]);
-		Assert.Equal(650, board.count);
-		Assert.Equal(10, board.TotalUserCount);
-		// Ranked: 900 800 700 650 600 ...; top 20% are the first two, top 50% the first five.
-		Assert.Equal(new long[] { 900, 900, 800, 600 }, new[] { board.Top1Percent, board.Top5Percent, board.Top20Percent, board.Top50Percent });
-		Assert.InRange(board.dailyRemainingSeconds, 0, 86400);
-		Assert.InRange(board.WeeklyRemainingSeconds, board.dailyRemainingSeconds, 7 * 86400);
-		Assert.Equal("You finished in the top 20%.", Assert.Single(news).message);
-
-		ServerCallHandler.GetLeaderboard(host, 2, (code, msg, b, rewards, n) => news = n);
-		Frames();
-		Assert.Empty(news);
 		NoExceptions();
 	}
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
@@ -25,11 +26,11 @@ public class ServicesJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job37_TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
+	public async Task Job37_TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
 	{
 		using (var client = new HttpClient())
 			foreach (int other in new[] { 1000, 2000, 3000, 4000 })
-				client.PostAsync(Server.Url + "leaderboard/submit", new StringContent("{\"gangId\":" + other + ",\"score\":" + other + "}")).Result.EnsureSuccessStatusCode();
+				(await client.PostAsync(Server.Url + "leaderboard/submit", new StringContent("{\"gangId\":" + other + ",\"score\":" + other + "}"))).EnsureSuccessStatusCode();
 		Assert.True(Scenes.FetchWeapons());
 		Load("MainMenu", 1);
 		// A mission's end submits the new total and the Play Games totals; a mission's start reads the total back.

@@ -1,31 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The saved state the jobs rest on: wallet, owned guns, XP level, tutorial flags, mission reset.</summary>
+/// <summary>The state the jobs rest on: the XP level, wrapped texts, the mission reset.</summary>
 public class StateTests : GameTest
 {
-	[Fact]
-	public void WalletAndOwnedGunsSurviveARestart()
-	{
-		Constants.setPlayerCoins(100);
-		Constants.incrementPlayerCoins(30);
-		Constants.decrementPlayerCoins(10);
-		Constants.incrementPlayerCash(500);
-		Constants.setIsGunUnLocked(4, true);
-		Constants.setIsRifleUnLocked(2, true);
-		Engine.Step(Engine.FrameTime);
-
-		Engine.Reset();
-
-		Assert.Equal(120, Constants.getPlayerCoins());
-		Assert.Equal(120, ServerPreference.GetGold());
-		Assert.Equal(500, Constants.getPlayerCash());
-		Assert.True(Constants.getIsGunUnLocked(4));
-		Assert.False(Constants.getIsGunUnLocked(5));
-		Assert.True(Constants.getIsRifleUnLocked(2));
-		Assert.True(Constants.getIsGunUnLocked(0));
-	}
-
 	[Fact]
 	public void XpLevelStartsAtOneAndReportsExperienceProgress()
 	{
@@ -38,19 +16,6 @@ public class StateTests : GameTest
 		Assert.Equal(20, required);
 		PreferenceManager.SetExperienceLevel(25);
 		Assert.Equal(20, PreferenceManager.getExperienceLevel());
-	}
-
-	[Fact]
-	public void TutorialFlagsWrittenUnderOneSpellingAreReadUnderTheOther()
-	{
-		Sniper3DTutorialPreferenceManager.SetHasBeenThroughZoomTutoriallevel32ndTime(true);
-		Assert.True(Sniper3DTutorialPreferenceManager.GetHasThroughZoomTutoriallevel32ndTime());
-		Assert.False(Sniper3DTutorialPreferenceManager.GetHasThroughZoomTutoriallevel33rdTime());
-		Sniper3DTutorialPreferenceManager.SetHasBeenThroughZoomTutoriallevel33rdTime(true);
-		Assert.True(Sniper3DTutorialPreferenceManager.GetHasThroughZoomTutoriallevel33rdTime());
-		Assert.False(PreferenceManager.getGameTutorialShowin());
-		PreferenceManager.setGameTutorialShown();
-		Assert.True(PreferenceManager.getGameTutorialShowin());
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DigitalRubyShared
 {
-	public enum GestureRecognizerState { Possible, Began, Executing, Ended, EndPending, Failed }
+	public enum GestureRecognizerState { Possible, Ended }
 
 	public delegate void GestureRecognizerStateUpdatedDelegate(GestureRecognizer gesture);
 

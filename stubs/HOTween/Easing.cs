@@ -4,6 +4,5 @@ namespace Holoville.HOTween.Core.Easing
 	/// <summary>Linear easing in HOTween's (time, start value, change, duration) form.</summary>
 	public static class Linear
 	{
-		public static float EaseNone(float time, float startValue, float changeValue, float duration) => changeValue * time / duration + startValue;
 	}
 }

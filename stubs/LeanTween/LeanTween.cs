@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeInQuad, easeOutQuad, easeInOutCubic, easeOutSine, easeInOutSine, easeInBack, easeOutBack, easeSpring }
+public enum LeanTweenType { easeInQuad, easeOutQuad, easeInOutCubic, easeOutSine, easeInOutSine, easeInBack, easeOutBack, easeSpring }
 
 /// <summary>One tween; each set call returns it so the calls chain.</summary>
 public class LTDescr
@@ -128,8 +128,6 @@ public static class LeanTween
 	public static LTDescr move(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.Move, -1, to, time);
 	public static LTDescr moveX(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Move, 0, Vector3.one * to, time);
 	public static LTDescr moveY(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Move, 1, Vector3.one * to, time);
-	public static LTDescr moveZ(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Move, 2, Vector3.one * to, time);
-	public static LTDescr moveLocal(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.MoveLocal, -1, to, time);
 	public static LTDescr moveLocalX(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocal, 0, Vector3.one * to, time);
 	public static LTDescr moveLocalY(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocal, 1, Vector3.one * to, time);
 	public static LTDescr moveLocalZ(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocal, 2, Vector3.one * to, time);
@@ -137,8 +135,6 @@ public static class LeanTween
 	/// <summary>Turns the world angles the short way to the given ones.</summary>
 	public static LTDescr rotate(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.Rotate, -1, to, time);
 	public static LTDescr rotateLocal(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.RotateLocal, -1, to, time);
-	/// <summary>Turns one world angle from its value to the given one, the whole way (360 is a full turn).</summary>
-	public static LTDescr rotateX(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Rotate, 0, Vector3.one * to, time);
 	public static LTDescr rotateY(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Rotate, 1, Vector3.one * to, time);
 	public static LTDescr rotateZ(GameObject go, float to, float time) => Add(go, LTDescr.Kind.Rotate, 2, Vector3.one * to, time);
 

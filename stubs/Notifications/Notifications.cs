@@ -41,5 +41,5 @@ public static class LocalNotification
 
 namespace Assets.SimpleAndroidNotifications
 {
-	public enum NotificationIcon { Bell, Clock, Event, Heart, Message, Star }
+	public enum NotificationIcon { }
 }

@@ -9,20 +9,12 @@ namespace UnityEngine.AI
 	{
 		Vector3 target;
 		bool hasTarget, stopped;
-		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, baseOffset, radius = 0.5f, height = 2;
-		public bool updateRotation = true, updatePosition = true, autoBraking = true;
+		public float speed = 3.5f, acceleration = 8, stoppingDistance, baseOffset;
+		public bool updateRotation = true, updatePosition = true;
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get => hasTarget ? target : transform.position; set => SetDestination(value); }
 		public bool SetDestination(Vector3 p) { target = p; hasTarget = true; return true; }
 		public bool isStopped { get => stopped; set => stopped = value; }
-		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
-		public void ResetPath() { hasTarget = false; velocity = Vector3.zero; }
-		public bool hasPath => hasTarget;
-		public bool pathPending => false;
-		public bool isOnNavMesh => true;
-		public float remainingDistance => hasTarget ? Flat(target - transform.position).magnitude : 0;
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
 		static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
 		void ITicking.Tick()

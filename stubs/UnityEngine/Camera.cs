@@ -8,18 +8,14 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5, depth;
+		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5;
 		public bool orthographic;
-		public int cullingMask = -1;
-		public Color backgroundColor;
 		public float[] layerCullDistances = new float[32];
 		public bool layerCullSpherical;
 
 		public static Camera main => Engine.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
 		public static Camera current => main ?? Engine.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled);
 		public float aspect => (float)Screen.width / Screen.height;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 
 		float HalfHeight(float depthAlong) => orthographic ? orthographicSize : depthAlong * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 

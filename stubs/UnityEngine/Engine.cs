@@ -26,7 +26,6 @@ namespace UnityEngine
 		/// <summary>The scene builders, by scene name, in build order; the host fills them.</summary>
 		public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
 		public static string LoadedScene { get; private set; } = "";
-		public static int LoadedSceneIndex { get; private set; }
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -65,7 +64,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
 			destroyQueue.Clear(); pendingLoads.Clear(); built.Clear();
 			buildDepth = 0; fixedAccumulator = 0; ExceptionCount = 0; Logs.Clear();
-			LoadedScene = ""; LoadedSceneIndex = 0;
+			LoadedScene = "";
 			Time.ResetClock();
 			Input.Clear();
 			Physics.ResetState();
@@ -493,7 +492,6 @@ namespace UnityEngine
 			invokes.Add(new InvokeEntry { Target = mb, Method = method, Due = Time.time + Math.Max(0, time), Repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.Target == mb && (method == null || i.Method == method));
-		internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.Target == mb && (method == null || i.Method == method));
 
 		static void RunInvokes()
 		{
@@ -655,8 +653,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static string SceneName(int index) => index >= 0 && index < Scenes.Count ? Scenes[index].Key : null;
-
 		static void DoLoad(string name, bool additive)
 		{
 			int index = Scenes.FindIndex(s => s.Key == name);
@@ -665,8 +661,6 @@ namespace UnityEngine
 				foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.persistent).ToArray()) DestroyNow(go);
 				foreach (var d in destroyQueue.ToArray()) if (d.Key.destroyed) destroyQueue.Remove(d);
 				LoadedScene = name;
-				LoadedSceneIndex = index;
-				Time.LevelLoaded();
 			}
 			Write($"[scene] {(additive ? "additive " : "")}{name}");
 			Build(Scenes[index].Value);

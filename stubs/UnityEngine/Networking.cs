@@ -10,20 +10,19 @@ namespace UnityEngine.Networking
 {
 	public class UploadHandler { internal byte[] bytes; public string contentType; }
 	public class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { bytes = data; } }
-	public class DownloadHandler { internal byte[] bytes; public byte[] data => bytes; public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes); }
+	public class DownloadHandler { internal byte[] bytes; public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes); }
 	public class DownloadHandlerBuffer : DownloadHandler { }
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation { public UnityWebRequest webRequest { get; internal set; } }
 
 	public class UnityWebRequest : IDisposable
 	{
-		public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+		public enum Result { Success, ConnectionError, ProtocolError }
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly System.Collections.Generic.Dictionary<string, string> headers = new System.Collections.Generic.Dictionary<string, string>();
 		public string url, method;
 		public UploadHandler uploadHandler;
 		public DownloadHandler downloadHandler;
-		public int timeout;
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public Result result { get; private set; }
@@ -33,7 +32,6 @@ namespace UnityEngine.Networking
 
 		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 		public UnityWebRequest(string url, string method, DownloadHandler d, UploadHandler u) : this(url, method) { downloadHandler = d; uploadHandler = u; }
-		public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET", new DownloadHandlerBuffer(), null);
 		public void SetRequestHeader(string name, string value) => headers[name] = value;
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
@@ -67,7 +65,6 @@ namespace UnityEngine.Networking
 			}).GetAwaiter().GetResult();
 			return op;
 		}
-		public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 		public void Dispose() { }
 	}
 }

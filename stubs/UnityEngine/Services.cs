@@ -2,7 +2,7 @@
 // mouse and touches that the host or a test queues for coming frames), Screen, Application (scene
 // loading through Engine's scene table, OpenURL logged), PlayerPrefs (a dictionary saved to a JSON
 // file under GAME_DATA_DIR), Resources (JSON files under Resources/ next to the build; art comes
-// back blank), Debug (printed to stdout) and SceneManager.
+// back blank), Debug (printed to stdout) and SceneManager (imported only).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,16 +21,14 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeSinceLevelLoad => time - levelLoadTime;
-		public static float smoothDeltaTime => deltaTime;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
-		static float levelLoadTime, frameDelta;
+		static float frameDelta;
 
 		internal static void ResetClock()
 		{
 			scale = 1; time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = 0;
-			fixedDeltaTime = 0.02f; frameCount = 0; levelLoadTime = 0;
+			fixedDeltaTime = 0.02f; frameCount = 0;
 		}
 		internal static void BeginFrame(float dt)
 		{
@@ -41,7 +39,6 @@ namespace UnityEngine
 		}
 		internal static void BeginFixed() { fixedTime += fixedDeltaTime; deltaTime = fixedDeltaTime; }
 		internal static void EndFixed() { deltaTime = frameDelta; }
-		internal static void LevelLoaded() { levelLoadTime = time; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -58,12 +55,9 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27, Space = 32, P = 112,
+		Keypad1 = 257, Keypad2, Keypad3, Keypad4,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow
 	}
 
 	/// <summary>
@@ -141,18 +135,11 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) => current.Held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => current.Down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => current.Up.Contains(k);
-		public static bool GetKey(string k) => GetKey(Parse(k));
-		public static bool GetKeyDown(string k) => GetKeyDown(Parse(k));
-		public static bool GetKeyUp(string k) => GetKeyUp(Parse(k));
-		static KeyCode Parse(string k) => Enum.TryParse(k.Replace(" ", ""), true, out KeyCode c) ? c : KeyCode.None;
-		public static bool GetMouseButton(int b) => current.MouseHeld[b];
 		public static bool GetMouseButtonDown(int b) => current.MouseDown[b];
 		public static bool GetMouseButtonUp(int b) => current.MouseUp[b];
 		public static Vector3 mousePosition => mouse;
 		public static int touchCount => current.Touches.Count;
 		public static Touch GetTouch(int i) => current.Touches[i];
-		public static Touch[] touches => current.Touches.ToArray();
-		public static bool anyKeyDown => current.Down.Count > 0 || current.MouseDown.Any(b => b);
 	}
 
 	public static class Screen
@@ -160,24 +147,18 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
 		public static float dpi { get; set; } = 320;
-		public static int sleepTimeout { get; set; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		public static string loadedLevelName => Engine.LoadedScene;
-		public static int loadedLevel => Engine.LoadedSceneIndex;
 		public static string persistentDataPath => Path.GetFullPath(Environment.GetEnvironmentVariable("GAME_DATA_DIR") is string d && d.Length > 0 ? d : "playerdata");
 		public static void LoadLevel(string name) => Engine.RequestLoad(name, false);
-		public static void LoadLevel(int index) => LoadLevel(Engine.SceneName(index) ?? $"#{index}");
 		public static void LoadLevelAdditive(string name) => Engine.RequestLoad(name, true);
 		public static void OpenURL(string url) => Engine.Write($"[OpenURL] {url}");
-		public static void Quit() => Engine.Write("[Quit]");
 	}
 
 	/// <summary>Key-value store kept in memory and written to playerprefs.json under persistentDataPath.</summary>
@@ -216,8 +197,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : v is int i ? i : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
-		public static void DeleteAll() { Values.Clear(); dirty = true; }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -262,38 +241,16 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Write(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Engine.Write("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Engine.Write("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception ex) => Engine.Report(ex);
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-	}
-
-	public static class SceneManager
-	{
-		public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-		public static void LoadScene(string name, LoadSceneMode mode) => Engine.RequestLoad(name, mode == LoadSceneMode.Additive);
-		public static void LoadScene(int index) => Application.LoadLevel(index);
-		public static Scene GetActiveScene() => new Scene { name = Engine.LoadedScene, buildIndex = Engine.LoadedSceneIndex };
-	}
+	/// <summary>The scripts only import the namespace.</summary>
+	public static class SceneManager { }
 }
 
 namespace UnityEngine.SocialPlatforms
