@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using static SceneParts;
 
 /// <summary>
@@ -105,14 +103,6 @@ public static class LegacyScenes
 		t.btnHealthUp = Child("HealthUp", t.transform, typeof(BoxCollider));
 		t.btnPowerUp = Child("PowerUp", t.transform, typeof(BoxCollider));
 		return t;
-	}
-
-	/// <summary>A button that does onClick when pressed (on the given object, or a new child).</summary>
-	static GameObject Press(string name, Transform parent, UnityAction onClick, GameObject on = null)
-	{
-		GameObject go = on ?? Child(name, parent);
-		go.AddComponent<Button>().onClick.AddListener(onClick);
-		return go;
 	}
 
 	/// <summary>A tk2d button: a tap sends the message to the target.</summary>

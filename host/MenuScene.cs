@@ -32,8 +32,8 @@ public static class MenuScene
 		top._PlayerCash = Label("_PlayerCash", top.transform, "0");
 		menu.MainMenuBottomBar = Panel("BottomBar", ui, typeof(BottomBarScript));
 		Child("Glow", Btn("Play", menu.MainMenuBottomBar.transform, menu.MainMenuBottomBar.GetComponent<BottomBarScript>().onPlay).transform, typeof(Image), typeof(UGUISpriteGlowAnimation));
-		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript), typeof(Button));
-		menu.BackButton.GetComponent<Button>().onClick.AddListener(menu.BackButton.GetComponent<BackButtonScript>().OnBack);
+		menu.BackButton = Panel("BackButton", ui, typeof(BackButtonScript));
+		Press(null, null, menu.BackButton.GetComponent<BackButtonScript>().OnBack, menu.BackButton.gameObject);
 		menu.LevelScreenBottomBar = Panel("LevelScreenBottomBar", ui, typeof(LevelScreenBottomBarScript));
 		menu.Energy = Panel("Energy", ui, typeof(GetMoreEnergyScript));
 		top.EnergyTimer2 = Label("EnergyTimer2", menu.Energy.transform);
@@ -81,10 +81,9 @@ public static class MenuScene
 		window.DiscountText = Label("Discount", o);
 		window.DiscountText1 = Label("Discount1", o);
 		window.GunsModels = Many("Gun", Guns, o);
-		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript), typeof(Button));
-		window.StartButton.GetComponent<Button>().onClick.AddListener(window.StartButton.GetComponent<LevelPlayScript>().OnLevelPlay);
-		window.BuyButton = Off("BuyButton", w, typeof(Button));
-		window.BuyButton.GetComponent<Button>().onClick.AddListener(window.onSpecialOfferBuyClicked);
+		window.StartButton = Off("StartButton", w, typeof(LevelPlayScript));
+		Press(null, null, window.StartButton.GetComponent<LevelPlayScript>().OnLevelPlay, window.StartButton);
+		window.BuyButton = Press(null, null, window.onSpecialOfferBuyClicked, Off("BuyButton", w));
 		// The mode tabs (0 missions, 1 boss, 2 endless, 3 special offer, 4 assault) and the locked boss and endless tabs.
 		window.DisabledButtons = new UnityAction[] { window.onNormalMissionsClicked, window.onBossMissionsClicked, window.onEndlessMissionsClicked, window.onSpecialOffersClicked, window.onAssaultMissionsClicked }
 			.Select((tab, i) => Btn("Disabled" + i, w, tab)).ToArray();

@@ -47,6 +47,14 @@ public static class SceneParts
 	internal static AnimateTweenUsingPositionArray Panel(string name, Transform parent, params Type[] components) =>
 		Child(name, parent, components.Append(typeof(AnimateTweenUsingPositionArray)).ToArray()).GetComponent<AnimateTweenUsingPositionArray>();
 
+	/// <summary>A button that does onClick when pressed (on the given object, or a new child).</summary>
+	internal static GameObject Press(string name, Transform parent, UnityAction onClick, GameObject on = null)
+	{
+		GameObject go = on ?? Child(name, parent);
+		go.AddComponent<Button>().onClick.AddListener(onClick);
+		return go;
+	}
+
 	/// <summary>A button labelled with its name that does each onClick when pressed.</summary>
 	internal static GameObject Btn(string name, Transform parent, params UnityAction[] onClick)
 	{
