@@ -16,7 +16,7 @@ public static class LegacyScenes
 	{
 		Persistent<InAppHandler>();
 		Persistent<LeaderBoardManager>();
-		Persistent<NORRELIATapdaqHandler>();
+		Persistent<NORRELIATapdaqHandler>(Ads);
 		Transform ui = new GameObject("MainMenu").AddComponent<MainMenu>().transform;
 
 		// The mission list: a mission a child, named by its number, with its text, reward and the XP that unlocks it;

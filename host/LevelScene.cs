@@ -32,6 +32,7 @@ public static class LevelScene
 		look.enabled = false; // the older camera script: found by the soldiers' blood and the player's control switch
 		GameObject gunView = Child("GunView", eye.transform);
 		GameObject gun = Child("Gun", gunView.transform, typeof(Gun));
+		gun.GetComponent<Gun>().fireSound = Child("FireSound", eye.transform, typeof(AudioSource)).GetComponent<AudioSource>(); // heard when zoomed, with GunView hidden
 		Child("Dummy", eye.transform, typeof(DummyScript));
 		FPSController fps = player.AddComponent<FPSController>();
 		fps.FPSCamera = eye.GetComponent<Camera>();
@@ -101,7 +102,7 @@ public static class LevelScene
 		Btn("Begin", brief, flow.setStartingPosition, flow.startMovement, hud.OnBeginPressed);
 		hud.hudItems = Off(Child("HudItems", ui));
 		Transform items = hud.hudItems.transform;
-		Btn("Fire", items, hud.Shoot);
+		Hold("Fire", items, hud.Shoot, hud.stopShooting);
 		hud.zoomButton = Btn("ZoomButton", items, hud.Zoom);
 		hud.RelaodButton = Btn("Reload", items, hud.Reload);
 		hud.ammoCountsParent = Child("Ammo", items);

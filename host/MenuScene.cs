@@ -19,7 +19,7 @@ public static class MenuScene
 	public static void Build()
 	{
 		Persistent<InAppHandler>();
-		Persistent<NORRELIATapdaqHandler>(ads => { ads.waitForAdToLoadAnimation = Off("Wait", ads.transform); ads.ThankForInappPanel = Off("ThankYou", ads.transform); });
+		Persistent<NORRELIATapdaqHandler>(Ads);
 		Persistent<SmartDiscountManager>();
 		Persistent<LocalPushNotificationManager>();
 		Root<Sniper3DLevelManager>("LevelManager");
@@ -89,6 +89,8 @@ public static class MenuScene
 			.Select((tab, i) => Btn("Disabled" + i, w, tab)).ToArray();
 		window.BossLockedButton = Off(Btn("BossLockedButton", w, window.OnBosslockedButton));
 		window.EndlessLockedButton = Off(Btn("EndlessLockedButton", w, window.OnEndlesslockedButton));
+		// Over the assault tab, so a tap on it lands here while assault is locked.
+		window.assaultLocked = Off(Btn("assaultLocked", window.DisabledButtons[4].transform, window.OnAssaultlockedButton));
 		window.SelectedButtons = Many("Selected", 5, w);
 		window._3DModelsCameras = new GameObject[0];
 		window.RewardGuns = Enumerable.Range(0, Guns).Select(i => Off("RewardGun" + i, w)).ToArray();

@@ -88,6 +88,8 @@ public static class Program
 	public static void Press(string name)
 	{
 		GameObject go = name.Contains('/') ? GameObject.Find(name) : Engine.AllObjects().Where(g => g.activeInHierarchy && g.name == name).OrderBy(g => !g.GetComponent<Button>()).FirstOrDefault();
+		// A button shown over it (a child, drawn on top as in Unity) takes the tap.
+		go = go?.GetComponentsInChildren<Button>().LastOrDefault(b => b.gameObject != go)?.gameObject ?? go;
 		Button button = (go ?? throw new ArgumentException(name + " is not on screen")).GetComponent<Button>();
 		if (!button || button.onClick.GetPersistentEventCount() == 0) throw new ArgumentException(name + (button ? " has no handler" : " is not a button"));
 		button.Press();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -6,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The small pieces every scene builder makes: a child object with components, a hidden one, a
-/// row of them, a label, a sliding panel, a labelled button, the sound manager, and a persistent service.
+/// row of them, a label, a sliding panel, a labelled button, a held button, the sound manager, the ad handler's panels, and a persistent service.
 /// </summary>
 public static class SceneParts
 {
@@ -64,6 +65,21 @@ public static class SceneParts
 		return button.gameObject;
 	}
 
+	/// <summary>A button held by a finger: touching it does down, letting go does up; a press (a tap) lets go on the next frame.</summary>
+	internal static GameObject Hold(string name, Transform parent, UnityAction down, UnityAction up)
+	{
+		GameObject go = Btn(name, parent, down);
+		Button button = go.GetComponent<Button>();
+		button.onClick.AddListener(() => button.StartCoroutine(LetGo(up)));
+		return go;
+	}
+
+	static IEnumerator LetGo(UnityAction up)
+	{
+		yield return null;
+		up();
+	}
+
 	/// <summary>A new object at the scene's root holding the component.</summary>
 	internal static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
@@ -73,6 +89,13 @@ public static class SceneParts
 		var sounds = Root<SoundManager>("SoundManager");
 		AudioSource Music(string name) { AudioSource music = Child(name, sounds.transform, typeof(AudioSource)).GetComponent<AudioSource>(); music.loop = true; return music; }
 		(sounds.MenusBG, sounds.EndlessBG, sounds.BGMusic2) = (Music("MenusBG"), Music("EndlessBG"), Music("BGMusic2"));
+	}
+
+	/// <summary>The ad and in-app handler's spinner and thank-you panel, hidden until a purchase shows them.</summary>
+	internal static void Ads(NORRELIATapdaqHandler ads)
+	{
+		ads.waitForAdToLoadAnimation = Off("Wait", ads.transform);
+		ads.ThankForInappPanel = Off("ThankYou", ads.transform);
 	}
 
 	/// <summary>A service that lives across scenes: made here only when the splash did not make it.</summary>

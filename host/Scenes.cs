@@ -59,8 +59,9 @@ public static class Scenes
 		new GameObject("HealthManager").AddComponent<HealthManager>();
 		new GameObject("SquadMembersStats").AddComponent<SquadMembersStats>();
 		foreach (Type manager in new[] { typeof(EnergyManagerNew), typeof(LevelInfoManager), typeof(GAManager), typeof(LoadGunData),
-			typeof(SmartDiscountManager), typeof(NORRELIATapdaqHandler), typeof(TapdaqManager), typeof(LeaderBoardManager) })
+			typeof(TapdaqManager), typeof(LeaderBoardManager) })
 			new GameObject(manager.Name).AddComponent(manager);
+		SceneParts.Persistent<NORRELIATapdaqHandler>(SceneParts.Ads);
 	}
 
 	/// <summary>Adds the environment scene, then opens SwitchScreenScript.Target.</summary>

@@ -105,7 +105,7 @@ public class GameManager : MonoBehaviour {
 	void Awake()
 	{
 		Instance = this;
-		Constants.BeginPressed = false;
+		Constants.reset();
 		
 		// The 0.1 s delay lets other objects finish their own Awake and Start before the
 		// references are filled.

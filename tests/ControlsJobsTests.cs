@@ -83,6 +83,15 @@ public class ControlsJobsTests : LevelTest
 		Program.Press("Sound");
 		Assert.Equal(("Sound/On", true), (label.text, PreferenceManager.getSoundStatus()));
 		Program.Press("Resume");
+		// Each zoomed shot is heard, with the gun view hidden.
+		AudioSource fire = Object.FindObjectOfType<GunHanddle>().CurrentGun.fireSound;
+		for (int shot = 0; shot < 2; shot++)
+		{
+			Program.Press("Fire");
+			Assert.True(fire.isPlaying);
+			Engine.Run(1.1f);
+			Assert.False(fire.isPlaying);
+		}
 		Tap(100, 360);
 		Assert.False(Constants.isZoomed);
 		Assert.True(Sound("ZoomOff").isPlaying);

@@ -12,9 +12,12 @@ public class LevelJobsTests : LevelTest
 	[Fact]
 	public void BriefingThenBeginStartsControlsAndEnemies()
 	{
-		// An earlier mission begun, then quit from its pause menu.
+		// An earlier mission begun, an enemy killed by a headshot, then quit from its pause menu.
 		Play(2);
 		Program.Press("Begin");
+		AimAt(Head(Arrived()));
+		Program.Press("Fire");
+		Assert.Equal(1, Constants.HeadShots);
 		Program.Press("Pause");
 		Program.Press("Quit");
 		Play(4);
@@ -29,6 +32,7 @@ public class LevelJobsTests : LevelTest
 
 		Program.Press("Begin");
 		Assert.Null(GameObject.Find("Hud/BeginScreen"));
+		Assert.Equal(("0/5", 0), (Text("Hud/HudItems/EnemyCount"), Constants.HeadShots));
 		Assert.NotNull(GameObject.Find("Hud/HudItems/Fire"));
 		Input.Drag(new Vector2(640, 360), new Vector2(100, 0), 10);
 		Engine.Run(3);

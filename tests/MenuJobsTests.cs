@@ -117,8 +117,9 @@ public class MenuJobsTests : MenuTest
 		Assert.True(Find("Menu/LevelModes/EndlessLockedButton").activeSelf);
 		Tap("LevelWindowManager", "showEndlessUnlockRequirementMsg");
 		Assert.Equal("Play 6 Missions to unlock", Text("Menu/LevelModes/EndlessOverlay/Text"));
-		Tap("LevelWindowManager", "OnAssaultlockedButton");
-		Assert.True(In("Menu/LevelModes/LockedAssaultPanel") && !In("Menu/LevelModes/MissionsPanel"));
+		Program.Press("Disabled4");
+		Engine.Run(1);
+		Assert.True(In("Menu/LevelModes/LockedAssaultPanel") && !In("Menu/LevelModes/MissionsPanel") && !Constants.IsAssaultSelected);
 		NoExceptions();
 	}
 

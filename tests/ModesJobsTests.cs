@@ -28,11 +28,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	/// <summary>One tap on the held-fire button (endless, assault): a single shot.</summary>
-	static void Shot()
-	{
-		Program.Press("Fire");
-		Engine.Call("HudScript", "stopShooting");
-	}
+	static void Shot() => Program.Press("Fire");
 
 	[Fact]
 	public void Job20_SquadButtonsFlyThePlayerToEachPostWithThatMembersHealthAndGunAndKeepTheOneLeft()
@@ -115,6 +111,8 @@ public class ModesJobsTests : LevelTest
 		Program.Press("Begin");
 		Engine.Run(7);
 		Assert.Equal(("1", "4", "0/Infinity"), (Text("Hud/HudItems/Wave"), Text("Hud/HudItems/Enemies"), Text("Hud/HudItems/EnemyCount")));
+		Gun gun = Object.FindObjectOfType<GunHanddle>().CurrentGun;
+		int clip = gun.Bullets;
 		foreach (EnemyScript gunman in Enemies())
 		{
 			AimAt(Head(gunman));
@@ -122,6 +120,8 @@ public class ModesJobsTests : LevelTest
 			Shot();
 		}
 		Assert.Equal(("4", "0"), (Text("Hud/HudItems/Kills"), Text("Hud/HudItems/Enemies")));
+		Engine.Run(1);
+		Assert.Equal(clip - 4, gun.Bullets);
 		Engine.Run(15);
 		Assert.Equal(30, Object.FindObjectOfType<PlayerScript>().transform.position.z, 0.5f);
 		Assert.True(Text("Hud/HudItems/Wave") == "2" && Enemies().All(e => e.transform.position.z == 70));

@@ -136,6 +136,14 @@ public class StoreJobsTests : MenuTest
 		Tap("NewStoreScript", "OnBuyGun");
 		Assert.Equal(980 - 130, Constants.getPlayerCoins());
 
+		// The app restarted while the offer runs: the splash opens the menu, whose offer tab still offers it.
+		Engine.Step(Engine.FrameTime);
+		Engine.Reset();
+		Load("Splash", 5);
+		Tap("MainMenuManager", "OnPlayNew");
+		Tap("LevelWindowManager", "onSpecialOffersClicked");
+		Assert.Equal("Semi automatic", Text("Menu/LevelModes/SpecialOfferPanel/Gun"));
+
 		Constants.setPlayerCoins(5);
 		Tap("MainMenuManager", "OnPlayNew");
 		Tap("LevelWindowManager", "onSpecialOffersClicked");

@@ -1,6 +1,6 @@
 // Stand-ins for UnityEngine's render, audio and animation components and settings, as plain state
 // holders: Animator (parameters, speed, update mode), Animation (plays a clip for its length),
-// AudioSource (plays its clip to the end, or loops), AudioClip, Light, Renderer and Material, TextMesh,
+// AudioSource (plays its clip to the end, or loops, while its object is shown), AudioClip, Light, Renderer and Material, TextMesh,
 // the legacy ParticleEmitter/ParticleAnimator, LineRenderer, TrailRenderer,
 // RenderSettings, QualitySettings, GUI (keeps the textures OnGUI drew this frame) and Gizmos (no-ops),
 // Texture, Sprite. Nothing renders.
@@ -52,7 +52,8 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1, time;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; time = 0; }
+		/// <summary>A source on a hidden object or switched off does not play, as in Unity.</summary>
+		public void Play() { if (isActiveAndEnabled) { isPlaying = true; time = 0; } }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }

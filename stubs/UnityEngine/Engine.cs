@@ -259,6 +259,7 @@ namespace UnityEngine
 			if (now != go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 			{
+				if (!now && c is AudioSource sound) sound.Stop(); // a hidden source stops, as in Unity
 				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 				if (now) { if (go.activeInHierarchy) Activate(mb); }
 				else
