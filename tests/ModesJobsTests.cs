@@ -27,9 +27,6 @@ public class ModesJobsTests : LevelTest
 		Engine.Run(2);
 	}
 
-	/// <summary>One tap on the held-fire button (endless, assault): a single shot.</summary>
-	static void Shot() => Program.Press("Fire");
-
 	[Fact]
 	public void Job20_SquadButtonsFlyThePlayerToEachPostWithThatMembersHealthAndGunAndKeepTheOneLeft()
 	{
@@ -117,7 +114,7 @@ public class ModesJobsTests : LevelTest
 		{
 			AimAt(Head(gunman));
 			Engine.Run(0.5f);
-			Shot();
+			Program.Press("Fire");
 		}
 		Assert.Equal(("4", "0"), (Text("Hud/HudItems/Kills"), Text("Hud/HudItems/Enemies")));
 		Engine.Run(1);
@@ -145,7 +142,7 @@ public class ModesJobsTests : LevelTest
 		for (int kill = 0; kill < 3; kill++)
 		{
 			AimAt(Head(Arrived()));
-			Shot();
+			Program.Press("Fire");
 		}
 		Engine.Run(14);
 		Assert.Equal("MISSION COMPLETE", Text("Hud/LevelWinFail/MainScreen/WinTitle"));
