@@ -30,6 +30,7 @@ public static class LevelScene
 		eye.tag = "MainCamera";
 		var look = eye.AddComponent<MouseLook>();
 		look.enabled = false; // the older camera script: found by the soldiers' blood and the player's control switch
+		look.zoomLevel = 1; // the zoom slider's knob starts at the bottom
 		GameObject gunView = Child("GunView", eye.transform);
 		GameObject gun = Child("Gun", gunView.transform, typeof(Gun));
 		gun.GetComponent<Gun>().fireSound = Child("FireSound", eye.transform, typeof(AudioSource)).GetComponent<AudioSource>(); // heard when zoomed, with GunView hidden

@@ -50,10 +50,10 @@ public class FPSInputController : MonoBehaviour
 		UpdateAmmo();
 	}
 
-	/// <summary>Follows the HUD's zoom toggle, which has already set Constants.isZoomed.</summary>
+	/// <summary>Follows the HUD's zoom toggle, which has already set Constants.isZoomed; zooming in goes to the knob's level.</summary>
 	public void Zoom()
 	{
-		fps.FPSCamera.fieldOfView = Constants.isZoomed ? ScopeFOV : defaultFOV;
+		fps.FPSCamera.fieldOfView = Constants.isZoomed ? Mathf.Lerp(ScopeFOV / guns.CurrentGun.Zoom, ScopeFOV, look.zoomLevel) : defaultFOV;
 	}
 
 	/// <summary>The knob held and let go; the view follows the knob's level in Update.</summary>

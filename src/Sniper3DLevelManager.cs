@@ -25,7 +25,7 @@ public class Sniper3DLevelManager : MonoBehaviour
 
 	/// <summary>
 	/// Uses the mode flags and one-based selected levels that LevelPlayScript has just set. A
-	/// mission also gets its spawning data; endless has no briefing and keeps what was there.
+	/// mission also gets its spawning data; endless has no briefing, so no mission's texts are kept.
 	/// </summary>
 	public void setLevelInfoInConstants()
 	{
@@ -35,6 +35,8 @@ public class Sniper3DLevelManager : MonoBehaviour
 			SetDetails(assaults._LevelData[Constants.Assault_Selected_Level - 1]);
 		else if (!Constants.IsEndlessSelected)
 			LevelSelected(Constants.Selected_Level - 1);
+		else
+			Constants.MissionTitle = Constants.Objective = Constants.Target = Constants.Intel = Constants.WinMessage = Constants.FailMessage = null;
 	}
 
 	static void SetDetails(Sniper3DLevelData data)

@@ -129,6 +129,8 @@ public class ControlsJobsTests : LevelTest
 		Tap(100, 360);
 		Assert.Equal((false, 60f), (Constants.isZoomed, view.fieldOfView));
 		Assert.True(!Shown("Hud/Scope") && gun.gameObject.activeInHierarchy);
+		Tap(640, 360);
+		Assert.Equal((40 + 40 / gun.Zoom) / 2, view.fieldOfView, 3);
 		NoExceptions();
 	}
 
