@@ -75,7 +75,7 @@ public class FPSInputController : MonoBehaviour
 	void Update()
 	{
 		if (Constants.isZoomed && look.zoomLevel != knobLevel)
-			fps.FPSCamera.fieldOfView = Mathf.Lerp(ScopeFOV / guns.CurrentGun.Zoom, ScopeFOV, look.zoomLevel);
+			Zoom();
 		knobLevel = look.zoomLevel;
 	}
 
