@@ -17,6 +17,7 @@ public class GameplayRulesTests : GameTest
 		{
 			player = new GameObject("Player") { tag = "Player" };
 			FPSController fps = player.AddComponent<FPSController>();
+			fps.enabled = false; // the range has no HUD, and AimAt turns its view
 			fps.FPSmain = player;
 			fps.FPSCamera = Child("Camera", player).AddComponent<Camera>();
 			fps.GunView = Child("GunView", fps.FPSCamera.gameObject);
