@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		// The game's own static state starts afresh too, as in a new process.
 		Constants.reset();
+		Constants.Selected_Level = 1;
 		Constants.Boss_Selected_Level = NoBoss;
 		Constants.MissionTitle = null;
 		Constants.CashReward = 0;
