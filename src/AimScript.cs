@@ -17,6 +17,7 @@ public class AimScript : MonoBehaviour {
 	void Update () {
 		if (Input.GetMouseButtonDown (0)) {
 			isMouseDown = true;
+			curPos = Input.mousePosition;
 		}
 
 		if (Input.GetMouseButtonUp (0)) {

@@ -78,6 +78,7 @@ public class HealthManager : MonoBehaviour
 		if (instance != null) 
 		{
 			Destroy(this.gameObject);
+			return;
 		}
 
 		instance = this;

@@ -1218,6 +1218,7 @@ public class HudScript : MonoBehaviour
             ComboText.text = "COMBO X "+ Constants.CurrentCombo.ToString();
             ComboText.transform.localScale = Vector3.one;
             ComboText.gameObject.SetActive(true);
+            LeanTween.cancel(ComboText.gameObject);
             LeanTween.scale(ComboText.gameObject,Vector3.one*1.5f,6).setOnComplete(disableComboText);
         }
 	}

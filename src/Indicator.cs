@@ -49,11 +49,11 @@ public class Indicator : MonoBehaviour
 	}
 	void PlaceOffscreen(Vector3 screenpos)
 	{
-		float x = screenpos.x, y = screenpos.y;
 		float margin = 10;
 		// Points behind the camera project mirrored; negating flips them before the edge tests.
 		if (screenpos.z < 0) //for objects behind the camera properly indicate position
 			screenpos = -screenpos;
+		float x = screenpos.x, y = screenpos.y;
 		// Clamps 10 pixels in from the edge crossed, e.g. x = 2500 on a 1920 wide screen becomes
 		// 1910.
 		if (screenpos.x > Screen.width)

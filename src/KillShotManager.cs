@@ -105,6 +105,8 @@ public class KillShotManager : MonoBehaviour
 
 				if (bullethitter)
 					ExpectedDamage = bullethitter.GetExpectedDamage (hit, GetComponent<FPSController> ().FPSmain.transform.position);
+				else
+					ExpectedDamage = 0;
 
 				Die = hit.collider.GetComponentInParent<DamageManager>().WillDie (ExpectedDamage);
 			}
@@ -116,10 +118,10 @@ public class KillShotManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// health is not reset, so when the ray misses or hits a non-enemy, this returns the result for
-	/// the last enemy seen.
+	/// False when the ray misses or hits a non-enemy.
 	/// </summary>
 	public bool isEnemyAlive() {
+		health = 0;
 		if (Physics.Raycast(GetComponent<FPSController>().FPSCamera.transform.position, GetComponent<FPSController>().FPSCamera.transform.forward, out hit))
 		{
 			if (hit.collider.tag.Equals("enemy")) {
@@ -268,9 +270,9 @@ public class KillShotManager : MonoBehaviour
 			if (enemy.GetComponentInChildren<DummyScript> ()) {
 				dummy.transform.LookAt (enemy.GetComponentInChildren<DummyScript> ().transform.position);
 				Vector3 dumyScrptOnEnemy = enemy.GetComponentInChildren<DummyScript> ().transform.position;
-				// Turns the camera toward the body until its Euler angles are within 3 of the
-				// helper's, or it comes within 1 unit of the body's helper.
-				while (Vector3.Distance (killShotCamera.transform.rotation.eulerAngles , dummy.transform.rotation.eulerAngles) > 3 && Vector3.Distance (killShotCamera.transform.position , dumyScrptOnEnemy) > 1) {
+				// Turns the camera toward the body until it is within 3 degrees of the helper's
+				// rotation, or it comes within 1 unit of the body's helper.
+				while (Quaternion.Angle (killShotCamera.transform.rotation , dummy.transform.rotation) > 3 && Vector3.Distance (killShotCamera.transform.position , dumyScrptOnEnemy) > 1) {
 					dummy.transform.LookAt (enemy.GetComponentInChildren<DummyScript> ().transform.position);
 					killShotCamera.transform.rotation = Quaternion.Lerp (killShotCamera.transform.rotation, dummy.transform.rotation, Time.deltaTime * 2f);
 					yield return new WaitForEndOfFrame ();

@@ -430,7 +430,7 @@ public class MouseLook : MonoBehaviour
             GunSelected = SquadMembersStats.getInstance().getSelectedGun(SquadMemberId) - 1;
 			CurrentGun = GunSelected + 1;
 			// The sound loads in the same frame's invoke here. updateGun waits one second instead,
-			// and until then currentGunSound can still be unset when OnTap reads it.
+			// and until then currentGunSound can still be unset, so a shot plays no gun sound.
 			Invoke("loadGunSound", 0.0f);
 			AirGunCapacity = SingeltonBase<LoadGunData>.Instance.GunDataList[GunSelected].GunClipSize;
 			AirGunReloadtime = 2;
@@ -862,7 +862,7 @@ public class MouseLook : MonoBehaviour
 				if (currentMuzzle != null)
 					StartCoroutine(animateMuzzle());
 
-					if (currentGunSound.GetComponent<AudioSource>())
+					if (currentGunSound && currentGunSound.GetComponent<AudioSource>())
 						currentGunSound.GetComponent<AudioSource>().Play();
 					if (SoundManager.GetInstance())
 					SoundManager.GetInstance().StopSound(SoundManager.Sound.MENU_BG);
@@ -972,10 +972,9 @@ public class MouseLook : MonoBehaviour
 							Instantiate(bloodHitEffect, hit.transform.position, bloodHitEffect.transform.rotation);
 
 					}
-
-					// A head collider on an object tagged "enemy" passes this check too, so the
-					// same shot can apply both the head damage and this body damage.
-					if ( hit.transform && hit.transform.tag.Equals("enemy")) {
+					// A head hit while enemies remain has taken the head damage above, so it does
+					// not take this body damage as well.
+					else if ( hit.transform && hit.transform.tag.Equals("enemy")) {
 						EnemyScript enemyScript=	hit.transform.GetComponent<EnemyScript> ();
 					enemyScript.setColoredExplosionPosition (hit.point);
 					if (enemyScript.isCivilian) {

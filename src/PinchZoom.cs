@@ -99,7 +99,7 @@ public class PinchZoom : MonoBehaviour
 
 
 		
-			if(ZoomOn && TouchTime<1)
+			if(SCount==ECount && ZoomOn && TouchTime<1)
 			{
 				if(Input.GetTouch(0).position.x/Screen.width < 0.25f || Input.GetTouch(0).position.x/Screen.width > 0.75f )
 				{

@@ -211,7 +211,8 @@ public class PlayerScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A hit during a running flash stops the flash and hides the overlay instead of restarting it.
+	/// A hit during a running flash stops the flash and hides the overlay instead of restarting it;
+	/// the hit after that flashes again.
 	/// </summary>
 	void animateHitEffect() 
 	{
@@ -226,6 +227,7 @@ public class PlayerScript : MonoBehaviour {
 			if(gameObject.activeInHierarchy)
 				StopCoroutine("hitEffectRoutine");
             GameManager.Instance.hudScript.hitSprite.gameObject.SetActive(false);
+            isHitSpriteAnimating = false;
         }
 	}
 

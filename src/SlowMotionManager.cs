@@ -50,7 +50,7 @@ public class SlowMotionManager : MonoBehaviour
 					SoundManager.GetInstance ().SlowMo.pitch = 0.3f;
 					SoundManager.GetInstance().Play (SoundManager.Sound.SLOWMO);
 				}
-				Invoke ("PauseSloMoSound", 2f);
+				Invoke ("PauseSloMoSound", 2f * Time.timeScale);
 				
 			}
 		}

@@ -37,8 +37,8 @@ public class TempAnimationManager : MonoBehaviour
 	private IEnumerator setCanClick ()
 	{
 		yield return new WaitForSeconds (0.1f);
-		// Only Shoot is cleared; once Reload is set, it stays true.
 		anim.SetBool ("Shoot", false);
+		anim.SetBool ("Reload", false);
 		yield return new WaitForSeconds (1f);
 		canClick = true;
 	}

@@ -15,6 +15,9 @@ public class BootTests : SceneTest
 		Assert.Equal(990, Constants.getPlayerCoins());
 		Assert.Equal(100, HealthManager.HealthValue, 0);
 		Assert.Contains("weapons", Server.Calls);
+		// The splash again: its new HealthManager gives way to the first, which keeps the health.
+		Load("Splash", 5);
+		Assert.Equal(100, HealthManager.HealthValue, 0);
 		NoExceptions();
 	}
 

@@ -131,6 +131,14 @@ public class ControlsJobsTests : LevelTest
 		Assert.True(!Shown("Hud/Scope") && gun.gameObject.activeInHierarchy);
 		Tap(640, 360);
 		Assert.Equal((40 + 40 / gun.Zoom) / 2, view.fieldOfView, 3);
+
+		// A drag from the edge after a tap aims and keeps the zoom; an aim script turns by the drag alone.
+		Transform aim = new GameObject("Aim").AddComponent<AimScript>().transform;
+		Tap(640, 360);
+		Input.Drag(new Vector2(100, 360), new Vector2(30, 0), 10);
+		Engine.Run(0.5f);
+		Assert.Equal((40 + 40 / gun.Zoom) / 2, view.fieldOfView, 3);
+		Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(-30, 0, 0), aim.rotation), 1);
 		NoExceptions();
 	}
 
@@ -206,6 +214,14 @@ public class ControlsJobsTests : LevelTest
 		Assert.Equal(300, Vector2.Distance(edge, new Vector2(640, 360)), 1);
 		AimAt(-soldier.transform.position);
 		Assert.Empty(GUI.Drawn);
+
+		// The HUD indicator of an enemy behind and aside sits at the mirrored point, clamped to the bottom edge.
+		Indicator indicator = new GameObject("Indicator").AddComponent<Indicator>();
+		indicator.OffScreenSprite = new GameObject("OffScreen", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+		indicator.objects = new System.Collections.Generic.List<GameObject> { soldier.gameObject };
+		AimAt(Quaternion.Euler(0, -120, 0) * soldier.transform.position);
+		Vector3 behind = Camera.main.WorldToScreenPoint(soldier.transform.position);
+		Assert.Equal(new Vector3(-behind.x, 10, 0), indicator.OffScreenSprite.rectTransform.position);
 		NoExceptions();
 	}
 

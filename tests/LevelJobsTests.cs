@@ -69,6 +69,13 @@ public class LevelJobsTests : LevelTest
 		Assert.Equal("0", Text("Hud/HudItems/Ammo/RemainingAmmo"));
 		Program.Press("Reload");
 		Assert.Equal(("5", "/5"), (Text("Hud/HudItems/Ammo/RemainingAmmo"), Text("Hud/HudItems/Ammo/TotalAmmo")));
+		// A gun model flagged to reload pulses its Reload bool: on, then off 0.1 s later.
+		var model = new GameObject("GunModel", typeof(Animator)).AddComponent<TempAnimationManager>();
+		model.reload = true;
+		Engine.Run(0.05f);
+		Assert.True(model.GetComponent<Animator>().GetBool("Reload"));
+		Engine.Run(0.5f);
+		Assert.False(model.GetComponent<Animator>().GetBool("Reload"));
 		NoExceptions();
 	}
 
@@ -77,7 +84,14 @@ public class LevelJobsTests : LevelTest
 	{
 		Play(1);
 		Program.Press("Begin");
-		Engine.Run(2.5f);
+		// Two quick hits end the flash; a later hit flashes again.
+		PlayerScript player = Object.FindObjectOfType<PlayerScript>();
+		player.DamageHealth(1);
+		player.DamageHealth(1);
+		Engine.Run(1);
+		player.DamageHealth(1);
+		Assert.NotNull(GameObject.Find("Hud/Hit"));
+		Engine.Run(1.5f);
 		EnemyScript soldier = Enemies().Single();
 		float far = soldier.transform.position.z;
 		Engine.Run(2);
@@ -87,7 +101,7 @@ public class LevelJobsTests : LevelTest
 		Assert.InRange(health.fillAmount, 0.5f, 0.99f);
 
 		Engine.Run(60);
-		Assert.True(Object.FindObjectOfType<PlayerScript>().isPlayerDead());
+		Assert.True(player.isPlayerDead());
 		Assert.Null(GameObject.Find("Hud/HudItems"));
 		Engine.Run(2);
 		Program.Press("MainMenu");

@@ -60,6 +60,14 @@ public class ModesJobsTests : LevelTest
 		Assert.Equal((Vector3.zero, 100f), (player.transform.position, player.MaxHealth));
 		Assert.InRange(player.playerCurrentHealth, hurt - 2, hurt);
 		Assert.True(look.GunsSection[0].activeSelf);
+
+		// With three posts, Keypad 4 switches to no one and the squad buttons still work.
+		SquadSwitcher squad = Object.FindObjectOfType<SquadSwitcher>();
+		squad._playerPositions = squad._playerPositions.Take(3).ToArray();
+		Input.PressKey(KeyCode.Keypad4);
+		Engine.Run(0.1f);
+		Program.Press("Squad2");
+		Assert.Equal(new Vector3(15, 5, 5), player.transform.position);
 		NoExceptions();
 	}
 
