@@ -49,6 +49,8 @@ public class IAPScreenManager : MonoBehaviour {
     {
 
         MenuScript.OnIAPGetCoins();
+        if (noLogs)
+            return;
         Constants.EventFlowString+=":AddGold";
         Constants.ReportEventFlowString();
         Constants.AppendIfContainsAndLog(ref Constants.EventFlowString2,":AddGold",":Play");

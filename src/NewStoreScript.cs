@@ -255,8 +255,7 @@ public class NewStoreScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rifle version of UpdateGunsStats with the same rules. Its first-call branch toggles Guns,
-    /// not Rifles.
+    /// Rifle version of UpdateGunsStats with the same rules.
     /// </summary>
     void UpdateRiflesStats(int index)
     {
@@ -278,15 +277,15 @@ public class NewStoreScript : MonoBehaviour {
 
         if (isFromAwake)
         {
-            for (int i = 0; i < Guns.Length; i++)
+            for (int i = 0; i < Rifles.Length; i++)
             {
                 if (index == i)
                 {
-                    Guns[i].gameObject.SetActive(true);
+                    Rifles[i].gameObject.SetActive(true);
                 }
                 else
                 {
-                    Guns[i].gameObject.SetActive(false);
+                    Rifles[i].gameObject.SetActive(false);
                 }
             }
             isFromAwake = false;
@@ -327,7 +326,7 @@ public class NewStoreScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// id is one-based: onSniperButton(id - 1) ends with gunMoveCounter at id - 2.
+    /// id is one-based, as onSniperButton takes it.
     /// </summary>
     public void OnMachineGun(int id)
     {
@@ -341,7 +340,7 @@ public class NewStoreScript : MonoBehaviour {
         ButtonsCategorySection.MoveToPostion(0, false, 0.65f);
         CategoryScreenUpgrdaesection.MoveToPostion(0, false, 0.7f);
        
-        onSniperButton(id-1);
+        onSniperButton(id);
     }
 
     /// <summary>
@@ -350,8 +349,8 @@ public class NewStoreScript : MonoBehaviour {
     /// </summary>
     int StepCountDamage()
     {
-        // getSelectedGun is treated as one-based here, so a value of 0 would index -1 and throw.
-        int _gun = PreferenceManager.getSelectedGun() -1;
+        // getSelectedGun is the store's zero-based gun index.
+        int _gun = PreferenceManager.getSelectedGun();
         Debug.Log("DamageCalculated=" + (STATCONSTANTS.GunMaxDamage[_gun] - STATCONSTANTS.GunMinDamage[_gun]) / 10); 
         return (STATCONSTANTS.GunMaxDamage[_gun] - STATCONSTANTS.GunMinDamage[_gun]) / 10; 
     }
@@ -360,21 +359,21 @@ public class NewStoreScript : MonoBehaviour {
     /// </summary>
     float StepCountStability()
     {
-        int _gun = PreferenceManager.getSelectedGun() - 1;
+        int _gun = PreferenceManager.getSelectedGun();
         Debug.Log("StaabilityCalculated=" + (STATCONSTANTS.GunMaxStability[_gun] - STATCONSTANTS.GunMinStability[_gun]) / 10f);
         return (STATCONSTANTS.GunMaxStability[_gun] - STATCONSTANTS.GunMinStability[_gun]) / 10f;
     }
     float StepCountZoom()
     {
 
-        int _gun = PreferenceManager.getSelectedGun() - 1;
+        int _gun = PreferenceManager.getSelectedGun();
         Debug.Log("ZoomCalculated=" + (STATCONSTANTS.GunMaxZoom[_gun] - STATCONSTANTS.GunMinZoom[_gun]) / 10f);
         return (STATCONSTANTS.GunMaxZoom[_gun] - STATCONSTANTS.GunMinZoom[_gun]) / 10f;
     }
     int StepCountClipSize()
     {
 
-        int _gun = PreferenceManager.getSelectedGun() - 1;
+        int _gun = PreferenceManager.getSelectedGun();
         return (STATCONSTANTS.GunMaxCapacity[_gun] - STATCONSTANTS.GunMinCapacity[_gun]) / 10;
     }
 
@@ -764,9 +763,7 @@ public class NewStoreScript : MonoBehaviour {
         }
       
         MainMenuManager.Instance.OnBackButtonPressed();
-        // The congratulations name is always taken from GunDataList at gunMoveCounter, even in
-        // rifle mode.
-        string gunName = SingeltonBase<LoadGunData>.Instance.GunDataList[gunMoveCounter].name;
+        string gunName = Constants.isSniperShopSelected ? SingeltonBase<LoadGunData>.Instance.GunDataList[gunMoveCounter].name : SingeltonBase<LoadGunData>.Instance.RifleDataList[rifleMoveCounter].name;
         MainMenuManager.Instance.SetSniperNameOnCongratsPanel(gunName);
         MainMenuManager.Instance.CloseRewardedVideoPanel();
         MainMenuManager.Instance.OnCongratspanel();
@@ -797,7 +794,7 @@ public class NewStoreScript : MonoBehaviour {
 
     public void TryThisGun()
     {
-        string gunName = SingeltonBase<LoadGunData>.Instance.GunDataList[gunMoveCounter].name;
+        string gunName = Constants.isSniperShopSelected ? SingeltonBase<LoadGunData>.Instance.GunDataList[gunMoveCounter].name : SingeltonBase<LoadGunData>.Instance.RifleDataList[rifleMoveCounter].name;
         MainMenuManager.Instance.SetSniperNameOnCongratsPanel(gunName);
         MainMenuManager.Instance.OnRewardedVideoPanel();
         SingeltonBase<GAManager>.Instance.LogDesignEvent("TryThisGun:ShopButtonPressed");
@@ -852,8 +849,11 @@ public class NewStoreScript : MonoBehaviour {
                 EnoughMoney = Constants.getPlayerCoins() >= Constants.discountedWeaponInfo.discountedbuyingAmount;
                 if (EnoughMoney)
                 {
-                    // With enough gold for the promotion, it returns without buying. Without
-                    // enough, EnoughMoney stays false and the IAP path below runs.
+                    // With enough gold for the promotion, the gun is bought at the discounted
+                    // amount. Without enough, EnoughMoney stays false and the IAP path below runs.
+                    DiscountedPrice = (int)Constants.discountedWeaponInfo.discountedbuyingAmount;
+                    BuyWeapon(gunMoveCounter);
+                    DiscountedPrice = -1;
                     return;
                 }
             }
@@ -921,8 +921,8 @@ public class NewStoreScript : MonoBehaviour {
 
                 for (int i = 0; i < InAppHandler.CashQuantities.Length; i++)
                 {
-                    // The cash loop has no fallback; if no pack covers the gap, no offer is sent.
-                    if ((Constants.getPlayerCash() + InAppHandler.CashQuantities[i]) >= gunPrice)
+                    // As with gold, the last pack is the fallback when no pack covers the gap.
+                    if ((Constants.getPlayerCash() + InAppHandler.CashQuantities[i]) >= gunPrice || i == InAppHandler.CashQuantities.Length - 1)
                     {
                         IAPScreen.SendMessage("CashOfferSelected", i);
                         break;

@@ -78,10 +78,12 @@ public class SquadMembersStats : MonoBehaviour{
 	}
 
 	void Start(){
-		PreferenceManager.setGunForSquad(0, 1);
-		PreferenceManager.setGunForSquad(1, 2);
-		PreferenceManager.setGunForSquad(2, 3);
-		PreferenceManager.setGunForSquad(3, 4);
+		if (PreferenceManager.getGunForSquad (0) == 0) {
+			PreferenceManager.setGunForSquad(0, 1);
+			PreferenceManager.setGunForSquad(1, 2);
+			PreferenceManager.setGunForSquad(2, 3);
+			PreferenceManager.setGunForSquad(3, 4);
+		}
 		if (PreferenceManager.getGunForSquad (0) != 0) {
 			SquadMembersGun [0] = PreferenceManager.getGunForSquad (0);
 			SquadMembersGun [1] = PreferenceManager.getGunForSquad (1);

@@ -30,6 +30,8 @@ public class ModesJobsTests : LevelTest
 	[Fact]
 	public void Job20_SquadButtonsFlyThePlayerToEachPostWithThatMembersHealthAndGunAndKeepTheOneLeft()
 	{
+		// The squad's saved guns: member 1 carries the fifth gun.
+		for (int i = 0; i < 4; i++) PreferenceManager.setGunForSquad(i, i == 1 ? 5 : i + 1);
 		PlayMode(4, "onNormalMissionsClicked");
 		Assert.Equal("Level3", Application.loadedLevelName);
 		Program.Press("Begin");
@@ -60,6 +62,8 @@ public class ModesJobsTests : LevelTest
 		Assert.Equal((Vector3.zero, 100f), (player.transform.position, player.MaxHealth));
 		Assert.InRange(player.playerCurrentHealth, hurt - 2, hurt);
 		Assert.True(look.GunsSection[0].activeSelf);
+		Program.Press("Squad1");
+		Assert.Equal(LoadGunData.Instance.GunDataList[4].GunDamage, Object.FindObjectOfType<GunHanddle>().CurrentGun.Damage);
 		NoExceptions();
 	}
 

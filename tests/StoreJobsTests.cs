@@ -14,21 +14,23 @@ public class StoreJobsTests : MenuTest
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		PreferenceManager.setLatestLevel(3);
+		// The server's promotion on the Sharp Shooter (10 gold instead of 20) runs for an hour.
+		PlayerPrefs.SetString("PromoTimer", DateTime.Now.AddHours(1).ToBinary().ToString());
 		Open();
 		OpenStore();
 		Tap("NewStoreScript", "onSniperButton", "2");
 		Assert.Equal("20", Text("Menu/Store/GunPage/Price"));
 		Assert.True(Find("Menu/Store/GunPage/Buy/Gold").activeInHierarchy);
 		Tap("NewStoreScript", "OnBuyGun");
-		Assert.Equal(970, Constants.getPlayerCoins());
-		Assert.Equal("970", Text("Menu/TopBar/_PlayerCoins"));
+		Assert.Equal(980, Constants.getPlayerCoins());
+		Assert.Equal("980", Text("Menu/TopBar/_PlayerCoins"));
 		Assert.True(Find("Menu/Store/ButtonquipGun").activeSelf && !Find("Menu/Store/GunPage/Buy").activeSelf);
 		Tap("NewStoreScript", "OnSelectGun");
 		Assert.True(Find("MenuGun/Sniper1").activeSelf && !Find("MenuGun/Sniper0").activeSelf);
 		Assert.True(In("Menu/LevelModes") && !In("Menu/Store/GunPage"));
 
 		Tap("LevelScreenBottomBarScript", "OnStoreButton");
-		Tap("NewStoreScript", "onSniperButton", "3");
+		Tap("NewStoreScript", "OnMachineGun", "3");
 		Assert.True(Find("Menu/Store/GunPage/Buy/Cash").activeInHierarchy);
 		Tap("NewStoreScript", "OnBuyGun");
 		Assert.Equal(98550 - 750, Constants.getPlayerCash());
