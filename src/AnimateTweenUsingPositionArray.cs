@@ -127,14 +127,13 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     }
 
     /// <summary>
-    /// customDuration is not used. Needs an AnimateTweenPositionObject on this object, and PosID
-    /// must be a valid index.
+    /// customDuration is not used. Needs an AnimateTweenPositionObject on this object; a PosID the
+    /// list does not hold is not moved to.
     /// </summary>
     public void MoveToPostion(int PosID, bool doReverse = false, float customDuration = 0, Action callback = null)
     {
-        // The second test never widens the check: it only matters when the list is empty, and then
-        // PosID 0 equals Count and indexes an empty list.
-        if (PositionArray.Count > 0 || PositionArray.Count == PosID)
+        // Moves only to a position the list holds; an empty list moves nowhere.
+        if (PositionArray.Count > 0 && PositionArray.Count > PosID)
         {
             AnimateTweenPositionObject animateTweenPositionObject;
 

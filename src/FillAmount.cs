@@ -20,7 +20,9 @@ public class FillAmount : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// The coroutines are started by name so that StopCoroutine can stop them by the same name.
+		// The coroutines are started by name so that StopCoroutine can stop them by the same name;
+		// OnEnable has already started one, so it is stopped first and only one runs.
+		StopCoroutine ("animate");
 		StartCoroutine ("animate");
 	}
 

@@ -21,7 +21,7 @@ public class Floater : MonoBehaviour
 		tempPos = posOffset;
 		// With frequency 1 the sine completes one cycle every 2 seconds, swinging amplitude above
 		// and below the start height.
-		tempPos.y += Mathf.Sin (Time.fixedTime * Mathf.PI * frequency) * amplitude;
+		tempPos.y += Mathf.Sin (Time.time * Mathf.PI * frequency) * amplitude;
 		transform.position = tempPos;
 	}
 }

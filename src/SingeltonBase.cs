@@ -38,7 +38,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
     }
 
     /// <summary>
-    /// Keeps the instance across scene loads. If an instance is already registered, this whole
+    /// Keeps the instance across scene loads. If another instance is already registered, this whole
     /// GameObject is destroyed. Overrides must call base.Awake.
     /// </summary>
     public virtual void Awake()
@@ -48,7 +48,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             Destroy(gameObject);
         }

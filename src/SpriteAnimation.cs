@@ -65,7 +65,7 @@ public class SpriteAnimation : MonoBehaviour
         {
             yield return new WaitForSeconds(loopDelay);
             // The new pass waits loopDelay and then startDelay again.
-            StartCoroutine(Animate());
+            animate = StartCoroutine(Animate());
         }
         else if (destoryAtEnd)
         {

@@ -5,8 +5,7 @@ using UnityEngine.Events;
 public class TransitionRotate : BaseTween
 {
     /// <summary>
-    /// Length of one pass in seconds; also the value t_ is reset to when a forward ping-pong leg
-    /// ends, even if a transitionParams entry set a different duration.
+    /// Length of one pass in seconds, unless start() is given a transitionParams entry.
     /// </summary>
     public float duration = 1;
     public float from;
@@ -73,7 +72,7 @@ public class TransitionRotate : BaseTween
                     break;
 
                 case TweenType.Loop:
-                    t_ = 0;
+                    t_ = dir_ == 1 ? 0 : currentParam_.duration;
                     // Jumps back to the start angle so the next loop pass begins from the same
                     // point.
                     transform_.eulerAngles = (dir_ == 1 ? Vector3.forward * from : Vector3.forward * to);
@@ -90,7 +89,7 @@ public class TransitionRotate : BaseTween
                 case TweenType.PingPong:
                     // Turns direction at the end of each leg, so the motion runs from→to and then
                     // to→from.
-                    t_ = dir_ == 1 ? duration : 0;
+                    t_ = dir_ == 1 ? currentParam_.duration : 0;
                     dir_ *= -1;
                     completeAction.Invoke();
                     if (useDelayInLoop)

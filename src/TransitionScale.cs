@@ -94,9 +94,9 @@ public class TransitionScale : BaseTween
                     }
                 case TweenType.Loop:
                     {
-                        // Loop restarts from t_ = 0 even when running in reverse, so a reversed
-                        // loop stops after its first pass because t_ <= 0 stays true.
-                        t_ = 0;
+                        // Loop restarts from the start of its direction: 0 forward, the full
+                        // duration in reverse.
+                        t_ = dir_ == +1 ? 0 : currentParam_.duration;
                         transform_.localScale = dir_ == +1 ? from : to;
                         completeAction.Invoke();
                         break;

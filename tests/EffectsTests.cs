@@ -14,6 +14,8 @@ public class EffectsTests : MenuTest
 		Load("Level0", 0);
 		Light beacon = Find("Beacon").GetComponent<Light>();
 		Transform balloon = Find("Balloon").transform, radar = Find("Radar").transform;
+		Transform sign = new GameObject("Sign", typeof(LookAtCameraBehaviour)).transform;
+		sign.position = new Vector3(20, 0, 50);
 
 		// The beacon switches each second; a quarter of the way through each 2 s loop the radar faces
 		// 90 degrees round, and each loop starts over.
@@ -24,6 +26,9 @@ public class EffectsTests : MenuTest
 		Engine.Run(1);
 		Assert.Equal((true, 90f), (beacon.enabled, Mathf.Round(radar.eulerAngles.y)));
 		Assert.Equal(0f, radar.eulerAngles.x, 2);
+		// A sign that looks at the camera turns round to face it, upright.
+		Vector3 toCamera = Camera.main.transform.position - sign.position;
+		Assert.InRange(Quaternion.Angle(sign.rotation, Quaternion.LookRotation(new Vector3(toCamera.x, 0, toCamera.z))), 0, 1);
 
 		// Over a full cycle the balloon bobs half a metre above and below its height of 15 m.
 		float low = float.MaxValue, high = float.MinValue;
@@ -78,6 +83,62 @@ public class EffectsTests : MenuTest
 		Engine.Run(1);
 		Assert.InRange(title.color.a, 1, 1.04f);
 		Assert.Equal(1 - lit, store.color.a, 1);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void MenuTransitionsLoopBackwardAndPingPongOverTheLengthTheyAreStartedWith()
+	{
+		Open(0);
+		TransitionScale pop = Find("Menu/TopBar/CoinIcon").GetComponent<TransitionScale>();
+		TransitionRotate wobble = Find("Menu/TopBar/CashIcon").GetComponent<TransitionRotate>();
+		int passes = 0;
+		pop.completeAction.AddListener(() => passes++);
+		wobble.completeAction.AddListener(() => passes++);
+
+		// Looping backward, each pass of a second shrinks the coin from 1.2 to 1 and turns the cash from
+		// 15 to -15 degrees, then starts over from the top: half way through the second pass, 1.1 and 0.
+		pop.type = wobble.type = TweenType.Loop;
+		pop.playReverse();
+		wobble.playReverse();
+		Engine.Run(1.5f);
+		Assert.Equal(2, passes);
+		Assert.InRange(pop.transform.localScale.x, 1.09f, 1.11f);
+		Assert.InRange(Mathf.DeltaAngle(0, wobble.transform.eulerAngles.z), -1, 1);
+
+		// Ping-ponging over a 2 s entry, the cash turns to 15 degrees in 2 s and back through 0 a second later.
+		wobble.type = TweenType.PingPong;
+		wobble.transitionParams = new[] { new TransitionParams { duration = 2 } };
+		wobble.start(true, 0);
+		Engine.Run(3);
+		Assert.InRange(Mathf.DeltaAngle(0, wobble.transform.eulerAngles.z), -1, 1);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TheGemFlipBookHoldsWhileSwitchedOffAndANewCrossFillsAtOneSpeed()
+	{
+		Open(1);
+		Image gem = Find("Menu/rewardedAdButton/Gem").GetComponent<Image>();
+		SpriteAnimation flip = gem.GetComponent<SpriteAnimation>();
+		FillAmount fill = null;
+		Engine.Build(() =>
+		{
+			fill = new GameObject("Cross", typeof(FillAmount)).GetComponent<FillAmount>();
+			fill.Cross1 = new GameObject("Cross1", typeof(Image)).GetComponent<Image>();
+			fill.Cross2 = new GameObject("Cross2", typeof(Image)).GetComponent<Image>();
+		});
+
+		// The gem, switched off after its first pass, holds its frame, and flips on when switched on again;
+		// the first cross fills 0.015 a frame, 0.45 in a second.
+		flip.enabled = false;
+		Sprite held = gem.sprite;
+		Engine.Run(1);
+		Assert.Same(held, gem.sprite);
+		Assert.InRange(fill.Cross1.fillAmount, 0.4f, 0.5f);
+		flip.enabled = true;
+		Engine.Run(0.2f);
+		Assert.NotSame(held, gem.sprite);
 		NoExceptions();
 	}
 

@@ -13,6 +13,8 @@ public class ServicesJobsTests : MenuTest
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		Load("Splash", 5);
+		// The splash's own manager stays, though GameState's Awake logged through it before the manager's Awake.
+		Assert.Equal("GAManager", SingeltonBase<GAManager>.Instance.name);
 		OpenStore();
 		Tap("NewStoreScript", "onSniperButton", "2");
 		Tap("NewStoreScript", "OnBuyGun");
