@@ -133,7 +133,7 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     public void MoveToPostion(int PosID, bool doReverse = false, float customDuration = 0, Action callback = null)
     {
         // Moves only to a position the list holds; an empty list moves nowhere.
-        if (PositionArray.Count > 0 && PositionArray.Count > PosID)
+        if (PositionArray.Count > PosID)
         {
             AnimateTweenPositionObject animateTweenPositionObject;
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 		public bool layerCullSpherical;
 
 		public static Camera main => Engine.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
-		/// <summary>As in Unity, set only while a camera renders (OnPreRender, OnRenderObject, ...); nothing renders here.</summary>
-		public static Camera current => null;
 		public float aspect => (float)Screen.width / Screen.height;
 
 		float HalfHeight(float depthAlong) => orthographic ? orthographicSize : depthAlong * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
