@@ -72,7 +72,7 @@ public class EnergyManagerNew : SingeltonBase<EnergyManagerNew>
         if (currentEnergy < totalEnergy && (Time.time - time) > 1)
         {
             time = Time.time;
-            CurrentEnergy += 1 / (secondsToFillEnergy / totalEnergy);
+            AddEnergy(1 / (secondsToFillEnergy / totalEnergy));
         }
     }
 
@@ -139,6 +139,8 @@ public class EnergyManagerNew : SingeltonBase<EnergyManagerNew>
         else
         {
             float timeSinceLastPlayed = (float)(DateTime.Now - TimeAtAppClose).TotalSeconds;
+            // The time away is counted once: Start, which follows this call at launch, finds none.
+            TimeAtAppClose = DateTime.Now;
             CurrentEnergy += timeSinceLastPlayed / (secondsToFillEnergy / totalEnergy);
             if (CurrentEnergy > totalEnergy)
             {

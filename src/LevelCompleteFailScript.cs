@@ -143,9 +143,9 @@ public class LevelCompleteFailScript : MonoBehaviour {
 	{
 		float loadingValue = player.getHealth();
 		spawnManager = GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<EnemySpawnManager>();
-		// Both rewards stay 0, so the increments below add nothing.
-		int cash=0;
-		int coins=0;
+		// The screen's Cash and Coins rewards; a failed mission pays no coins.
+		int cash=Cash;
+		int coins=Coins;
 		
 		CashText.text=cash.ToString();
 		CoinsText.text=coins.ToString();

@@ -26,10 +26,10 @@ public class LevelSelection : MonoBehaviour
 		}
 		this.currentLevel = PreferenceManager.getLevelNumber();
 		// Slot index is currentLevel % 12 - 1, so level 5 lights slot 4 and level 14 lights slot
-		// 1; the page repeats every twelve levels.
+		// 1; the page repeats every twelve levels. Slots before (currentLevel - 1) % 12 are cleared.
 		for (int i = 0; i < 12; i++)
 		{
-			if (i < this.currentLevel % 12 - 1)
+			if (i < (this.currentLevel - 1) % 12)
 			{
 				this.levels[i].GetComponent<Collider>().enabled = false;
 				this.levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(2);
@@ -42,7 +42,8 @@ public class LevelSelection : MonoBehaviour
 				this.levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(0);
 				this.levels[i].gameObject.GetComponentInChildren<TextMesh>().text = this.currentLevel.ToString();
 				// The pulse loops until LeanTween.cancel on a later enable, when this slot is no
-				// longer current.
+				// longer current; a pulse left from an earlier enable is cancelled first.
+				LeanTween.cancel(this.levels[i]);
 				LeanTween.scale(this.levels[i].gameObject, new Vector3(1.2f, 1.2f, 1f), 0.3f).setLoopPingPong();
 			}
 			else if (i > this.currentLevel % 12 - 1)
@@ -53,8 +54,8 @@ public class LevelSelection : MonoBehaviour
 				LeanTween.cancel(this.levels[i]);
 			}
 		}
-		// For multiples of twelve the index above is -1 and the loop marks every slot as cleared,
-		// so slot 11 is made current here instead (level 12 or 24 lights the last slot).
+		// For multiples of twelve the index above is -1: the loop clears slots 0 to 10 and locks
+		// slot 11, so slot 11 is made current here instead (level 12 or 24 lights the last slot).
 		if (this.currentLevel % 12 == 0)
 		{
 			this.levels[11].GetComponent<Collider>().enabled = true;

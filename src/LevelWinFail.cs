@@ -18,7 +18,8 @@ public class LevelWinFail : MonoBehaviour
 		Time.timeScale = 1f;
 		if (!GameManager.Instance.isEndless && SingeltonBase<LevelInfoManager>.Instance.SelectedLevelType != LevelInfoManager.LevelType.Endless)
 		{
-			this.rewardedADBtn.SetActive(true);
+			// The video pays the mission's bonus again (goldReward), which a failed mission does not earn.
+			this.rewardedADBtn.SetActive(!Constants.isGameOver);
 		}
 		GameManager.Instance.playTruckEngineSound();
 		this._EpisodeInfo = FindObjectOfType<Sniper3dEpisodeInfo>();
@@ -161,9 +162,7 @@ public class LevelWinFail : MonoBehaviour
 					Application.LoadLevel("LoadingScene");
 					break;
 				default:
-					// Any other reply calls OnRetry again, with no retry limit or delay, and each
-					// call shows another ad and resets state.
-					this.OnRetry();
+					// Any other reply leaves the player on this screen, where Retry asks again.
 					break;
 				}
 			});

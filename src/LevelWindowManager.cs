@@ -108,9 +108,9 @@ public class LevelWindowManager : MonoBehaviour
 		SetupButtons ();
 		SetLatestLevel ();
 
-		// The boss threshold grows by five for each unlocked boss, so with UnlockBossAt at 5 and
-		// two bosses unlocked this needs sniper level 15.
-		if (LevelInfoManager.Instance.UnlockedSniperLevel >= LevelInfoManager.Instance.UnlockBossAt + 5 * LevelInfoManager.Instance.NumOfBossesUnlocked) {
+		// The boss threshold grows by five with each unlocked boss level: with UnlockBossAt at 6
+		// the first unlock and boss level 2 come at sniper level 6, boss level 3 at 11.
+		if (LevelInfoManager.Instance.UnlockedSniperLevel >= LevelInfoManager.Instance.UnlockBossAt + 5 * (LevelInfoManager.Instance.UnlockedBossLevel - 1)) {
 			// The very first unlock opens the boss tab directly and sets MissionTypeClicked so the
 			// normal tab below does not override that choice.
 			if (LevelInfoManager.Instance.UnlockBossFirstTime == 0) {
@@ -214,7 +214,9 @@ public class LevelWindowManager : MonoBehaviour
 	void Update()
 	{
 		ts = SmartDiscountManager.Instance.RemainingOfferTime ();
-		SpecialOfferTimer.text = string.Format ("{0:00}:{1:00}:{2:00}:{3:00}", ts.Days, ts.Hours, ts.Minutes,ts.Seconds);
+		// With no gun to offer the timer keeps the dashes that Start set.
+		if (SmartDiscountManager.Instance.GunFound != 0)
+			SpecialOfferTimer.text = string.Format ("{0:00}:{1:00}:{2:00}:{3:00}", ts.Days, ts.Hours, ts.Minutes,ts.Seconds);
 		if (ts.TotalSeconds <= 0) {
 			GAManager.Instance.LogDesignEvent ("SpecialOffer:Gun"+SmartDiscountManager.Instance.RunningOfferObject.gunModelIndex+":Ended");
 			SmartDiscountManager.Instance.CalculateDiscountForCurrentGun();
@@ -676,6 +678,8 @@ public class LevelWindowManager : MonoBehaviour
 				bossOverlay.SetActive (true);
 				bossOverlayText.text = "Play " + (5 * LevelInfoManager.Instance.NumOfBossesUnlocked).ToString () + " Sniper Missions to unlock";
 				StartButton.SetActive (false);
+				// A tab's delayed OnStartButton would show it again for the locked boss.
+				CancelInvoke ("OnStartButton");
 				NextButton.enabled = false;
 			}
 		} else if (LevelInfoManager.Instance.SelectedLevelType == LevelInfoManager.LevelType.AssaultMission) {
@@ -732,8 +736,9 @@ public class LevelWindowManager : MonoBehaviour
 	{
 		OriginalPriceText.text = discountedGunData.OriginalPrice.ToString ();
 		DiscountedPriceText.text = discountedGunData.DiscountedPrice.ToString ();
-		// The scale is reset before the ping-pong tween starts, so each opening pulses from normal
-		// size between 1 and 2.
+		// The last opening's tween is cancelled and the scale reset before the ping-pong tween
+		// starts, so each opening pulses from normal size between 1 and 2.
+		LeanTween.cancel(DiscountedPriceText.gameObject);
 		DiscountedPriceText.transform.localScale = Vector3.one;
 		LeanTween.scale(DiscountedPriceText.gameObject,Vector2.one*2,0.5f).setLoopPingPong();
 		DiscountText.text = discountedGunData.DiscountPercentage.ToString () + "%";

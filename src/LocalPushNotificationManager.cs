@@ -59,9 +59,13 @@ public class LocalPushNotificationManager: MonoBehaviour
         }
 
         // Fires an hour before the offer ends, counted in whole hours. Example: 5.7 hours left
-        // gives 4 hours, which is 14,400,000 ms.
-        LocalNotification.SendNotification(notiId, (long)((int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1)*3600 * 1000), gameName, "Hurry Up!! Special offer is about to end", Color.gray, true, true, true, "app_icon", null, "default");
-        notiId++;
+        // gives 4 hours, which is 14,400,000 ms. Under two hours left, or no offer running, it is
+        // skipped like the energy reminder.
+        if ((int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1) > 0)
+        {
+            LocalNotification.SendNotification(notiId, (long)((int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1)*3600 * 1000), gameName, "Hurry Up!! Special offer is about to end", Color.gray, true, true, true, "app_icon", null, "default");
+            notiId++;
+        }
       
         // Mission reminders come after 2, 3 and 7 days. Two days is 172,800,000 ms.
         LocalNotification.SendNotification(notiId, 2 * 24 * 3600*1000, gameName, string.Format("Seems to be stuck at Mission {0}", SingeltonBase<LevelInfoManager>.Instance.UnlockedSniperLevel), Color.gray, true, true, true, "app_icon", null, "default");

@@ -355,7 +355,7 @@ public class Methods
 
 	public static LevelData loadAndGetLevelData(int epi, int lvl)
 	{
-		LevelData mLevelData = Resources.Load("Assets/GWLevelFiles/" + "EP" + epi + "LVL" + lvl + ".asset") as LevelData;
+		LevelData mLevelData = Resources.Load<LevelData>("LevelData/" + "EP" + epi + "LVL" + lvl);
 		return mLevelData;
 	}
 }

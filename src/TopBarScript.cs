@@ -30,7 +30,7 @@ public class TopBarScript : MonoBehaviour
 
     void OnDisable()
     {
-
+        InAppHandler.CashPurchased -= new Action<int>(updateCash);
     }
 
     // Use this for initialization

@@ -62,8 +62,10 @@ public class JobRulesTests : MenuTest
 	{
 		PlayerPrefs.SetFloat("current_energy", 5);
 		PlayerPrefs.SetString("time_app_close", DateTime.Now.AddMinutes(-20).ToBinary().ToString());
-		Open();
+		// At launch the engine sends the unpause after Awake and before Start: 20 minutes count once.
 		EnergyManagerNew energy = SingeltonBase<EnergyManagerNew>.Instance;
+		Engine.ApplicationPause(false);
+		Open();
 		Assert.InRange(energy.CurrentEnergy, 7f, 7.01f);
 		Engine.Run(60);
 		Assert.InRange(energy.CurrentEnergy, 7.09f, 7.11f);
@@ -71,6 +73,10 @@ public class JobRulesTests : MenuTest
 		energy.TimeAtAppClose = DateTime.Now.AddHours(-1);
 		Engine.ApplicationPause(false);
 		Assert.Equal(10f, energy.CurrentEnergy);
+		// A step in play from just under full stops at full.
+		energy.CurrentEnergy = 9.999f;
+		Engine.Run(2);
+		Assert.True(energy.IsEnergyFull());
 		NoExceptions();
 	}
 }

@@ -80,12 +80,14 @@ public class LegacyScreensTests : MenuTest
 		Constants.isGameOver = false;
 		(Constants.kill_count_classic1, Constants.kill_count_copter) = (4, 1);
 		LevelCompleteFailScript result = InLevel(LegacyScenes.ResultScreen);
+		(int cash, int coins) = (Constants.getPlayerCash(), Constants.getPlayerCoins());
 		result.gameObject.SetActive(true);
 		Engine.Run(3);
 		Assert.True(Find("LevelCompleteFail/WinText").activeSelf && !Find("LevelCompleteFail/FailText").activeSelf);
 		Assert.True(Find("LevelCompleteFail/OtherRoot/Continue").activeSelf && !Find("LevelCompleteFail/OtherRoot/Retry").activeSelf);
 		Assert.True(Find("LevelCompleteFail/BrawnsMedal").activeSelf && !Find("LevelCompleteFail/GoldMedal").activeSelf);
-		Assert.Equal(("4", "1", "0"), (Text("LevelCompleteFail/Plane1KillCount"), Text("LevelCompleteFail/Plane5KillCount"), Text("LevelCompleteFail/CashText")));
+		Assert.Equal(("4", "1", "200", "3"), (Text("LevelCompleteFail/Plane1KillCount"), Text("LevelCompleteFail/Plane5KillCount"), Text("LevelCompleteFail/CashText"), Text("LevelCompleteFail/CoinsText")));
+		Assert.Equal((cash + 200, coins + 3), (Constants.getPlayerCash(), Constants.getPlayerCoins()));
 		Assert.All(result.DestroyText, t => Assert.True(t.activeSelf));
 		Assert.Equal(Constants.Android_Scene.LEVELFAILCOMPLETE, Constants.Current_Scene);
 		Press("LevelCompleteFail/OtherRoot/Continue");
@@ -126,6 +128,12 @@ public class LegacyScreensTests : MenuTest
 		LevelCompleteFailScript.OnContinuePressed -= onContinue;
 		Assert.True(continued && !result.gameObject.activeSelf && result.OtherRoot.activeSelf && !Find("LevelCompleteFail/LevelMap").activeSelf);
 		Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
+
+		// Level 12 is the last slot of the first page: the eleven before it are cleared.
+		PreferenceManager.setLevelNumber(12);
+		result.gameObject.SetActive(true);
+		Press("LevelCompleteFail/OtherRoot/Levels");
+		Assert.Equal(new[] { 2, 2, 0 }, new[] { 0, 10, 11 }.Select(i => slots[i].GetComponent<tk2dSprite>().spriteId));
 		NoExceptions();
 	}
 

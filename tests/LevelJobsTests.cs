@@ -127,11 +127,18 @@ public class LevelJobsTests : LevelTest
 
 		Assert.Equal("MISSION FAILED", Text("Hud/LevelWinFail/MainScreen/LoseTitle"));
 		Assert.Equal(("0", "0"), (Text("Hud/LevelWinFail/MainScreen/CashReward"), Text("Hud/LevelWinFail/MainScreen/TotalReward")));
-		Assert.Null(GameObject.Find("Hud/LevelWinFail/BottomArea/Next"));
+		Assert.Null(GameObject.Find("Hud/LevelWinFail/BottomArea/Next") ?? GameObject.Find("Hud/LevelWinFail/rewardedADBtn"));
 		Assert.Equal((1, 1), (PreferenceManager.getHuntsNumber(), SmartDiscountManager.Instance.LevelFailedTimes));
 		Assert.Contains("mission/complete", Server.Calls);
 		float energy = EnergyManagerNew.Instance.CurrentEnergy;
 
+		// A server error on the retry's mission start asks once and leaves the fail screen up.
+		Server.Fault = GameServer.Server.Faults.ErrorStatus;
+		Program.Press("Retry");
+		Engine.Run(2);
+		Assert.Single(Server.Calls, c => c == "mission/start");
+		Assert.Equal("MISSION FAILED", Text("Hud/LevelWinFail/MainScreen/LoseTitle"));
+		Server.Fault = GameServer.Server.Faults.None;
 		Program.Press("Retry");
 		Engine.Run(3);
 		Assert.Equal(("Level5", "Breakout"), (Application.loadedLevelName, Text("Hud/BeginScreen/Title")));

@@ -114,6 +114,9 @@ public class MenuJobsTests : MenuTest
 		Tap("LevelWindowManager", "onBossMissionsClicked");
 		Assert.Equal("1/4", Text("Menu/LevelModes/MissionsPanel/Title"));
 		Assert.Equal("2", Text("Menu/LevelModes/MissionsPanel/Energy"));
+		// The next boss is locked: its overlay shows and the tab's delayed start button stays away.
+		Tap("LevelWindowManager", "OnNextMission");
+		Assert.True(Find("Menu/LevelModes/BossOverlay").activeSelf && !Find("Menu/LevelModes/StartButton").activeSelf);
 		Assert.True(Find("Menu/LevelModes/EndlessLockedButton").activeSelf);
 		Tap("LevelWindowManager", "showEndlessUnlockRequirementMsg");
 		Assert.Equal("Play 6 Missions to unlock", Text("Menu/LevelModes/EndlessOverlay/Text"));
@@ -156,6 +159,8 @@ public class MenuJobsTests : MenuTest
 			Assert.False(Find(popup + "/PromptBG").activeSelf, popup);
 		}
 		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughBossTutorial());
+		// Boss mode's first unlock was recorded at mission 6, then a boss level at 7 and at 21.
+		Assert.Equal((1, 3), (Progress.UnlockBossFirstTime, Progress.UnlockedBossLevel));
 		NoExceptions();
 	}
 

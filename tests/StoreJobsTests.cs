@@ -198,6 +198,10 @@ public class StoreJobsTests : MenuTest
 		Assert.Equal("Seems to be stuck at Mission 1", LocalNotification.Scheduled[2].Message);
 		Engine.ApplicationPause(false);
 		Assert.Empty(LocalNotification.Scheduled);
+		// An offer ending within the hour gets no reminder.
+		Offer.OfferEndTime = DateTime.Now.AddMinutes(30);
+		Engine.ApplicationPause(true);
+		Assert.DoesNotContain(LocalNotification.Scheduled, n => n.Message.StartsWith("Hurry"));
 		NoExceptions();
 	}
 }
