@@ -170,13 +170,19 @@ public class BossBehaviour : MonoBehaviour
 			ExecutedOnce = true;
 			counter = TCount;
 			DestSet = false;
+			CancelInvoke("cutCall");
 		}
 
-		// When the current stop is a sit point, the pending stand-up timer is dropped.
+		// When the current stop is a sit point, the pending stand-up timer is dropped and the
+		// standing offset comes back at once.
 		AniScript = currentTarget.GetComponent<AnimationType>();
 		if (AniScript && AniScript.animType == (AnimationType.Type.SIT))
 		{
 			CancelInvoke("StandUpAnim");
+			if (adjustScript != null)
+			{
+				adjustScript.setStandOffset(agent);
+			}
 		}
 	}
 
@@ -458,7 +464,7 @@ public class BossBehaviour : MonoBehaviour
 		while (Constants.AngleDiff(transform.rotation.eulerAngles.y, targetRotation.eulerAngles.y) > rotThreshold)
 		{
 			counter = 0;
-			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.time * 2);
+			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * 2);
 			yield return null;
 		}
 	}

@@ -121,6 +121,8 @@ public class EnemySpawnManager : MonoBehaviour
         }
 
         sadLvlManager = new SADLevelManager(LMC.currentLevelData);
+        // The squad plan that spawnRoutine and a squad id (-1) draw from.
+        levelManagerScript = gameObject.AddComponent<LevelManager>();
 
         // Both spawn loops and the completion check run off this counter.
         LMC.g_enemyUnitsRemaining = sadLvlManager.getTotalEnemies(); ;
@@ -183,7 +185,7 @@ public class EnemySpawnManager : MonoBehaviour
             yield return new WaitForSeconds(spawnTimer);
         }
         yield return new WaitForSeconds(levelCompleteOrBossShowDelay);
-        if (OnLevelCompleted != null)
+        if (OnLevelCompleted != null && !LMC.gameplayOver)
             OnLevelCompleted();
     }
 
@@ -210,7 +212,9 @@ public class EnemySpawnManager : MonoBehaviour
         }
 
         yield return new WaitForSeconds(levelCompleteOrBossShowDelay);
-        if (OnLevelCompleted != null)
+        // The last kill raises completion through enemyKilled, which flags gameplay over, so a
+        // loop that ends after it raises nothing more.
+        if (OnLevelCompleted != null && !LMC.gameplayOver)
             OnLevelCompleted();
     }
 

@@ -36,6 +36,9 @@ public class GenericCannonScript : MonoBehaviour {
 	void Awake(){
 		player = Methods.getPlayer ().GetComponent<PlayerScript> ();
 		MuzzleScale = Muzzle.transform.localScale;
+		// The shot count the plane is set up with is what resetCannon restores, also after a pool
+		// disables it with fewer shots left.
+		startShots = planeMgShots;
 	}
 
 	public void resetCannon(){
@@ -45,8 +48,6 @@ public class GenericCannonScript : MonoBehaviour {
 
 
 	void OnEnable() {
-		// The shot count set at enable time is what resetCannon restores.
-		startShots = planeMgShots;
 		GenericMovementScript.OnStartFiring += HandleOnStartFiring;
 	}
 

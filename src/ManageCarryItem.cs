@@ -32,14 +32,15 @@ public class ManageCarryItem : MonoBehaviour {
             Giver.InvokeGiverBehavior();
             // The giver's item is hidden at once and deactivated half a second later, while the
             // receiver's copy appears after 0.1 s.
-            StartCoroutine(enableItemInHand());
+            StartCoroutine(enableItemInHand(recieverPB));
             CarryItem.GetComponent<MeshRenderer>().enabled = false;
             recieverPB.GoBack();
             Invoke("disableItem", 0.5f);
         }
     }
 
-    IEnumerator enableItemInHand()
+    // The receiver is handed in, since any collider entering in the meantime sets the field anew.
+    IEnumerator enableItemInHand(PrisonerBehaviour recieverPB)
     {
         yield return new WaitForSeconds(0.1f);
         // Health is checked again because the receiver may die or be destroyed during the delay.

@@ -74,7 +74,10 @@ public class StabModule : MonoBehaviour
 
     void enableNavmesh()
     {
-        Killer.GetComponent<NavMeshAgent>().enabled = true;
+        if (Killer.GetComponent<NavMeshAgent>())
+        {
+            Killer.GetComponent<NavMeshAgent>().enabled = true;
+        }
     }
 
     void civilianAction()

@@ -52,12 +52,14 @@ public class VehicleEffectManager : MonoBehaviour
     {
         if (isBiker)
         {
+            // The rider falls once; later kills leave the bike where it lies.
+            DamageManager.OnEnemyKilled -= enemyKilled;
             // Unparenting stops the rider from following the bike's transform.
             gameObject.transform.SetParent(null);
             if (bike != null)
             {
                 bike.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>().MaxSpeed = 0;
-                UnityStandardAssets.Vehicles.Car.CarController bikeController = GetComponentInParent<UnityStandardAssets.Vehicles.Car.CarController>();
+                UnityStandardAssets.Vehicles.Car.CarController bikeController = bike.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>();
                 bikeSteeringWheel.BikeSteering = null;
                 if (bike)
                 {
@@ -65,7 +67,7 @@ public class VehicleEffectManager : MonoBehaviour
                     // 0.2 at a timeScale of 0.5.
                     LeanTween.rotateZ(bike, 70, 0.1f / Time.timeScale).setOnComplete(()=>
                     {
-                        // After the tilt, the parent controller's AI and driving stop. Constraints
+                        // After the tilt, the bike controller's AI and driving stop. Constraints
                         // are removed so the torque and force can spin and push the body, and drag
                         // 10 slows it.
                         if (bikeController)

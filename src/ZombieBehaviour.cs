@@ -311,6 +311,8 @@ public class ZombieBehaviour : MonoBehaviour {
         if (agent != null && agent.enabled)
 
         {
+            // AttackPlayer turned the agent's rotation off; walking faces the way again.
+            agent.updateRotation = true;
             // The destination is the player's position at this call. Shown code sets it again only
             // on start and on revive.
             agent.SetDestination(currentTarget.position);
@@ -656,8 +658,9 @@ public class ZombieBehaviour : MonoBehaviour {
 public void revivePlayerFunctionality()
 {
 
-    // AttackPlayer exits when player health reaches zero. Clearing this lets Update start a new
-    // attack once the enemy is back in range, and setDest re-aims at the revived player.
+    // The attack still waiting from before the death stops here. Clearing this lets Update start a
+    // new attack once the enemy is back in range, and setDest re-aims at the revived player.
+    StopCoroutine("AttackPlayer");
     HasReached = false;
         setDest();
 

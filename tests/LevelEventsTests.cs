@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
+using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
 /// <summary>
@@ -126,6 +127,61 @@ public class LevelEventsTests : SceneTest
 		Assert.True(Vector3.Distance(zombie.position, Player.transform.position) <= 4);
 		Assert.Equal(fell, Of<Transform>("Zombie1").position);
 		Assert.True(Player.playerCurrentHealth < 100);
+
+		// Clawed down (claws of 30; the soldier's shots are 2) and revived by the rewarded video, offered in endless play,
+		// while its last attack still waits: one attack goes on, each claw at least 3 s after the last.
+		LevelInfoManager.Instance.SelectedLevelType = LevelInfoManager.LevelType.Endless;
+		Of<ZombieBehaviour>("Zombie0").shootDamage = 30;
+		for (int i = 0; i < 300 && !Player.isPlayerDead(); i++) Engine.Run(0.1f);
+		Program.Press("WatchVideo");
+		Program.Press("Continue");
+		Engine.Run(1);
+		float last = 0, health = Player.MaxHealth;
+		for (int i = 0; i < 600 && health > 0; i++, Engine.Run(0.1f))
+		{
+			if (health - Player.playerCurrentHealth >= 30)
+			{
+				Assert.True(Time.time - last >= 3, $"claws {Time.time - last:0.0} s apart");
+				last = Time.time;
+			}
+			health = Player.playerCurrentHealth;
+		}
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TheParcelReachesTheTakerThoughAPasserByStepsIntoTheHandOverRightAfter()
+	{
+		Begin("Street");
+		MeshRenderer parcel = Of<MeshRenderer>("Courier/Parcel");
+		for (int i = 0; i < 300 && parcel.enabled; i++) Engine.Run(Engine.FrameTime);
+		var passer = new GameObject("Passerby", typeof(BoxCollider), typeof(Rigidbody), typeof(NavMeshAgent));
+		passer.GetComponent<Rigidbody>().isKinematic = true;
+		passer.transform.position = new Vector3(2.4f, 0, 46.5f);
+		passer.GetComponent<NavMeshAgent>().SetDestination(new Vector3(8, 0, 46.5f));
+		Engine.Run(1);
+		Assert.False(parcel.enabled);
+		Assert.True(Of<PrisonerBehaviour>("Taker").CarryItem.activeSelf);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AShotBikerFallsOffAndHisBikeStopsDrivingAndTipsOver()
+	{
+		Begin("Biker");
+		Engine.Run(3);
+		GameObject bike = GameObject.Find("Bike");
+		Shoot("Bike/Rider", bike.GetComponent<Rigidbody>().velocity);
+		Assert.NotNull(GameObject.Find("Rider"));
+		Assert.False(bike.GetComponent<CarAIControl>().enabled || bike.GetComponent<CarController>().enabled);
+		Assert.Equal((RigidbodyConstraints.None, 10f), (bike.GetComponent<Rigidbody>().constraints, bike.GetComponent<Rigidbody>().drag));
+
+		// The bike lies where it came to rest when the next enemy falls.
+		Engine.Run(4);
+		Vector3 lies = bike.transform.position;
+		Shoot("Soldier(Clone)");
+		Assert.Equal(0, Of<DamageManager>("Soldier(Clone)").hp);
+		Assert.True(Vector3.Distance(lies, bike.transform.position) < 0.1f);
 		NoExceptions();
 	}
 
@@ -155,6 +211,40 @@ public class LevelEventsTests : SceneTest
 		Assert.True(Player.isPlayerDead());
 		Engine.Run(3);
 		Assert.Equal("MISSION FAILED", Of<Text>("Hud/LevelWinFail/MainScreen/LoseTitle").text);
+		NoExceptions();
+	}
+
+	/// <summary>A fly-by jet's gun bursts each pass; put away by its pool and back mid-burst, it still gets its whole burst at the turn.</summary>
+	[Fact]
+	public void AFlyByJetFiresItsWholeBurstEachPassAlsoAfterItsPoolTookItBack()
+	{
+		Begin("Cannon");
+		HealthManager.FillHealth();
+		GameObject jet = null;
+		Engine.Build(() =>
+		{
+			jet = new GameObject("Jet");
+			jet.transform.position = new Vector3(-20, 30, 80);
+			jet.transform.rotation = Quaternion.Euler(0, 90, 0);
+			var fly = jet.AddComponent<GenericMovementScript>();
+			fly.movementType = GenericMovementScript.MovementType.PlaneFlyBy;
+			fly.speed = 20;
+			fly.passLength = 40;
+			var gun = new GameObject("Gun").AddComponent<GenericCannonScript>();
+			gun.transform.SetParent(jet.transform, false);
+			gun.EnemyType = GenericCannonScript.PlaneType.JetPlane;
+			gun.damage = 5;
+			gun.fireRate = 0.5f;
+			gun.planeMgShots = 3;
+			gun.Muzzle = new GameObject("Muzzle");
+			gun.Muzzle.transform.SetParent(gun.transform, false);
+		});
+		Engine.Run(0.3f);
+		Assert.Equal(95, HealthManager.HealthValue, 0);
+		jet.SetActive(false);
+		jet.SetActive(true);
+		Engine.Run(3.2f);
+		Assert.Equal(80, HealthManager.HealthValue, 0);
 		NoExceptions();
 	}
 }

@@ -111,6 +111,9 @@ public class LevelJobsTests : LevelTest
 		Assert.Equal((1, timeBonus + 10), (PreferenceManager.getHuntsNumber(), PreferenceManager.getLeaderBoardScore()));
 		Assert.Equal(2, LevelInfoManager.Instance.UnlockedSniperLevel);
 		Assert.Equal(993, (int)Server.Profile["gold"]);
+		// A while on the result screen: the win counts once toward the offer shown every third win.
+		Engine.Run(15);
+		Assert.Equal(1, SmartDiscountManager.Instance.NormalMissionCompleteTimes);
 
 		Program.Press("Next");
 		Engine.Run(3);

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 /// <summary>
@@ -97,6 +98,25 @@ public class ModesJobsTests : LevelTest
 		Engine.Run(3);
 		Assert.Equal("Boss0", Application.loadedLevelName);
 		Assert.InRange(energy - EnergyManagerNew.Instance.CurrentEnergy, 1.9f, 2f);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void Job29_ABossShotAtWhileSeatedRunsForCoverStanding()
+	{
+		PlayMode(6, "onBossMissionsClicked");
+		AnimationType seat = Find("BossRoute/Idle").GetComponent<AnimationType>();
+		seat.animType = AnimationType.Type.SIT;
+		seat.stayTime = 12;
+		var offsets = new GameObject("NavmeshOffsets").AddComponent<AdjustNavmeshOffset>();
+		Program.Press("Begin");
+		Engine.Run(12);
+		NavMeshAgent boss = Find("Boss").GetComponent<NavMeshAgent>();
+		Assert.Equal(offsets.SittingOffset, boss.baseOffset);
+		Program.Press("Fire");
+		Engine.Run(4);
+		Assert.True(Vector3.Distance(Find("BossRoute/Crates").transform.position, boss.transform.position) < 0.1f);
+		Assert.Equal(offsets.StandingOffset, boss.baseOffset);
 		NoExceptions();
 	}
 
