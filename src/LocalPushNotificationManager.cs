@@ -61,9 +61,10 @@ public class LocalPushNotificationManager: MonoBehaviour
         // Fires an hour before the offer ends, counted in whole hours. Example: 5.7 hours left
         // gives 4 hours, which is 14,400,000 ms. Under two hours left, or no offer running, it is
         // skipped like the energy reminder.
-        if ((int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1) > 0)
+        int offerReminderHours = (int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1);
+        if (offerReminderHours > 0)
         {
-            LocalNotification.SendNotification(notiId, (long)((int)(SingeltonBase<SmartDiscountManager>.Instance.RemainingOfferTime().TotalHours-1)*3600 * 1000), gameName, "Hurry Up!! Special offer is about to end", Color.gray, true, true, true, "app_icon", null, "default");
+            LocalNotification.SendNotification(notiId, (long)(offerReminderHours*3600 * 1000), gameName, "Hurry Up!! Special offer is about to end", Color.gray, true, true, true, "app_icon", null, "default");
             notiId++;
         }
       

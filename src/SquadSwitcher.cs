@@ -124,7 +124,7 @@ public class SquadSwitcher : MonoBehaviour
       }
       var _data = _playerPositions[_CURRENT_SQUAD_MEMBER_ID].GetComponent<SquadMemberData>();
       _playerInitializer.SaveSquadMemberData(ref _data);
-      if (_CURRENT_SQUAD_MEMBER_ID != 1 && 1 < _playerPositions.Length)
+      if (_CURRENT_SQUAD_MEMBER_ID != 1 && _playerPositions.Length > 1)
       {
          ReSpawnPlayer(1);
          _CURRENT_SQUAD_MEMBER_ID = 1;
@@ -138,7 +138,7 @@ public class SquadSwitcher : MonoBehaviour
    {
       var _data = _playerPositions[_CURRENT_SQUAD_MEMBER_ID].GetComponent<SquadMemberData>();
       _playerInitializer.SaveSquadMemberData(ref _data);
-      if (_CURRENT_SQUAD_MEMBER_ID != 2 && 2 < _playerPositions.Length)
+      if (_CURRENT_SQUAD_MEMBER_ID != 2 && _playerPositions.Length > 2)
       {
          ReSpawnPlayer(2);
          _CURRENT_SQUAD_MEMBER_ID = 2;
@@ -152,7 +152,7 @@ public class SquadSwitcher : MonoBehaviour
    {
       var _data = _playerPositions[_CURRENT_SQUAD_MEMBER_ID].GetComponent<SquadMemberData>();
       _playerInitializer.SaveSquadMemberData(ref _data);
-      if (_CURRENT_SQUAD_MEMBER_ID != 3 && 3 < _playerPositions.Length)
+      if (_CURRENT_SQUAD_MEMBER_ID != 3 && _playerPositions.Length > 3)
       {
          ReSpawnPlayer(3);
          _CURRENT_SQUAD_MEMBER_ID = 3;
