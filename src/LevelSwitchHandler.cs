@@ -13,14 +13,14 @@ public class LevelSwitchHandler : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		EnemySpawnManager.OnLevelCompleted += new Action(this.OnLevelComplete);
-		LevelCompleteFailScript.OnContinuePressed += new Action(this.onContinuePressed);
+		EnemySpawnManager.OnLevelCompleted += this.OnLevelComplete;
+		LevelCompleteFailScript.OnContinuePressed += this.onContinuePressed;
 	}
 
 	private void OnDisable()
 	{
-		EnemySpawnManager.OnLevelCompleted -= new Action(this.OnLevelComplete);
-		LevelCompleteFailScript.OnContinuePressed -= new Action(this.onContinuePressed);
+		EnemySpawnManager.OnLevelCompleted -= this.OnLevelComplete;
+		LevelCompleteFailScript.OnContinuePressed -= this.onContinuePressed;
 	}
 
 	private void Start()
