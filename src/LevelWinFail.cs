@@ -179,7 +179,7 @@ public class LevelWinFail : MonoBehaviour
 
 	public void OnRewardedVideoButton()
 	{
-		SingeltonBase<TapdaqManager>.Instance.LoadRewardedVideo(new RewardUserDelegate(this.AddReward));
+		SingeltonBase<TapdaqManager>.Instance.LoadRewardedVideo(this.AddReward);
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("RewardedAds:Count");
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("RewardedAds:2XGold");
 	}
@@ -333,7 +333,7 @@ public class LevelWinFail : MonoBehaviour
 			this.WinTitle.SetActive(false);
 			this.reward = reward;
 			// On fail XP is half a percent of the level cash: 2000 cash gives 10.
-			Constants.Level_XP = (int)((float)this.reward * 0.005f);
+			Constants.Level_XP = (int)(this.reward * 0.005f);
 			if (SingeltonBase<LevelInfoManager>.Instance.SelectedLevelType == LevelInfoManager.LevelType.Endless)
 			{
 				SingeltonBase<GAManager>.Instance.LogDesignEvent("ENDLESS:Gameover:ScreenShown");
@@ -485,17 +485,17 @@ public class LevelWinFail : MonoBehaviour
 		{
 			this.TimeBonusCash.MoveToPostion(0, true, 1f, delegate()
 			{
-				Constants.AnimateText(this, this.TotalReward, 0f, (float)Convert.ToInt32(this.TimeBonusText.text), 0.2f);
+				Constants.AnimateText(this, this.TotalReward, 0f, Convert.ToInt32(this.TimeBonusText.text), 0.2f);
 				this.AccuracyCash.MoveToPostion(0, true, 1f, delegate()
 				{
 					// The total counts up from the time bonus to time plus accuracy, matching the
 					// totalBonus computed in SetValues.
-					Constants.AnimateText(this, this.TotalReward, (float)Convert.ToInt32(this.TimeBonusText.text), (float)(Convert.ToInt32(this.TimeBonusText.text) + Convert.ToInt32(this.AccuracyText.text)), 0.2f);
+					Constants.AnimateText(this, this.TotalReward, Convert.ToInt32(this.TimeBonusText.text), Convert.ToInt32(this.TimeBonusText.text) + Convert.ToInt32(this.AccuracyText.text), 0.2f);
 					if (this.HeadShots.text != "0")
 					{
 						this.HeadShotCash.MoveToPostion(0, true, 0.3f, delegate()
 						{
-							Constants.AnimateText(this, this.TotalRewardGems, 0f, (float)Convert.ToInt32(this.HeadShots.text), 0.2f);
+							Constants.AnimateText(this, this.TotalRewardGems, 0f, Convert.ToInt32(this.HeadShots.text), 0.2f);
 						});
 					}
 				});
