@@ -141,7 +141,7 @@ public class LevelCompleteFailScript : MonoBehaviour {
 	
 	private void setValues()
 	{
-		float loadingValue = player.getHealth();
+		float health = player.getHealth();
 		spawnManager = GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<EnemySpawnManager>();
 		// The screen's Cash and Coins rewards; a failed mission pays no coins.
 		int cash=Cash;
@@ -149,8 +149,8 @@ public class LevelCompleteFailScript : MonoBehaviour {
 		
 		CashText.text=cash.ToString();
 		CoinsText.text=coins.ToString();
-		if(loadingValue < 0)
-			loadingValue = 0;
+		if(health < 0)
+			health = 0;
 		
 		if(Constants.isGameOver)
 		{
