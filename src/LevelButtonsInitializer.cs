@@ -43,7 +43,6 @@ public class LevelButtonsInitializer : MonoBehaviour {
 		pos.y=0;pos.z=0;
 		objPos.y=0;objPos.z=0;
 		// Only the x distance counts, normalized by content length into the scroll value.
-		float ms=Vector3.Distance(pos, objPos);
-		scroll.Value=ms/scroll.ContentLength;
+		scroll.Value=Vector3.Distance(pos, objPos)/scroll.ContentLength;
 	}
 }
