@@ -107,8 +107,7 @@ public class EnergyManagerNew : SingeltonBase<EnergyManagerNew>
     public TimeSpan TimeSpanToMaxEnergy()
     {
         // Whole seconds times 10,000,000 ticks per second; the fraction is dropped.
-        TimeSpan ts = new TimeSpan(((long)SecsToMaxEnergy()) * 10000000);
-        return ts;
+        return new TimeSpan(((long)SecsToMaxEnergy()) * TimeSpan.TicksPerSecond);
     }
 
     public bool HasEnoughEnergy(float value)
