@@ -31,11 +31,11 @@ public class LocalPushNotificationManager: MonoBehaviour
     }
 
     /// <summary>
-    /// temp is true when the app goes to the background.
+    /// paused is true when the app goes to the background.
     /// </summary>
-    void OnApplicationPause(bool temp)
+    void OnApplicationPause(bool paused)
     {
-        if(temp)
+        if(paused)
         {
             RegisterNotifications();
         }
