@@ -41,9 +41,9 @@ public class MainMenuManager : MonoBehaviour {
     private bool canClick = true;
     private bool loadingEnergy;
 
-	public void SetIgnoreInput(bool flag)
+	public void SetIgnoreInput(bool ignore)
 	{
-		ignoreInput = flag;
+		ignoreInput = ignore;
 	}
 	// Use this for initialization
 	void Start () {
@@ -183,8 +183,7 @@ public class MainMenuManager : MonoBehaviour {
         // Popping an empty stack does nothing, so repeated back presses are harmless.
         if (_menuActStack.Count != 0)
         {
-            MenuAct mAct = _menuActStack.Pop();
-            mAct.PopMenu();
+            _menuActStack.Pop().PopMenu();
         }
     }
     public void onRateUs()
