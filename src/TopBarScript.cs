@@ -77,9 +77,9 @@ public class TopBarScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float val = SingeltonBase<EnergyManagerNew>.Instance.EnergyPercentage();
+        float energyFill = SingeltonBase<EnergyManagerNew>.Instance.EnergyPercentage();
 
-        _EnergyBar.fillAmount = val;
+        _EnergyBar.fillAmount = energyFill;
 
         TimeSpan timeTillMax = SingeltonBase<EnergyManagerNew>.Instance.TimeSpanToMaxEnergy();
 
@@ -101,7 +101,7 @@ public class TopBarScript : MonoBehaviour
         EnergyTimer.text = timeString;
         EnergyTimer2.text = timeString;
 
-        if (val < 1)
+        if (energyFill < 1)
             EnergyTimer.gameObject.SetActive(true);
         else
             EnergyTimer.gameObject.SetActive(false);
@@ -122,17 +122,12 @@ public class TopBarScript : MonoBehaviour
 
     public void UpdateLevelUpInTopBar()
     {
-        int val = 1;
-        int reqxp = 1;
+        int currentXp = 1;
+        int requiredXp = 1;
 
         PreferenceManager.SetExperienceLevel(SingeltonBase<LevelInfoManager>.Instance.UnlockedSniperLevel);
 
-        _LevelupValue.text = PreferenceManager.getXP_LEVEL(ref val, ref reqxp).ToString();
-
-        float x1 = (float)val;
-        float x2 = (float)reqxp;
-
-        float val2 = 24;
+        _LevelupValue.text = PreferenceManager.getXP_LEVEL(ref currentXp, ref requiredXp).ToString();
 
         _LevelupBar.fillAmount = (PreferenceManager.getExperienceLevel() / 20f);
 
