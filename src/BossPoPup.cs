@@ -12,7 +12,7 @@ public class BossPoPup : MonoBehaviour {
 		{
 			// The tutorial flag is set as soon as the prompt starts, so it shows once even if the
 			// scene is left mid-animation.
-			if (SingeltonBase<LevelInfoManager>.Instance.UnlockedSniperLevel == 6 && SingeltonBase<LevelInfoManager>.Instance.UnlockedBossLevel == 1 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughBossTutorial()) 
+			if (SingeltonBase<LevelInfoManager>.Instance.UnlockedSniperLevel == SingeltonBase<LevelInfoManager>.Instance.UnlockBossAt && SingeltonBase<LevelInfoManager>.Instance.UnlockedBossLevel == 1 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughBossTutorial()) 
 			{
 				BossPromptBG.SetActive(true);
 				StartCoroutine(scaleAndRepositionBossButton());
