@@ -213,11 +213,11 @@ public class LeaderboardViewHandler : MonoBehaviour
     {
         if (news.Count > 0)
         {
-            LeaderBoardNewsBo news1 = news[0];
+            LeaderBoardNewsBo notice = news[0];
             news.RemoveAt(0);
             // This consumes the caller's list one notice at a time. The rest are shown through the
             // popup's callback.
-            rewardPopUp.SetUp(news1, () => { ShowRewardNews(news); });
+            rewardPopUp.SetUp(notice, () => { ShowRewardNews(news); });
         }
 
     }
