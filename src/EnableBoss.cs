@@ -34,15 +34,15 @@ public class EnableBoss : MonoBehaviour
 
 	private void OnEnable()
 	{
-		HudScript.PlayerFire += EnableGO;
+		HudScript.PlayerFire += PanicBoss;
 	}
 
 	private void OnDisable()
 	{
-		HudScript.PlayerFire -= EnableGO;
+		HudScript.PlayerFire -= PanicBoss;
 	}
 
-	private void EnableGO()
+	private void PanicBoss()
 	{
 		// A player shot sets the boss's panic flag directly, even while the boss is still
 		// inactive.
