@@ -47,7 +47,7 @@ public class EndlessManager : MonoBehaviour
 
 	public IndicatorPanel indicatorScript;
 
-	bool	firstTime;
+	bool	firstWaveDone;
 	float	TimerCounter;
 	float	TimerTime = 20.0f;
 
@@ -101,7 +101,7 @@ public class EndlessManager : MonoBehaviour
 	{
 		// The player is created first so the enemy handler and GameManager can take references to
 		// it.
-		PlayerObject = (GameObject)Instantiate(PlayerPrefab, PlayerSpawnPoint.transform.position, PlayerSpawnPoint.transform.rotation);
+		PlayerObject = Instantiate(PlayerPrefab, PlayerSpawnPoint.transform.position, PlayerSpawnPoint.transform.rotation);
 		FindObjectOfType<Sniper3DEnemyHandler>().player = PlayerObject.GetComponent<PlayerScript>();
 		GameManager.Instance.InputController = PlayerObject.GetComponent<FPSInputController>();
 
@@ -168,13 +168,13 @@ public class EndlessManager : MonoBehaviour
 			StartCoroutine("instantiateNextWaveAfterTime");
 
 			GameManager.Instance.hudScript.updateEndlessTexts();
-			// firstTime is false on the very first wave, so the prompt plays from the second wave
+			// firstWaveDone is false on the very first wave, so the prompt plays from the second wave
 			// onward.
-			if(firstTime)
+			if(firstWaveDone)
 			{
 				StartCoroutine("scaleAndRepositionWaves");
 			}
-			firstTime = true;		
+			firstWaveDone = true;		
 		}
 	}
 
