@@ -22,10 +22,10 @@ public class ManageCarryItem : MonoBehaviour {
     {
         recieverPB = other.GetComponent<PrisonerBehaviour>();
 
-        DummyScript tempps = other.gameObject.GetComponentInChildren<DummyScript>();
+        DummyScript receiverDummy = other.gameObject.GetComponentInChildren<DummyScript>();
         // Hands over only to a living prisoner whose child DummyScript carries the
         // "CarryItemReceiver" tag.
-        if(tempps && tempps.tag.Equals("CarryItemReceiver") && recieverPB && recieverPB.GetComponent<EnemyScript>().currentHealth > 0)
+        if(receiverDummy && receiverDummy.tag.Equals("CarryItemReceiver") && recieverPB && recieverPB.GetComponent<EnemyScript>().currentHealth > 0)
         {
             recieverPB = other.GetComponent<PrisonerBehaviour>(); 
             recieverPB.animator.SetInteger("State", (int)FSM1.Stunned);
