@@ -10,7 +10,7 @@ public class AsLevelManager
 	/// <summary>
 	/// Only the first four entries of each seven-entry table are used.
 	/// </summary>
-	const int TOTAL_ENEMIES = 4;
+	const int ENEMY_TYPE_COUNT = 4;
 
 	public const int BOSS_SHOW_LEVEL = 5;
 	const float BOSS_BASE_HEALTH = 1500f;
@@ -30,7 +30,7 @@ public class AsLevelManager
     int totalEnemies;
     int[] enemySpawnId;
     int spawnIdCounter = 0;
-    int[] individualEnemyCount = new int[TOTAL_ENEMIES];
+    int[] individualEnemyCount = new int[ENEMY_TYPE_COUNT];
 
     float[] currentHealthArray;
 
@@ -66,7 +66,7 @@ public class AsLevelManager
     {
         enemySpawnId = new int[totalEnemies];
         int counter = 0;
-        for (int i = 0; i < TOTAL_ENEMIES; ++i)
+        for (int i = 0; i < ENEMY_TYPE_COUNT; ++i)
         {
             for(int j=0;j<individualEnemyCount[i];++j)
             {
@@ -89,7 +89,7 @@ public class AsLevelManager
         return enemySpawnId[spawnIdCounter++];
     }
 
-    public bool isLastShark()
+    public bool isLastEnemy()
     {
         return spawnIdCounter == enemySpawnId.Length;
     }
@@ -121,7 +121,7 @@ public class AsLevelManager
     /// </summary>
     private void calculateStrategy()
     {
-        for (int i = 0; i < TOTAL_ENEMIES; ++i)
+        for (int i = 0; i < ENEMY_TYPE_COUNT; ++i)
         {
             if (isEnemyUnlocked(i))
             {
@@ -139,7 +139,7 @@ public class AsLevelManager
 
     private void calculateHealth()
     {
-        currentHealthArray = new float[TOTAL_ENEMIES];
+        currentHealthArray = new float[ENEMY_TYPE_COUNT];
         for (int i = 0; i < currentHealthArray.Length; ++i)
         {             
             // Float division because the base is a float, e.g. level 7 type 0 is (24 + 6/24 + 0) *
@@ -183,7 +183,7 @@ public class AsLevelManager
 
 	public int calculateStageCompletionCash()
 	{
-		float multi = (float)Methods.getRandomNumber (500, 700) / 1000f;
+		float multi = Methods.getRandomNumber (500, 700) / 1000f;
 		// multi is 0.5 to 0.7 and the cast truncates, so cash is 10, 12 or 14 before boss health
 		// is added (e.g. +2400 at level 10).
 		int cash = (int)(multi * 10 ) * 2;
