@@ -313,7 +313,7 @@ public class ZombieBehaviour : MonoBehaviour {
         {
             // AttackPlayer turned the agent's rotation off; walking faces the way again.
             agent.updateRotation = true;
-            // The destination is the player's position at this call. Shown code sets it again only
+            // The destination is the player's position at this call. This code sets it again only
             // on start and on revive.
             agent.SetDestination(currentTarget.position);
         }
