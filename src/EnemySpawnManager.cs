@@ -270,14 +270,14 @@ public class EnemySpawnManager : MonoBehaviour
         {
             case 0:
 
-                EnemySoldierScript x = simpleSoldierPrefab.Spawn(getSoldierStartFixedSpawnPoint());
-                x.playStepSound(); x.onSoldierSpawnSAD(sadLvlManager.getEnemyData(0));
+                EnemySoldierScript soldier = simpleSoldierPrefab.Spawn(getSoldierStartFixedSpawnPoint());
+                soldier.playStepSound(); soldier.onSoldierSpawnSAD(sadLvlManager.getEnemyData(0));
                 break;
             case 1:
 
-                EnemyCommandoScript y = commandoPrefab.Spawn(getSoldierStartFixedSpawnPoint());
+                EnemyCommandoScript commando = commandoPrefab.Spawn(getSoldierStartFixedSpawnPoint());
 
-                y.onRocketSpawnSAD(sadLvlManager.getEnemyData(1));
+                commando.onRocketSpawnSAD(sadLvlManager.getEnemyData(1));
                 break;
             case 2:
 
@@ -321,15 +321,15 @@ public class EnemySpawnManager : MonoBehaviour
         {
             case 0:
 
-                EnemySoldierScript x = simpleSoldierPrefab.Spawn(getSoldierStartFixedSpawnPoint());
+                EnemySoldierScript soldier = simpleSoldierPrefab.Spawn(getSoldierStartFixedSpawnPoint());
                 // Soldiers and commandos share the soldier start and exit counters. Both counters
                 // advance together, so start point i is paired with exit point i.
-                x.playStepSound(); x.onSoldierSpawnPAB(sadLvlManager.getEnemyData(0), getSoldierExitFixedSpawnPoint());
+                soldier.playStepSound(); soldier.onSoldierSpawnPAB(sadLvlManager.getEnemyData(0), getSoldierExitFixedSpawnPoint());
                 break;
             case 1:
 
-                EnemyCommandoScript y = commandoPrefab.Spawn(getSoldierStartFixedSpawnPoint());
-                y.onRocketSpawnPAB(sadLvlManager.getEnemyData(1), getSoldierExitFixedSpawnPoint());
+                EnemyCommandoScript commando = commandoPrefab.Spawn(getSoldierStartFixedSpawnPoint());
+                commando.onRocketSpawnPAB(sadLvlManager.getEnemyData(1), getSoldierExitFixedSpawnPoint());
                 break;
             case 2:
 
