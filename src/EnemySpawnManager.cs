@@ -260,7 +260,7 @@ public class EnemySpawnManager : MonoBehaviour
     void spawnEnemySAD(int pEnemyType)
     {
         // An id of 404 from the generator means there is nothing to spawn this tick.
-        if (pEnemyType == 404)
+        if (pEnemyType == SADLevelManager.NOTHING)
         {
             return;
         }
@@ -313,7 +313,7 @@ public class EnemySpawnManager : MonoBehaviour
 
     void spawnEnemyPAB(int pEnemyType)
     {
-        if (pEnemyType == 404)
+        if (pEnemyType == SADLevelManager.NOTHING)
         {
             return;
         }
