@@ -89,8 +89,6 @@ public class EnemySpawnManager : MonoBehaviour
 
     private void enemyKilled()
     {
-        int kills = getLevelManager().getTotalEnemies() - LMC.g_enemyUnitsRemaining;
-
         if (!LMC.gameplayOver)
         {
                 // The level completes once remaining units reach zero or below. Setting
