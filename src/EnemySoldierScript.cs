@@ -137,7 +137,7 @@ public class EnemySoldierScript : EnemyScript {
     {
         Transform[] trans = OriginalModel.GetComponentsInChildren<Transform>();
 
-        GameObject Ragdoll = Instantiate(RagdollModel, OriginalModel.transform.position, Quaternion.identity) as GameObject;
+        GameObject Ragdoll = Instantiate(RagdollModel, OriginalModel.transform.position, Quaternion.identity);
         Ragdoll.transform.parent = OriginalModel.transform.parent;
 
         Transform[] transR = Ragdoll.GetComponentsInChildren<Transform>();
