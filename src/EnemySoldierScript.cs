@@ -150,8 +150,7 @@ public class EnemySoldierScript : EnemyScript {
             if (gunObject)
             {
                 gunObject.transform.parent = this.transform.parent.parent;
-                Rigidbody R = gunObject.GetComponent<Rigidbody>();
-                if (R)
+                if (gunObject.GetComponent<Rigidbody>())
                 {
                     gunObject.GetComponent<Rigidbody>().isKinematic = false;
                     gunObject.GetComponent<Rigidbody>().useGravity = true;
