@@ -85,7 +85,6 @@ public class EnemySoldierScript : EnemyScript {
         }
         else
         {
-            Transform[] trans = OriginalModel.GetComponentsInChildren<Transform>();
             Invoke("bloodSpill", 3);
 
             base.playDeathAnimation();
