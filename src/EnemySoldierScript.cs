@@ -85,7 +85,6 @@ public class EnemySoldierScript : EnemyScript {
         }
         else
         {
-            Transform[] trans = OriginalModel.GetComponentsInChildren<Transform>();
             Invoke("bloodSpill", 3);
 
             base.playDeathAnimation();
@@ -137,7 +136,7 @@ public class EnemySoldierScript : EnemyScript {
     {
         Transform[] trans = OriginalModel.GetComponentsInChildren<Transform>();
 
-        GameObject Ragdoll = Instantiate(RagdollModel, OriginalModel.transform.position, Quaternion.identity) as GameObject;
+        GameObject Ragdoll = Instantiate(RagdollModel, OriginalModel.transform.position, Quaternion.identity);
         Ragdoll.transform.parent = OriginalModel.transform.parent;
 
         Transform[] transR = Ragdoll.GetComponentsInChildren<Transform>();
@@ -150,8 +149,7 @@ public class EnemySoldierScript : EnemyScript {
             if (gunObject)
             {
                 gunObject.transform.parent = this.transform.parent.parent;
-                Rigidbody R = gunObject.GetComponent<Rigidbody>();
-                if (R)
+                if (gunObject.GetComponent<Rigidbody>())
                 {
                     gunObject.GetComponent<Rigidbody>().isKinematic = false;
                     gunObject.GetComponent<Rigidbody>().useGravity = true;
