@@ -27,20 +27,20 @@ public class MultiShooter : MonoBehaviour
 	
 	public void ShootEffect(){
 		// create new laser
-		GameObject go=(GameObject)Instantiate(Shot1,transform.position,transform.rotation);
-		go.GetComponent<BeamParam>().SetBeamParam(GetComponent<BeamParam>());
+		GameObject shot=Instantiate(Shot1,transform.position,transform.rotation);
+		shot.GetComponent<BeamParam>().SetBeamParam(GetComponent<BeamParam>());
 		bp = GetComponent<BeamParam>();
 		// With DontUseTarget set, the beam gets no target and no hit effect spawns.
 		if(!DontUseTarget)
-			go.GetComponentInChildren<BeamLine>().targetTrans=target;
+			shot.GetComponentInChildren<BeamLine>().targetTrans=target;
 		else
-			go.GetComponentInChildren<BeamLine>().targetTrans=null;
+			shot.GetComponentInChildren<BeamLine>().targetTrans=null;
 		
-		GameObject go2=(GameObject)Instantiate(Wave,transform.position,transform.rotation);
+		GameObject wave=Instantiate(Wave,transform.position,transform.rotation);
 		// The ring starts at a quarter of its prefab scale; a scale of 4 becomes 1.
-		go2.transform.localScale*=0.25f;
-		go2.transform.Rotate(Vector3.left, 90f);
-		go2.GetComponent<BeamWave>().col = GetComponent<BeamParam>().BeamColor;	
+		wave.transform.localScale*=0.25f;
+		wave.transform.Rotate(Vector3.left, 90f);
+		wave.GetComponent<BeamWave>().col = GetComponent<BeamParam>().BeamColor;	
 		
 		if(!DontUseTarget)
 		{
@@ -58,11 +58,11 @@ public class MultiShooter : MonoBehaviour
 		if(HitEffect == null)
 			return;
 		
-		GameObject go=(GameObject)Instantiate(HitEffect, pos, transform.rotation);
+		GameObject hit=Instantiate(HitEffect, pos, transform.rotation);
 		// The hit effect keeps its prefab settings unless a BeamParam is stored in bp.
 		if(bp)
 		{
-			go.GetComponent<BeamParam>().SetBeamParam(bp);
+			hit.GetComponent<BeamParam>().SetBeamParam(bp);
 		}
 		
 	}
