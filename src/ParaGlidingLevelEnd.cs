@@ -24,7 +24,7 @@ public class ParaGlidingLevelEnd : MonoBehaviour
 			Invoke("doneColllision", 0.5f);
 			
 			// The explosion spawns half a unit above the enemy's position.
-			GameObject effect = (GameObject) Instantiate(Explosion, new Vector3(collision.transform.position.x, collision.transform.position.y + 0.5f, collision.transform.position.z), Quaternion.identity);
+			Instantiate(Explosion, new Vector3(collision.transform.position.x, collision.transform.position.y + 0.5f, collision.transform.position.z), Quaternion.identity);
 		}
 	}
 
