@@ -3,7 +3,7 @@ using UnityEngine;
 public class WeaponSway : MonoBehaviour 
 {
     public Vector3 defaultRotations;
-    Quaternion rotationSpeed;
+    Quaternion targetRotation;
     Vector2 rotationAxis;
     public float speed = 3f;
     
@@ -16,9 +16,9 @@ public class WeaponSway : MonoBehaviour
         rotationAxis = GameManager.Instance.GetDragAxis();
 
         // Drag axis is added on top of the rest pose; z never follows the drag.
-        rotationSpeed = Quaternion.Euler (rotationAxis.x + defaultRotations.x, rotationAxis.y + defaultRotations.y, defaultRotations.z);
+        targetRotation = Quaternion.Euler (rotationAxis.x + defaultRotations.x, rotationAxis.y + defaultRotations.y, defaultRotations.z);
         // Slerp by speed*deltaTime eases toward the target each frame, so larger speed settles
         // faster.
-        transform.localRotation = Quaternion.Slerp (transform.localRotation, rotationSpeed, speed * Time.deltaTime);
+        transform.localRotation = Quaternion.Slerp (transform.localRotation, targetRotation, speed * Time.deltaTime);
 	}
 }
