@@ -29,12 +29,12 @@ public class CameraLayerCulling : MonoBehaviour {
 	void Start () {
 		_camera = GetComponent<Camera>();
 		
-		distances[19] = EnvPropsDistance;
-		distances[20] = EnvBuildingsDistance;
-		distances[21] = EnvFillersDistance;
-		distances[22] = EnvSmallPropsDistance;
-		distances[23] = EnvRoadsDistance;
-		distances[25] = EnvPointLightsDistance;
+		distances[(int)LayerName.EnvProps] = EnvPropsDistance;
+		distances[(int)LayerName.EnvBuildings] = EnvBuildingsDistance;
+		distances[(int)LayerName.EnvFillers] = EnvFillersDistance;
+		distances[(int)LayerName.EnvSmallProps] = EnvSmallPropsDistance;
+		distances[(int)LayerName.EnvRoads] = EnvRoadsDistance;
+		distances[(int)LayerName.EnvPointLights] = EnvPointLightsDistance;
 		
 		// Values are read only in Start, so inspector changes later have no effect.
 		_camera.layerCullDistances = distances;
