@@ -576,8 +576,7 @@ public class MouseLook : MonoBehaviour
 	{
 		SkinnedMeshRenderer model = _SniperAnimator.GetComponentInChildren<SkinnedMeshRenderer>();
 		model.enabled = true;
-		Vector3 pos = orignalPosBeforeAnim;
-		Guns.transform.localPosition = pos;
+		Guns.transform.localPosition = orignalPosBeforeAnim;
 		currentSensitivity = noZoomSensitivity;
 		isZoomed = false;
 		GetComponent<Camera>().fieldOfView = defaultFOV;
@@ -689,7 +688,6 @@ public class MouseLook : MonoBehaviour
 		}
 		IEnumerator drawNow()
 		{
-			int C = 0;
 			yield return new WaitForSeconds(0.1f);
 			while (Count < 5)
 			{
@@ -953,7 +951,7 @@ public class MouseLook : MonoBehaviour
 								{
 									GameObject stickyBullet = GameObject.Instantiate(_bulletType.StickbulletLight, 
 								                                                 new Vector3(hit.point.x,hit.point.y,hit.point.z),
-								                                                 Quaternion.identity) as GameObject;
+								                                                 Quaternion.identity);
 									stickyBullet.transform.parent=enemyScript.transform;
 									GameObject.Destroy(stickyBullet,2f);
 									StartCoroutine(StickyBulletExplosion(new Vector3(hit.point.x,hit.point.y,hit.point.z),enemyScript));
@@ -994,7 +992,7 @@ public class MouseLook : MonoBehaviour
 							{
 								GameObject stickyBullet = GameObject.Instantiate(_bulletType.StickbulletLight, 
 							                                                 new Vector3(hit.point.x,hit.point.y,hit.point.z),
-							                                                 Quaternion.identity) as GameObject;
+							                                                 Quaternion.identity);
 								stickyBullet.transform.parent=enemyScript.transform;
 								GameObject.Destroy(stickyBullet,2f);
 								StartCoroutine(StickyBulletExplosion(new Vector3(hit.point.x,hit.point.y,hit.point.z),enemyScript));
@@ -1127,7 +1125,7 @@ public class MouseLook : MonoBehaviour
                 // same raycast when called from OnTap.
                 GameObject stickyBullet = GameObject.Instantiate(_bulletType.StickbulletLight,
                                                      new Vector3(hit.point.x,hit.point.y,hit.point.z),
-                                                     Quaternion.identity) as GameObject;
+                                                     Quaternion.identity);
                 stickyBullet.transform.parent = enemy.transform;
                 GameObject.Destroy(stickyBullet,2f);
 				StartCoroutine(StickyBulletExplosion(new Vector3(hit.point.x,hit.point.y,hit.point.z),enemy));
@@ -1260,7 +1258,7 @@ public class MouseLook : MonoBehaviour
         KillshotEnded = true;
         if (bloodHitEffect)
         {
-            GameObject effect = Instantiate(bloodHitEffect, hit.transform.position, bloodHitEffect.transform.rotation) as GameObject;
+            Instantiate(bloodHitEffect, hit.transform.position, bloodHitEffect.transform.rotation);
         }
         StartCoroutine("followBody");
 		killshotShell.gameObject.GetComponent<Renderer> ().enabled = false;
