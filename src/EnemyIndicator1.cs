@@ -95,45 +95,45 @@ public class EnemyIndicator1 : MonoBehaviour
 				return;
 			}
 
-			Vector3 local1 = Camera.main.WorldToScreenPoint(this._PointerTarget.transform.position);
+			Vector3 screenPos = Camera.main.WorldToScreenPoint(this._PointerTarget.transform.position);
 
 			// The y value is flipped into GUI space, where the origin is at the top. The marker
 			// stays 5 pixels inside the side edges and within the centred band.
 			Vector3 pos = new Vector3 (
-				              Mathf.Clamp (local1.x, 5, Screen.width - 5),
-				              Mathf.Clamp (Screen.height - local1.y, (Screen.height / 2f) - (Radial / 2), (Screen.height / 2f) + (Radial / 2)),
-				              local1.z
+				              Mathf.Clamp (screenPos.x, 5, Screen.width - 5),
+				              Mathf.Clamp (Screen.height - screenPos.y, (Screen.height / 2f) - (Radial / 2), (Screen.height / 2f) + (Radial / 2)),
+				              screenPos.z
 			              );
 
 			int widthScreen = Screen.width;
 			int heightScreen = Screen.height;
 
-			Vector2 local1_2 = new Vector2(
+			Vector2 toCentre = new Vector2(
 				                   Screen.width / 2f - pos.x,
 				                   Screen.height / 2f - pos.y
 			                   );
-			Rect rect1;
+			Rect markerRect;
 
 			// The size is scaled by dpi/150. For example, a width of 40 at 300 dpi becomes 80
 			// pixels. A dpi of 0 means unknown, so the raw size is used.
 			if (Screen.dpi != 0) {
-				rect1 = new Rect(
-					Screen.width / 2f - local1_2.x - ((TargetDimension.x * Screen.dpi) / 150) / 2, 
-					Screen.height / 2f - local1_2.y - ((TargetDimension.y * Screen.dpi) / 150) / 2, 
+				markerRect = new Rect(
+					Screen.width / 2f - toCentre.x - ((TargetDimension.x * Screen.dpi) / 150) / 2, 
+					Screen.height / 2f - toCentre.y - ((TargetDimension.y * Screen.dpi) / 150) / 2, 
 					((TargetDimension.x * Screen.dpi) / 150), 
 					((TargetDimension.y * Screen.dpi) / 150));
 			} else {
-				rect1 = new Rect (Screen.width / 2f - local1_2.x - TargetDimension.x / 2, Screen.height / 2f - local1_2.y - TargetDimension.y / 2, TargetDimension.x, TargetDimension.y);
+				markerRect = new Rect (Screen.width / 2f - toCentre.x - TargetDimension.x / 2, Screen.height / 2f - toCentre.y - TargetDimension.y / 2, TargetDimension.x, TargetDimension.y);
 			}
 
-			Debug.Log ("TargetDimension X: " + rect1.x + " : TargetDimension Y: " + rect1.y);	
+			Debug.Log ("TargetDimension X: " + markerRect.x + " : TargetDimension Y: " + markerRect.y);	
 
 			// The marker is only drawn when the target is in front of the camera. Points behind
 			// the camera still project onto the screen.
-			float num4 = Vector3.Dot ((this._PointerTarget.transform.position - Camera.main.gameObject.transform.position).normalized, Camera.main.gameObject.transform.forward);
+			float facing = Vector3.Dot ((this._PointerTarget.transform.position - Camera.main.gameObject.transform.position).normalized, Camera.main.gameObject.transform.forward);
 
-			if (num4 >= 0.0)
-				GUI.DrawTexture (rect1, this.Indicator);
+			if (facing >= 0.0)
+				GUI.DrawTexture (markerRect, this.Indicator);
 		}
 	}
 }
