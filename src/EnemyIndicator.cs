@@ -34,7 +34,7 @@ public class EnemyIndicator : MonoBehaviour
         yield return new WaitForSeconds(1);
 
         _Cam = FindObjectOfType<MouseLook>();
-        _PointerTarget = _PointerTarget = transform.Find(PointerTargetTag);
+        _PointerTarget = transform.Find(PointerTargetTag);
         is_Initialized = true;
 
         _dm = GetComponent<DamageManager>();

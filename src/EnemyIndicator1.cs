@@ -32,7 +32,7 @@ public class EnemyIndicator1 : MonoBehaviour
 
 		_Cam = FindObjectOfType<MouseLook> ();
 
-		_PointerTarget = _PointerTarget = transform.Find (PointerTargetTag);
+		_PointerTarget = transform.Find (PointerTargetTag);
 
 		is_Initialized = true;
 
@@ -104,9 +104,6 @@ public class EnemyIndicator1 : MonoBehaviour
 				              Mathf.Clamp (Screen.height - screenPos.y, (Screen.height / 2f) - (Radial / 2), (Screen.height / 2f) + (Radial / 2)),
 				              screenPos.z
 			              );
-
-			int widthScreen = Screen.width;
-			int heightScreen = Screen.height;
 
 			Vector2 toCentre = new Vector2(
 				                   Screen.width / 2f - pos.x,

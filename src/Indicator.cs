@@ -36,7 +36,6 @@ public class Indicator : MonoBehaviour
 			// On screen means in front of the camera and strictly inside the screen edges.
 			if (pos.z > 0 && pos.x < Screen.width && pos.x > 0 && pos.y < Screen.height && pos.y > 0)//on screen
 			{
-				int index = objects.IndexOf(obj);
 				// All objects share one on-screen and one off-screen sprite, so the last object
 				// handled sets its place.
 				OnScreenSprite.rectTransform.position = pos;
