@@ -205,9 +205,9 @@ public class HudScript : MonoBehaviour
 		SloMo = true;
 	}
 
-	public void ShowMissionDetailDialog(bool flag)
+	public void ShowMissionDetailDialog(bool show)
 	{
-		MissionDetailsDialog.gameObject.SetActive(flag);
+		MissionDetailsDialog.gameObject.SetActive(show);
 	}
 
 	public int getCurrentLevel()
@@ -446,9 +446,9 @@ public class HudScript : MonoBehaviour
 		updateHealthBar();
 	}
 
-	public void ShowCivilianWarning(bool flag)
+	public void ShowCivilianWarning(bool show)
 	{
-		CivilianWarning.SetActive(flag);
+		CivilianWarning.SetActive(show);
 	}
 
 	public void OnPausePressed()

@@ -348,9 +348,9 @@ public class TutorialScript : MonoBehaviour {
 		enableCollider (btnPowerUp, true);
 	}
 
-	void enableCollider(GameObject btn, bool flag){
+	void enableCollider(GameObject btn, bool enable){
 		// Throws if the button has no Collider.
-		btn.GetComponent<Collider> ().enabled = flag;
+		btn.GetComponent<Collider> ().enabled = enable;
 	}
 	#endregion 
 }
