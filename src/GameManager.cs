@@ -13,7 +13,7 @@ public class GameManager : MonoBehaviour {
     float missionEndTime;
     int bulletsFired;
 
-	float tempX = 0,tempY = 0;
+	float dragX = 0,dragY = 0;
 
 	public bool MovementTutorialOverride = false;
 
@@ -48,17 +48,17 @@ public class GameManager : MonoBehaviour {
 		}
 
 	}
-	private bool isFirstTime = false;
+	private bool cameraPathsEnabled = false;
 	void Update()
 	{
 
 		if (isPathAnimatorMission) {
-			// isFirstTime makes sure the camera path animators are enabled only once, on the first
+			// cameraPathsEnabled makes sure the camera path animators are enabled only once, on the first
 			// frame BeginPressed is seen.
-			if (Constants.BeginPressed && isFirstTime == false) {
-				isFirstTime = true;
+			if (Constants.BeginPressed && cameraPathsEnabled == false) {
+				cameraPathsEnabled = true;
 				if (FindObjectOfType<CameraPathAnimator> ()) {
-					CameraPathAnimator[] camPath = FindObjectsOfType<CameraPathAnimator> () as CameraPathAnimator[];
+					CameraPathAnimator[] camPath = FindObjectsOfType<CameraPathAnimator> ();
 					foreach (CameraPathAnimator cam in camPath) {
 						cam.GetComponent<CameraPathAnimator> ().enabled = true;
 					}
@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviour {
 
 	public Vector2 GetDragAxis()
 	{
-		return new Vector2 (tempX, tempY);
+		return new Vector2 (dragX, dragY);
 	}
 
 	public void Shoot()
