@@ -169,7 +169,6 @@ public class KillShotManager : MonoBehaviour
 
 		Vector3 pos = new Vector3 (hit.point.x, hit.point.y + 0.1f, hit.point.z);
 		if (killShotBullet) {
-			Vector3 startPos = killShotBullet.transform.position;
 			killShotBullet.SetActive (true);
 		}
 
@@ -187,7 +186,6 @@ public class KillShotManager : MonoBehaviour
 		LeanTween.move (killShotBullet, pos, 3f).setEase (LeanTweenType.easeInQuad).setOnComplete (killShotAnimFinish).useEstimatedTime = true;
 		yield return new WaitForSeconds (0.002f);
 
-		float OneThirdDistance = Vector3.Distance (killShotBullet.transform.position, pos)/3f;
 		// Waits until the bullet is within 0.1 units of the target, which is 0.1 above the hit
 		// point.
 		while (Vector3.Distance (killShotBullet.transform.position, pos) > 0.1f) {
@@ -261,7 +259,7 @@ public class KillShotManager : MonoBehaviour
 
 	private IEnumerator followBody ()
 	{
-		dummy = (DummyScript)GetComponentInChildren<DummyScript> ();
+		dummy = GetComponentInChildren<DummyScript> ();
 		// Moves the helper up one level so it no longer follows the gun while it is aimed at the
 		// body.
 		dummy.transform.parent = dummy.transform.parent.parent;
