@@ -12,7 +12,7 @@ public class bloodSpillScript : MonoBehaviour
 	{
 		if (bodyPart == null)
 			return;
-		GameObject blood = (GameObject)Instantiate(bloodPrefab, bodyPart.position, bloodPrefab.transform.rotation);
+		GameObject blood = Instantiate(bloodPrefab, bodyPart.position, bloodPrefab.transform.rotation);
 		Destroy(blood, seconds);
 	}
 }
