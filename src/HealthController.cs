@@ -26,7 +26,7 @@ public class HealthController : MonoBehaviour {
 		// collisions with it.
 		if(Health <= 0)
 		{
-			anim.SetInteger("State", 41);
+			anim.SetInteger("State", (int)ANIMATIONSTATES.Infantry.DEATH);
 			GetComponent<SphereCollider>().enabled=false;
 		}
 	}
