@@ -30,7 +30,6 @@ public class DestroyBullet : MonoBehaviour
             // Returned to the pool by Recycle once lifeTime seconds have passed since playAnim.
             if (Time.time > creationTime + lifeTime)
             {
-                Vector3 pos = transform.position;
                 this.Recycle();
             }
             yield return null;
