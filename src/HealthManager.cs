@@ -116,15 +116,15 @@ public class HealthManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Example: curE 30, maxE 100 and timeToFillOne 60 give secondsPlayed 1800,
+	/// Example: curH 30, maxH 100 and timeToFillOne 60 give secondsPlayed 1800,
 	/// maxSecToRefillHealth 6000 and healthValue 0.3.
 	/// </summary>
-	void SetHealthLocal(float curE, float maxE, float timeToFillOne)
+	void SetHealthLocal(float curH, float maxH, float timeToFillOne)
 	{
         // Refill the health
-        secondsPlayed = curE * timeToFillOne;
-		maxHealth = maxE;
-        maxSecToRefillHealth = maxE * timeToFillOne;
+        secondsPlayed = curH * timeToFillOne;
+		maxHealth = maxH;
+        maxSecToRefillHealth = maxH * timeToFillOne;
         healthValue = secondsPlayed / maxSecToRefillHealth;
 		isReady = true;
 		if (healthValue >= 0.99f)
@@ -133,10 +133,10 @@ public class HealthManager : MonoBehaviour
 		}
     }
     
-    void SetHealthLocal(float curE)
+    void SetHealthLocal(float curH)
     {
 		// Refill the health
-		secondsPlayed = curE * (maxSecToRefillHealth / maxHealth);
+		secondsPlayed = curH * (maxSecToRefillHealth / maxHealth);
 		healthValue = secondsPlayed / maxSecToRefillHealth;
 		isReady = true;
 		if (healthValue >= 0.99f)
