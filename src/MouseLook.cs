@@ -151,13 +151,13 @@ public class MouseLook : MonoBehaviour
 		/// </summary>
 	private int mGrenadeLauncherTotalDelay;
 		/// <summary>
-		/// The temp x.
+		/// The drag x.
 		/// </summary>
-		float tempX;
+		float dragX;
 		/// <summary>
-		/// The temp y.
+		/// The drag y.
 		/// </summary>
-		float tempY;
+		float dragY;
 		/// <summary>
 		/// The mission start time.
 		/// </summary>
@@ -1495,6 +1495,6 @@ public class MouseLook : MonoBehaviour
 		}
 		public Vector2 GetDragAxis()
 		{
-			return new Vector2(tempX, tempY);
+			return new Vector2(dragX, dragY);
 		}
 	}
