@@ -224,9 +224,9 @@ public class NewStoreScript : MonoBehaviour {
             DamageText.text = SingeltonBase<LoadGunData>.Instance.GunDataList[index].GunDamage.ToString();
             ClipSize.text = SingeltonBase<LoadGunData>.Instance.GunDataList[index].GunClipSize.ToString();
         }
-        StabilityBar.fillAmount = (float)SingeltonBase<LoadGunData>.Instance.GunDataList[index].GunStability / (float)SingeltonBase<LoadGunData>.Instance.GunDataList[index].maxGunStability;
+        StabilityBar.fillAmount = SingeltonBase<LoadGunData>.Instance.GunDataList[index].GunStability / SingeltonBase<LoadGunData>.Instance.GunDataList[index].maxGunStability;
 
-        // The zoom division has no float cast, unlike the other bars. If both fields are integers,
+        // The zoom division has no float cast, like the stability bar. If both fields are integers,
         // it truncates to 0 or 1.
         ZoomBar.fillAmount = SingeltonBase<LoadGunData>.Instance.GunDataList[index].GunZoom / SingeltonBase<LoadGunData>.Instance.GunDataList[index].maxGunZoom;
 
@@ -266,7 +266,7 @@ public class NewStoreScript : MonoBehaviour {
             DamageText.text = SingeltonBase<LoadGunData>.Instance.RifleDataList[index].GunDamage.ToString();
             ClipSize.text = SingeltonBase<LoadGunData>.Instance.RifleDataList[index].GunClipSize.ToString();
         }
-        StabilityBar.fillAmount = (float)SingeltonBase<LoadGunData>.Instance.RifleDataList[index].GunStability / (float)SingeltonBase<LoadGunData>.Instance.RifleDataList[index].maxGunStability;
+        StabilityBar.fillAmount = SingeltonBase<LoadGunData>.Instance.RifleDataList[index].GunStability / SingeltonBase<LoadGunData>.Instance.RifleDataList[index].maxGunStability;
 
         ZoomBar.fillAmount = SingeltonBase<LoadGunData>.Instance.RifleDataList[index].GunZoom / SingeltonBase<LoadGunData>.Instance.RifleDataList[index].maxGunZoom;
 
@@ -619,8 +619,8 @@ public class NewStoreScript : MonoBehaviour {
 
 
         gunMoveCounter = id - 1;
-        UpdateGunsStats((gunMoveCounter));
-        CheckGunStatus((gunMoveCounter));
+        UpdateGunsStats(gunMoveCounter);
+        CheckGunStatus(gunMoveCounter);
         // A duration of 0 is passed; the callback swaps the visible model when the tween finishes.
         GunsModel.MoveToPostion(1, false, 0, ChangeGun);
         GunPrice.text = SingeltonBase<LoadGunData>.Instance.GunDataList[gunMoveCounter].price.ToString();
@@ -629,8 +629,8 @@ public class NewStoreScript : MonoBehaviour {
     public void onRifleButton(int id)
     {
         rifleMoveCounter = id - 1;
-        UpdateRiflesStats((rifleMoveCounter));
-        CheckRifleStatus((rifleMoveCounter));
+        UpdateRiflesStats(rifleMoveCounter);
+        CheckRifleStatus(rifleMoveCounter);
         RiflesModel.MoveToPostion(1, false, 0, ChangeRifle);
         GunPrice.text = SingeltonBase<LoadGunData>.Instance.RifleDataList[rifleMoveCounter].price.ToString();
     }
