@@ -176,8 +176,7 @@ public class NewStoreScript : MonoBehaviour {
         // Opens the store only on the first call in a run, and only while the latest level is 3.
         if (PreferenceManager.getLatestLevel() == 3 && isForceStoreFirstTime)
         {
-            GunBuyStoreTutorial gst = FindObjectOfType<GunBuyStoreTutorial>();
-            gst.DisableAll();
+            FindObjectOfType<GunBuyStoreTutorial>().DisableAll();
             FindObjectOfType<MainMenuManager>().OnStoreButtonPressed();
             isForceStoreFirstTime = false;
 
@@ -202,13 +201,6 @@ public class NewStoreScript : MonoBehaviour {
     void Start()
     {
         _LatestLevel = PreferenceManager.getLatestLevel();
-        Sniper3DLevelManager[] LevelManagers = FindObjectsOfType<Sniper3DLevelManager>();
-        Sniper3DLevelManager gpm = null;
-        foreach (Sniper3DLevelManager L in LevelManagers)
-        {
-            gpm = L;
-            break;
-        }
     }
 
     /// <summary>
