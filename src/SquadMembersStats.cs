@@ -60,11 +60,7 @@ public class SquadMembersStats : MonoBehaviour{
 	}
 
 	public int getSelectedGun(SquadMember squadMemberID){
-		int temp = 0;
-			temp =  SquadMembersGun [(int)squadMemberID];
-		
-		return temp;
-
+		return SquadMembersGun [(int)squadMemberID];
 	}
 
 	public void setSelectedGun(SquadMember squadMemberID,int selectedGun)
