@@ -238,9 +238,9 @@ public class GameplaySpecialOfferUIHandler : MonoBehaviour
             }
             if(SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.gunModelIndex < 0)
             {
-                SmartDiscountManager.DiscountedGunData data2 = SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject;
-                data2.gunModelIndex = 0;
-                SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject = data2;
+                SmartDiscountManager.DiscountedGunData data = SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject;
+                data.gunModelIndex = 0;
+                SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject = data;
             }
             // Enable spinning gun model
             tryGunModels[SingeltonBase<SmartDiscountManager>.Instance.RunningOfferObject.gunModelIndex].SetActive(true);
