@@ -41,10 +41,10 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
         }
     }
 
-    public void SetPositionArray(List<Vector3> V)
+    public void SetPositionArray(List<Vector3> positions)
     {
         HasCustomPosition = false;
-        PositionArray = V;
+        PositionArray = positions;
         MoveToPostion(0, false, 0, null);
         foreach (AnimateTweenPositionObject A in GetComponents<AnimateTweenPositionObject>())
         {
@@ -55,17 +55,17 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
     /// <summary>
     /// Snaps to position 0 first, then replaces the list, shifting each point down by 1920 on y.
     /// </summary>
-    public void SetCustomPositionArray(Vector3[] V)
+    public void SetCustomPositionArray(Vector3[] positions)
     {
         MoveToPostionNoTween(0, false, 0, null);
 
         HasCustomPosition = true;
         PositionArray.Clear();
 
-        for (int i = 0; i < V.Length; i++)
+        for (int i = 0; i < positions.Length; i++)
         {
             Vector3 temp = new Vector3();
-            temp = V[i];
+            temp = positions[i];
             temp.y -= 1920;
             PositionArray.Add(temp);
         }
@@ -76,10 +76,10 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
         }
     }
 
-    public void SetPositionFromVariables(List<Vector3> V)
+    public void SetPositionFromVariables(List<Vector3> positions)
     {
         HasCustomPosition = false;
-        PositionArray = V;
+        PositionArray = positions;
         if (PositionArray.Count > 0)
             SetToPosID(3, true, () =>
             {
