@@ -46,9 +46,9 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
         HasCustomPosition = false;
         PositionArray = positions;
         MoveToPostion(0, false, 0, null);
-        foreach (AnimateTweenPositionObject A in GetComponents<AnimateTweenPositionObject>())
+        foreach (AnimateTweenPositionObject tween in GetComponents<AnimateTweenPositionObject>())
         {
-            A.cachedTransform = transform;
+            tween.cachedTransform = transform;
         }
     }
 
@@ -84,9 +84,9 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
             SetToPosID(3, true, () =>
             {
                 MoveToPostion(0, false, 0, null);
-                foreach (AnimateTweenPositionObject A in GetComponents<AnimateTweenPositionObject>())
+                foreach (AnimateTweenPositionObject tween in GetComponents<AnimateTweenPositionObject>())
                 {
-                    A.cachedTransform = transform;
+                    tween.cachedTransform = transform;
                 }
             });
     }
