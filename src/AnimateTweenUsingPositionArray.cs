@@ -64,10 +64,9 @@ public class AnimateTweenUsingPositionArray : MonoBehaviour
 
         for (int i = 0; i < positions.Length; i++)
         {
-            Vector3 temp = new Vector3();
-            temp = positions[i];
-            temp.y -= 1920;
-            PositionArray.Add(temp);
+            Vector3 point = positions[i];
+            point.y -= 1920;
+            PositionArray.Add(point);
         }
 
         for (int i = 0; i < PositionArray.Count; i++)
