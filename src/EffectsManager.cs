@@ -49,14 +49,14 @@ public class EffectsManager : MonoBehaviour{
 			PlayerCamera = Player.GetComponentInChildren <Camera>().gameObject;
 			
 			/* Create Instances of Sheet/Light GameObjects */
-			SheetInstance = (GameObject)UnityEngine.Object.Instantiate (
+			SheetInstance = UnityEngine.Object.Instantiate (
 				SheetReference, PlayerCamera.transform.position, PlayerCamera.transform.rotation);
 			SheetInstance.transform.parent = PlayerCamera.transform;
 			// Moving after parenting puts the sheet two units ahead of the camera along its own
 			// forward axis, and it then moves with the camera.
 			SheetInstance.transform.Translate (Vector3.forward * 2.0f, Space.Self);
 			
-			LightInstance = (GameObject)UnityEngine.Object.Instantiate (
+			LightInstance = UnityEngine.Object.Instantiate (
 				LightReference, PlayerCamera.transform.position, PlayerCamera.transform.rotation);
 			LightInstance.transform.parent = PlayerCamera.transform;
 			

@@ -7,7 +7,7 @@ public class GlowScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		_Sprite = (tk2dSprite)GetComponent<tk2dSprite>();
+		_Sprite = GetComponent<tk2dSprite>();
 	
 	}
 	

@@ -47,7 +47,7 @@ public class PoolHandler : MonoBehaviour
 	/// <summary>A spark for a robot hit, left inactive for the caller to place and start.</summary>
 	public GameObject CreateElectricEffect(Vector3 position)
 	{
-		GameObject spark = (GameObject)Instantiate(electricEffectPrefab, position, Quaternion.identity);
+		GameObject spark = Instantiate(electricEffectPrefab, position, Quaternion.identity);
 		spark.SetActive(false);
 		return spark;
 	}
