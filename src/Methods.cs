@@ -28,8 +28,7 @@ public class Methods
 	{
 		int range = pMax - pMin;
 		int randNum = UnityEngine.Random.Range(0, range);
-		int finalNum = pMin + randNum;
-		return finalNum;
+		return pMin + randNum;
 	}
 
     /// <summary>
@@ -161,8 +160,7 @@ public class Methods
 		float dx = destVect.x - startVect.x;
         float dy = destVect.y - startVect.y;
         // Angle in radians, from -π to π, measured from the +x axis.
-        float ratio = Mathf.Atan2(dy, dx);
-        return ratio;
+        return Mathf.Atan2(dy, dx);
 	}
 	
 
@@ -355,7 +353,6 @@ public class Methods
 
 	public static LevelData loadAndGetLevelData(int epi, int lvl)
 	{
-		LevelData mLevelData = Resources.Load<LevelData>("LevelData/" + "EP" + epi + "LVL" + lvl);
-		return mLevelData;
+		return Resources.Load<LevelData>("LevelData/" + "EP" + epi + "LVL" + lvl);
 	}
 }
