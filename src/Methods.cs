@@ -320,23 +320,23 @@ public class Methods
     /// Sorts in place by length only and returns the same list. Entries of equal length may change
     /// order.
     /// </summary>
-    public static List<string> SelectionSort(List<string> array)
+    public static List<string> SelectionSort(List<string> list)
     {
         int i;
-        for (int j = 0; j < (array.Count - 1); j++)
+        for (int j = 0; j < (list.Count - 1); j++)
         {
             int index = j;
-            for (i = j + 1; i < array.Count; i++)
+            for (i = j + 1; i < list.Count; i++)
             {
-                if (array[i].Length < array[index].Length)
+                if (list[i].Length < list[index].Length)
                     index = i;
             }
-            string smallerValue = array[j];
-            array[j] = array[index];
-            array[index] = smallerValue;
+            string smallerValue = list[j];
+            list[j] = list[index];
+            list[index] = smallerValue;
         }
 
-        return array;
+        return list;
     }
 
     public static int calculateSum(int[] arr)
