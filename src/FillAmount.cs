@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public class FillAmount : MonoBehaviour
 {
-	float min1 = 0.0f;
-	float min2 = 0.0f;
+	float fill1 = 0.0f;
+	float fill2 = 0.0f;
 
 	float max1 = 1f;
 	float max2 = 1f;
@@ -38,17 +38,17 @@ public class FillAmount : MonoBehaviour
 
 		while (Animate1) {
 
-			Cross1.fillAmount = min1;
+			Cross1.fillAmount = fill1;
 
-			if (min1 >= 1.0f) {
+			if (fill1 >= 1.0f) {
 				Animate1 = false;
 				Animate2 = true;
-				min1 = 0.0f;
+				fill1 = 0.0f;
 				StartCoroutine ("animate2");
 				yield return new WaitForSeconds (1);
 			}
 
-			min1 += 0.015f;
+			fill1 += 0.015f;
 			yield return new WaitForSeconds (.01f);
 		}
 
@@ -57,14 +57,14 @@ public class FillAmount : MonoBehaviour
 	IEnumerator animate2(){
 		while (Animate2) {
 
-			Cross2.fillAmount = min2;
+			Cross2.fillAmount = fill2;
 
-			if (min2 >= 1.0f) {
+			if (fill2 >= 1.0f) {
 
-				min2 = 0.0f;
-				min1 = 0.0f;
-				Cross2.fillAmount = min2;
-				Cross1.fillAmount = min1;
+				fill2 = 0.0f;
+				fill1 = 0.0f;
+				Cross2.fillAmount = fill2;
+				Cross1.fillAmount = fill1;
 
 				Animate1 = true;
 				Animate2 = false;
@@ -73,7 +73,7 @@ public class FillAmount : MonoBehaviour
 				yield return new WaitForSeconds (1);
 			}
 
-			min2 += 0.015f;
+			fill2 += 0.015f;
 			yield return new WaitForSeconds (.01f);
 		}
 	}
