@@ -104,11 +104,11 @@ namespace UnityEngine
 			Collect(this, includeInactive, list);
 			return list.ToArray();
 		}
-		static void Collect<T>(GameObject go, bool inactive, List<T> list)
+		static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
 		{
-			if (!inactive && !go.activeInHierarchy) return;
+			if (!includeInactive && !go.activeInHierarchy) return;
 			list.AddRange(go.GetComponents<T>());
-			foreach (Transform c in go.transform.children.ToArray()) Collect(c.gameObject, inactive, list);
+			foreach (Transform c in go.transform.children.ToArray()) Collect(c.gameObject, includeInactive, list);
 		}
 		public T GetComponentInParent<T>()
 		{
