@@ -374,9 +374,9 @@ namespace UnityEngine
 			}
 			foreach (Transform child in src.transform.children)
 			{
-				GameObject cc = CloneTree(child.gameObject, map);
-				cc.transform.SetParentRaw(go.transform);
-				go.transform.children.Add(cc.transform);
+				GameObject childClone = CloneTree(child.gameObject, map);
+				childClone.transform.SetParentRaw(go.transform);
+				go.transform.children.Add(childClone.transform);
 			}
 			return go;
 		}
