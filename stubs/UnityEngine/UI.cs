@@ -75,7 +75,3 @@ namespace UnityEngine.UI
 		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = Mathf.Clamp01(value); }
 	}
 }
-
-namespace UnityEngine
-{
-}
