@@ -223,10 +223,10 @@ namespace UnityEngine
 					t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName ?? "")).FirstOrDefault(x => x != null);
 					if (t == null) return null;
 				}
-				var obj = (Object)Activator.CreateInstance(t, true);
-				JsonConvert.PopulateObject(json, obj, new JsonSerializerSettings { MissingMemberHandling = MissingMemberHandling.Ignore });
-				obj.name = Path.GetFileName(path);
-				return obj;
+				var asset = (Object)Activator.CreateInstance(t, true);
+				JsonConvert.PopulateObject(json, asset, new JsonSerializerSettings { MissingMemberHandling = MissingMemberHandling.Ignore });
+				asset.name = Path.GetFileName(path);
+				return asset;
 			}
 			if (type != null && (typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material)))
 			{
