@@ -156,12 +156,12 @@ namespace GameServer
 			List<long> ranked = scores.Values.OrderByDescending(s => s).ToList();
 			Func<int, long> top = percent => ranked.Count == 0 ? 0 : ranked[Math.Max(0, (int)Math.Ceiling(ranked.Count * percent / 100.0) - 1)];
 			DateTime now = DateTime.UtcNow, day = now.Date.AddDays(1);
-			long count;
-			scores.TryGetValue(player, out count);
+			long score;
+			scores.TryGetValue(player, out score);
 			JObject reply = Reply("Success", "leaderboard");
 			reply["board"] = new JObject
 			{
-				["count"] = count,
+				["count"] = score,
 				["TotalUserCount"] = ranked.Count,
 				["Top1Percent"] = top(1), ["Top5Percent"] = top(5), ["Top20Percent"] = top(20), ["Top50Percent"] = top(50),
 				["dailyRemainingSeconds"] = (day - now).TotalSeconds,
