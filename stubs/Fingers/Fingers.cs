@@ -75,7 +75,7 @@ namespace DigitalRubyShared
 			}
 			if (tap.HasValue)
 				foreach (GestureRecognizer g in gestures.ToArray())
-					if (g is TapGestureRecognizer t) t.Tapped(tap.Value);
+					if (g is TapGestureRecognizer tapGesture) tapGesture.Tapped(tap.Value);
 		}
 	}
 }
