@@ -42,7 +42,7 @@ public static class LegacyScenes
 		}
 
 		GameObject store = Off("Store", ui, typeof(InAppScreenHandler));
-		// The effects (job 40): the store button glows; the title fades in.
+		// The effects: the store button glows; the title fades in.
 		Child("Glow", Press("StoreButton", ui, () => store.SetActive(true)).transform, typeof(tk2dSprite), typeof(GlowScript));
 		Child("Title", ui, typeof(tk2dSprite), typeof(FadeInSprite));
 		Send("Close", store.transform, store, "OnClosePressed");

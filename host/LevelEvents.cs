@@ -5,7 +5,7 @@ using UnityStandardAssets.Vehicles.Aeroplane;
 using UnityStandardAssets.Vehicles.Car;
 
 /// <summary>
-/// The scripted events of the levels (job 33), each as a scene of its own name: mission 1's Level
+/// The scripted events of the levels, each as a scene of its own name: mission 1's Level
 /// scene with the event's objects added as a level holds them (trigger zones, vehicles, aircraft,
 /// placed characters with their routes). The player stands at the origin looking down +z; on a
 /// ride the player and the start point sit on the vehicle. Trigger zones are on the Ignore Raycast

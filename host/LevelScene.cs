@@ -172,7 +172,7 @@ public static class LevelScene
 		LegacyScenes.ResultScreen();
 		LegacyScenes.Tutorial();
 		LevelControls.Add(hud, fps, spawner);
-		// The effects (job 40): a beacon blinking each second, a balloon bobbing and a radar turning.
+		// The effects: a beacon blinking each second, a balloon bobbing and a radar turning.
 		Child("Beacon", null, typeof(Light), typeof(BlinkingLight)).GetComponent<BlinkingLight>().blinkTime = 1;
 		Child("Balloon", null, typeof(Floater)).transform.position = new Vector3(20, 15, 100);
 		Child("Radar", null, typeof(RotationAnimScript));

@@ -45,7 +45,7 @@ public static class MenuScene
 		menu.RewardedVideoAcceptancePanel = Panel("TryGun", ui);
 		menu.SniperNameOnRewardedVideoPanel = Label("SniperName", menu.RewardedVideoAcceptancePanel.transform);
 		menu.LevelModes = Panel("LevelModes", ui, typeof(LevelWindowManager));
-		// The effects (job 40): the background slides in; the free-gem button pulses, rays turning behind its
+		// The effects: the background slides in; the free-gem button pulses, rays turning behind its
 		// flip-book gem; the wallet's coin pops and its cash wobbles.
 		menu.BG = Panel("BG", ui, typeof(Tweener));
 		menu.rewardedAdButton = Panel("rewardedAdButton", ui, typeof(ScaleUpDown));

@@ -121,7 +121,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>What a visual effect component (job 40) changes, as it stands; null for any other component.</summary>
+	/// <summary>What a visual effect component changes, as it stands; null for any other component.</summary>
 	static string Effect(Component e) => e switch
 	{
 		BlinkingLight _ => "light " + (e.GetComponent<Light>().enabled ? "on" : "off"),
