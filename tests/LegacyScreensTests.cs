@@ -29,7 +29,7 @@ public class LegacyScreensTests : MenuTest
 	}
 
 	[Fact]
-	public void Job39_OldMissionListLocksMissionsByXpAndTheChosenOneOpensThroughTheLoadingScene()
+	public void OldMissionListLocksMissionsByXpAndTheChosenOneOpensThroughTheLoadingScene()
 	{
 		Assert.True(Scenes.FetchWeapons());
 		Load("MainMenu", 1);
@@ -49,7 +49,7 @@ public class LegacyScreensTests : MenuTest
 	}
 
 	[Fact]
-	public void Job39_OldStoreShowsTheWalletOnTheChosenPanelAndGrantsNothingUnpaid()
+	public void OldStoreShowsTheWalletOnTheChosenPanelAndGrantsNothingUnpaid()
 	{
 		Constants.CashSelected = false;
 		Assert.True(Scenes.FetchWeapons());
@@ -74,7 +74,7 @@ public class LegacyScreensTests : MenuTest
 	}
 
 	[Fact]
-	public void Job39_OldResultScreenShowsWinOrFailWithKillCountsAndRetryReloadsTheMission()
+	public void OldResultScreenShowsWinOrFailWithKillCountsAndRetryReloadsTheMission()
 	{
 		Constants.RATEUS_COUNTER = 0;
 		Constants.isGameOver = false;
@@ -106,7 +106,7 @@ public class LegacyScreensTests : MenuTest
 	}
 
 	[Fact]
-	public void Job39_OldLevelMapLightsTheReachedMissionOnItsPageAndItsSlotContinuesTheMission()
+	public void OldLevelMapLightsTheReachedMissionOnItsPageAndItsSlotContinuesTheMission()
 	{
 		PreferenceManager.setLevelNumber(14);
 		LevelCompleteFailScript result = InLevel(LegacyScenes.ResultScreen);
@@ -138,7 +138,7 @@ public class LegacyScreensTests : MenuTest
 	}
 
 	[Fact]
-	public void Job39_OldTutorialStartsHiddenAndOnceShownStepsThroughMoveZoomAndFireAndSavesItsEnd()
+	public void OldTutorialStartsHiddenAndOnceShownStepsThroughMoveZoomAndFireAndSavesItsEnd()
 	{
 		TutorialScript tutorial = InLevel(LegacyScenes.Tutorial);
 		Assert.False(tutorial.gameObject.activeSelf);

@@ -15,7 +15,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job03_BackUndoesEachScreenInTurn()
+	public void BackUndoesEachScreenInTurn()
 	{
 		Open();
 		Tap("MainMenuManager", "OnPlayNew");
@@ -32,7 +32,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job06_TopBarShowsWalletXpLevelAndTimeToFullEnergy()
+	public void TopBarShowsWalletXpLevelAndTimeToFullEnergy()
 	{
 		PreferenceManager.setXP_LEVEL(3);
 		PlayerPrefs.SetFloat("current_energy", 8);
@@ -46,7 +46,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job07_PlayingSpendsEnergyAndWithTooLittleChargesNothingAndOpensTheEnergyScreen()
+	public void PlayingSpendsEnergyAndWithTooLittleChargesNothingAndOpensTheEnergyScreen()
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
 		PlayerPrefs.SetFloat("current_energy", 1);
@@ -67,7 +67,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job08_WinningTheNewestMissionShowsTheLevelUpPopupWithItsCoin()
+	public void WinningTheNewestMissionShowsTheLevelUpPopupWithItsCoin()
 	{
 		// Mission 1's tutorial played and mission 3 reached; mission 3 won, then Next back to the menu.
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
@@ -87,7 +87,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job09_RateUsAsksAfterMissionSevenAndYesPaysThirtyCoinsOnce()
+	public void RateUsAsksAfterMissionSevenAndYesPaysThirtyCoinsOnce()
 	{
 		PreferenceManager.setLatestLevel(7);
 		Constants.isComingFromLevels = true;
@@ -102,7 +102,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job10_MissionWindowBrowsesMissionsAndBossesAndTellsWhatLockedModesNeed()
+	public void MissionWindowBrowsesMissionsAndBossesAndTellsWhatLockedModesNeed()
 	{
 		Reached(6);
 		Open();
@@ -127,7 +127,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job11_PlayLoadsTheChosenMissionAndTheFirstPlayTheTutorial()
+	public void PlayLoadsTheChosenMissionAndTheFirstPlayTheTutorial()
 	{
 		Open();
 		Tap("BottomBarScript", "onPlay");
@@ -147,7 +147,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job12_ReachingAModeShowsItsUnlockPromptOnce()
+	public void ReachingAModeShowsItsUnlockPromptOnce()
 	{
 		foreach (var (level, popup) in new[] { (6, "BossPopup"), (7, "EndlessPopup"), (21, "AssaultPopup") })
 		{
@@ -165,7 +165,7 @@ public class MenuJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job13_SecondEpisodeOpensAtXpLevelFive()
+	public void SecondEpisodeOpensAtXpLevelFive()
 	{
 		Open();
 		Assert.False(Find("Menu/LevelModes/Episode2").GetComponent<Collider>().enabled);

@@ -29,7 +29,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Job20_SquadButtonsFlyThePlayerToEachPostWithThatMembersHealthAndGunAndKeepTheOneLeft()
+	public void SquadButtonsFlyThePlayerToEachPostWithThatMembersHealthAndGunAndKeepTheOneLeft()
 	{
 		// The squad's saved guns: member 1 carries the fifth gun.
 		for (int i = 0; i < 4; i++) PreferenceManager.setGunForSquad(i, i == 1 ? 5 : i + 1);
@@ -77,7 +77,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Job29_BossComesAfterBeginWalksItsRouteHidesWhenShotAtAndItsKillCompletesTheBossMission()
+	public void BossComesAfterBeginWalksItsRouteHidesWhenShotAtAndItsKillCompletesTheBossMission()
 	{
 		PlayMode(6, "onBossMissionsClicked");
 		Assert.Equal(("Boss0", "Boss: The Warlord"), (Application.loadedLevelName, Text("Hud/BeginScreen/Title")));
@@ -114,7 +114,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Job29_ABossShotAtWhileSeatedRunsForCoverStanding()
+	public void ABossShotAtWhileSeatedRunsForCoverStanding()
 	{
 		PlayMode(6, "onBossMissionsClicked");
 		AnimationType seat = Find("BossRoute/Idle").GetComponent<AnimationType>();
@@ -133,7 +133,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Job30_EndlessWavesCountOnTheHudAClearedSpotMovesThePlayerOnAndDeathShowsTheWaveReached()
+	public void EndlessWavesCountOnTheHudAClearedSpotMovesThePlayerOnAndDeathShowsTheWaveReached()
 	{
 		PlayMode(7, "onEndlessMissionsClicked");
 		Assert.Equal("Endless", Application.loadedLevelName);
@@ -166,7 +166,7 @@ public class ModesJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Job31_AssaultMissionFromTheMenuWonUnlocksAndSelectsTheNextAssault()
+	public void AssaultMissionFromTheMenuWonUnlocksAndSelectsTheNextAssault()
 	{
 		PlayMode(21, "onAssaultMissionsClicked");
 		Assert.Equal(("Assault0", "Assault 1"), (Application.loadedLevelName, Text("Hud/BeginScreen/Title")));

@@ -9,7 +9,7 @@ using Xunit;
 public class ServicesJobsTests : MenuTest
 {
 	[Fact]
-	public void Job36_TheFlowFromTheSplashToTheShopAndABoughtGunIsLogged()
+	public void TheFlowFromTheSplashToTheShopAndABoughtGunIsLogged()
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		Load("Splash", 5);
@@ -28,7 +28,7 @@ public class ServicesJobsTests : MenuTest
 	}
 
 	[Fact]
-	public async Task Job37_TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
+	public async Task TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
 	{
 		using (var client = new HttpClient())
 			foreach (int other in new[] { 1000, 2000, 3000, 4000 })

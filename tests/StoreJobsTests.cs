@@ -10,7 +10,7 @@ public class StoreJobsTests : MenuTest
 	static SmartDiscountManager Offer => SingeltonBase<SmartDiscountManager>.Instance;
 
 	[Fact]
-	public void Job14_BuyingWithGoldOrCashUnlocksTheGunForGoodAndEquippingShowsIt()
+	public void BuyingWithGoldOrCashUnlocksTheGunForGoodAndEquippingShowsIt()
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		PreferenceManager.setLatestLevel(3);
@@ -44,7 +44,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job15_BuyGunTutorialWalksFromWelcomeToPlayAndIsDoneForGood()
+	public void BuyGunTutorialWalksFromWelcomeToPlayAndIsDoneForGood()
 	{
 		// Mission 1's tutorial played, mission 3 won, and Next back to the menu.
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
@@ -69,7 +69,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job16_WatchingAVideoLendsTheGunShownForAMission()
+	public void WatchingAVideoLendsTheGunShownForAMission()
 	{
 		Open();
 		OpenStore();
@@ -93,7 +93,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job17_PurchasesThatBillingOrTheServerRefusesGrantNothing()
+	public void PurchasesThatBillingOrTheServerRefusesGrantNothing()
 	{
 		Open();
 		Tap("TopBarScript", "OnAddCoinsButtonPressed");
@@ -118,7 +118,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job18_SpecialOfferCountsDownAndIsBoughtWithCoinsOrSentToBillingThenANewOneFollows()
+	public void SpecialOfferCountsDownAndIsBoughtWithCoinsOrSentToBillingThenANewOneFollows()
 	{
 		Open();
 		Tap("MainMenuManager", "OnPlayNew");
@@ -167,7 +167,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job19_FreeGemForAWatchedVideo()
+	public void FreeGemForAWatchedVideo()
 	{
 		Open();
 		Tap("TopBarScript", "OnRewardedVideoButton");
@@ -179,7 +179,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job35_AdsLoadAndShowAndTheBannerHidesOnPlay()
+	public void AdsLoadAndShowAndTheBannerHidesOnPlay()
 	{
 		Open();
 		Tap("BottomBarScript", "onPlay");
@@ -190,7 +190,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job38_RemindersAreScheduledOnPauseAndClearedOnResume()
+	public void RemindersAreScheduledOnPauseAndClearedOnResume()
 	{
 		PlayerPrefs.SetFloat("current_energy", 8);
 		Open();
