@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: the splash fetches the weapon catalogue and opens the menu through the loading scenes.</summary>
+/// <summary>The splash fetches the weapon catalogue and opens the menu through the loading scenes.</summary>
 public class BootTests : SceneTest
 {
 	[Fact]
@@ -32,7 +32,7 @@ public class BootTests : SceneTest
 	}
 }
 
-/// <summary>Job 1's failure branch: with no server answering, the game stays on the splash.</summary>
+/// <summary>The boot's failure branch: with no server answering, the game stays on the splash.</summary>
 public class BootWithoutServerTests : SceneTest
 {
 	public BootWithoutServerTests() : base(serverUp: false) { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4, 5, 22, 25, 26, 28 (revive), 32 and 34 in the host's Level scene: the gameplay
+/// In the host's Level scene: the gameplay
 /// controls as the player uses them, with the host's buttons, keys, taps, pinches and frames.
 /// </summary>
 public class ControlsJobsTests : LevelTest

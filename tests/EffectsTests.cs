@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 40: the visual effect components, in the scenes that hold them, change what they animate as frames run.</summary>
+/// <summary>The visual effect components, in the scenes that hold them, change what they animate as frames run.</summary>
 public class EffectsTests : MenuTest
 {
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The older screens (PLAN.md 39): the legacy main menu scene ("MainMenu") as the host builds it,
+/// The older screens: the legacy main menu scene ("MainMenu") as the host builds it,
 /// and the Level scene's old result screen, level map and tutorial, built as that scene would hold them.
 /// </summary>
 public class LegacyScreensTests : MenuTest

@@ -5,7 +5,7 @@ using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
 /// <summary>
-/// Job 33: the levels' scripted events, each on its host scene (mission 1's Level scene with the
+/// The levels' scripted events, each on its host scene (mission 1's Level scene with the
 /// event's objects) as the player meets it after Begin; triggers come from the physics step.
 /// </summary>
 public class LevelEventsTests : SceneTest

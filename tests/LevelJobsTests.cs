@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 21, 23, 24, 27 and 28 through the host's Level scene: a mission played from the menu's
+/// Through the host's Level scene: a mission played from the menu's
 /// Start to its result, with the host's buttons, drags and frames.
 /// </summary>
 public class LevelJobsTests : LevelTest

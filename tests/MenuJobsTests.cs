@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The main menu's jobs (PLAN.md 3, 6–13), each from the Menu scene as the host builds it.</summary>
+/// <summary>The main menu's jobs, each from the Menu scene as the host builds it.</summary>
 public class MenuJobsTests : MenuTest
 {
 	static LevelInfoManager Progress => SingeltonBase<LevelInfoManager>.Instance;

@@ -4,7 +4,7 @@ using UnityEngine.AI;
 using Xunit;
 
 /// <summary>
-/// Jobs 20 (squad), 29 (boss), 30 (endless) and 31 (assault), each reached from the Menu scene as
+/// The squad, boss, endless and assault modes, each reached from the Menu scene as
 /// the player does (mode tab, Play), and the rules they rest on.
 /// </summary>
 public class ModesJobsTests : LevelTest

@@ -5,7 +5,7 @@ using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Analytics (PLAN.md 36) and the leaderboard (37), from the host's scenes.</summary>
+/// <summary>Analytics and the leaderboard, from the host's scenes.</summary>
 public class ServicesJobsTests : MenuTest
 {
 	[Fact]

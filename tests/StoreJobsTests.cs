@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The store's jobs (PLAN.md 14–19), ads (35) and reminders (38), from the Menu scene as the host builds it.</summary>
+/// <summary>The store's jobs, ads and reminders, from the Menu scene as the host builds it.</summary>
 public class StoreJobsTests : MenuTest
 {
 	static LoadGunData Guns => SingeltonBase<LoadGunData>.Instance;
