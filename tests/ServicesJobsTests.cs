@@ -5,11 +5,11 @@ using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Analytics (PLAN.md 36) and the leaderboard (37), from the host's scenes.</summary>
+/// <summary>Analytics and the leaderboard, from the host's scenes.</summary>
 public class ServicesJobsTests : MenuTest
 {
 	[Fact]
-	public void Job36_TheFlowFromTheSplashToTheShopAndABoughtGunIsLogged()
+	public void TheFlowFromTheSplashToTheShopAndABoughtGunIsLogged()
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		Load("Splash", 5);
@@ -28,7 +28,7 @@ public class ServicesJobsTests : MenuTest
 	}
 
 	[Fact]
-	public async Task Job37_TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
+	public async Task TheMissionScoreIsRankedAndTheBoardShowsStandingTiersAndNewsAndRetriesAFailedFetch()
 	{
 		using (var client = new HttpClient())
 			foreach (int other in new[] { 1000, 2000, 3000, 4000 })

@@ -3,14 +3,14 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The store's jobs (PLAN.md 14–19), ads (35) and reminders (38), from the Menu scene as the host builds it.</summary>
+/// <summary>The store's jobs, ads and reminders, from the Menu scene as the host builds it.</summary>
 public class StoreJobsTests : MenuTest
 {
 	static LoadGunData Guns => SingeltonBase<LoadGunData>.Instance;
 	static SmartDiscountManager Offer => SingeltonBase<SmartDiscountManager>.Instance;
 
 	[Fact]
-	public void Job14_BuyingWithGoldOrCashUnlocksTheGunForGoodAndEquippingShowsIt()
+	public void BuyingWithGoldOrCashUnlocksTheGunForGoodAndEquippingShowsIt()
 	{
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughStoreTutorialBuyGun(true);
 		PreferenceManager.setLatestLevel(3);
@@ -44,7 +44,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job15_BuyGunTutorialWalksFromWelcomeToPlayAndIsDoneForGood()
+	public void BuyGunTutorialWalksFromWelcomeToPlayAndIsDoneForGood()
 	{
 		// Mission 1's tutorial played, mission 3 won, and Next back to the menu.
 		Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
@@ -69,7 +69,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job16_WatchingAVideoLendsTheGunShownForAMission()
+	public void WatchingAVideoLendsTheGunShownForAMission()
 	{
 		Open();
 		OpenStore();
@@ -93,7 +93,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job17_PurchasesThatBillingOrTheServerRefusesGrantNothing()
+	public void PurchasesThatBillingOrTheServerRefusesGrantNothing()
 	{
 		Open();
 		Tap("TopBarScript", "OnAddCoinsButtonPressed");
@@ -118,7 +118,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job18_SpecialOfferCountsDownAndIsBoughtWithCoinsOrSentToBillingThenANewOneFollows()
+	public void SpecialOfferCountsDownAndIsBoughtWithCoinsOrSentToBillingThenANewOneFollows()
 	{
 		Open();
 		Tap("MainMenuManager", "OnPlayNew");
@@ -167,7 +167,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job19_FreeGemForAWatchedVideo()
+	public void FreeGemForAWatchedVideo()
 	{
 		Open();
 		Tap("TopBarScript", "OnRewardedVideoButton");
@@ -179,7 +179,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job35_AdsLoadAndShowAndTheBannerHidesOnPlay()
+	public void AdsLoadAndShowAndTheBannerHidesOnPlay()
 	{
 		Open();
 		Tap("BottomBarScript", "onPlay");
@@ -190,7 +190,7 @@ public class StoreJobsTests : MenuTest
 	}
 
 	[Fact]
-	public void Job38_RemindersAreScheduledOnPauseAndClearedOnResume()
+	public void RemindersAreScheduledOnPauseAndClearedOnResume()
 	{
 		PlayerPrefs.SetFloat("current_energy", 8);
 		Open();
