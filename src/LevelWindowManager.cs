@@ -108,9 +108,10 @@ public class LevelWindowManager : MonoBehaviour
 		SetupButtons ();
 		SetLatestLevel ();
 
-		// The boss threshold grows by five with each unlocked boss level: with UnlockBossAt at 6
-		// the first unlock and boss level 2 come at sniper level 6, boss level 3 at 11.
-		if (LevelInfoManager.Instance.UnlockedSniperLevel >= LevelInfoManager.Instance.UnlockBossAt + 5 * (LevelInfoManager.Instance.UnlockedBossLevel - 1)) {
+		// The boss threshold grows by five with the first unlock and each boss level after it:
+		// with UnlockBossAt at 6 the first unlock comes at sniper level 6, boss level 2 at 11,
+		// 3 at 16 and 4 at 21.
+		if (LevelInfoManager.Instance.UnlockedSniperLevel >= LevelInfoManager.Instance.UnlockBossAt + 5 * (LevelInfoManager.Instance.UnlockedBossLevel - 1 + LevelInfoManager.Instance.UnlockBossFirstTime)) {
 			// The very first unlock opens the boss tab directly and sets MissionTypeClicked so the
 			// normal tab below does not override that choice.
 			if (LevelInfoManager.Instance.UnlockBossFirstTime == 0) {

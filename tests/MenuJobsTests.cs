@@ -149,6 +149,11 @@ public class MenuJobsTests : MenuTest
 	[Fact]
 	public void ReachingAModeShowsItsUnlockPromptOnce()
 	{
+		// A menu opened from the start at mission 6 records boss mode's first unlock and keeps
+		// its prompt for the return from gameplay.
+		Reached(6);
+		Open();
+		Assert.False(Find("BossPopup/PromptBG").activeSelf);
 		foreach (var (level, popup) in new[] { (6, "BossPopup"), (7, "EndlessPopup"), (21, "AssaultPopup") })
 		{
 			Reached(level);
@@ -159,8 +164,8 @@ public class MenuJobsTests : MenuTest
 			Assert.False(Find(popup + "/PromptBG").activeSelf, popup);
 		}
 		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughBossTutorial());
-		// Boss mode's first unlock was recorded at mission 6, then a boss level at 7 and at 21.
-		Assert.Equal((1, 3), (Progress.UnlockBossFirstTime, Progress.UnlockedBossLevel));
+		// Boss mode's first unlock was recorded at mission 6; boss level 2 (due at 11) came at 21.
+		Assert.Equal((1, 2), (Progress.UnlockBossFirstTime, Progress.UnlockedBossLevel));
 		NoExceptions();
 	}
 
